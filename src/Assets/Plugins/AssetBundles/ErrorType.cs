@@ -1,0 +1,9 @@
+namespace Galvitia.AssetBundles
+{
+	public enum ErrorType
+	{
+		None = 0,
+		Timeout,
+		Unknown,
+	}
+}

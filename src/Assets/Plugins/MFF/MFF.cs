@@ -1,0 +1,9 @@
+namespace Galvitia
+{
+	public enum eCameraProjection
+	{
+		eCameraProjectionPerspective = 0,
+		eCameraProjectionOrthographic,
+		eCameraProjectionMAX,
+	};
+};

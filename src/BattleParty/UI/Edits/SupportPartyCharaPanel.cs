@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Star
+{
+	namespace UI
+	{
+		namespace Edit
+		{
+			public class SupportPartyCharaPanel : PartyEditCharaPanelBase
+			{
+			}
+		}
+	}
+}

@@ -1,0 +1,4 @@
+namespace Star
+{
+	public delegate void FeedBackCharaCallBack( eCallBackType ftype, FieldObjHandleChara pbase );
+}
