@@ -1,0 +1,12 @@
+using System;
+
+//---------------------------------------------------
+// ADVMotionListDataBase
+//---------------------------------------------------
+namespace Star
+{
+	[Serializable]
+	public struct ADVMotionListDB_Data
+	{
+	};
+}

@@ -1,0 +1,12 @@
+using System;
+
+//---------------------------------------------------
+// LeaderSkillListDataBase
+//---------------------------------------------------
+namespace Star
+{
+	[Serializable]
+	public struct LeaderSkillListDB_Data
+	{
+	};
+}

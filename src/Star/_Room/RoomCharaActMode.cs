@@ -1,0 +1,10 @@
+namespace Star
+{
+	// ルームキャラの行動モード.
+	public class RoomCharaActMode
+	{
+		public enum eMode
+		{
+		}
+	}
+}

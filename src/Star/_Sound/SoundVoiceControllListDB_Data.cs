@@ -1,0 +1,12 @@
+using System;
+
+//---------------------------------------------------
+// SoundVoiceControllListDataBase
+//---------------------------------------------------
+namespace Star
+{
+	[Serializable]
+	public struct SoundVoiceControllListDB_Data
+	{
+	};
+}

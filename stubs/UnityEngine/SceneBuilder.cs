@@ -1,0 +1,169 @@
+// Stand-in for what Unity's scene and prefab assets hold. A scene (or a prefab described in
+// Resources/<path>.json) is one root object; each null serialized field of a Component or GameObject
+// type gets a fresh one on a child object named after the field. A description file gives the values
+// the code reads that this cannot make up: its keys are component type names on the root, their values
+// the fields to set; a JSON object standing for a Component/GameObject field (or array element) becomes a
+// child object named by its "name" (else the field's) carrying that component, filled the same way.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine.SceneManagement
+{
+	internal static class SceneBuilder
+	{
+		private const int MaxDepth = 6;
+
+		internal static Type FindComponentType(string simpleName)
+		{
+			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies().Where(a => a != typeof(Object).Assembly)) {
+				Type[] types;
+				try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+				Type t = types.FirstOrDefault(x => x.Name == simpleName && typeof(MonoBehaviour).IsAssignableFrom(x) && !x.IsAbstract && !x.IsGenericTypeDefinition);
+				if (t != null) return t;
+			}
+			return null;
+		}
+
+		internal static void BuildScene(string sceneName, SceneData scene)
+		{
+			Player.Building = true;
+			GameObject root;
+			try {
+				root = new GameObject(sceneName, scene);
+				Type main = FindComponentType(sceneName);
+				if (main != null) root.AddComponent(main);
+				Describe(root, Resources.ReadText("Scenes/" + sceneName));
+				FillTree(root, 0);
+			} finally {
+				Player.Building = false;
+			}
+			root.ActivateTree();
+		}
+
+		// A prefab: an object outside every scene (a template for Instantiate).
+		internal static GameObject BuildPrefab(string path, string json)
+		{
+			Player.Building = true;
+			try {
+				var root = new GameObject(Path.GetFileName(path), (SceneData)null);
+				Describe(root, json);
+				FillTree(root, 0);
+				return root;
+			} finally {
+				Player.Building = false;
+			}
+		}
+
+		private static void Describe(GameObject root, string json)
+		{
+			if (string.IsNullOrEmpty(json)) return;
+			foreach (var prop in JObject.Parse(json).Properties()) {
+				Type type = FindComponentType(prop.Name) ?? typeof(Object).Assembly.GetTypes().FirstOrDefault(t => t.Name == prop.Name);
+				if (type == null) throw new InvalidDataException("no component type " + prop.Name);
+				Component comp = root.GetComponent(type) ?? root.AddComponent(type);
+				Populate(comp, (JObject)prop.Value);
+			}
+		}
+
+		private static void Populate(object target, JObject values)
+		{
+			Transform parent = (target as Component)?.transform;
+			foreach (var prop in values.Properties()) {
+				if (prop.Name == "name" || prop.Name == "$type") continue;
+				MemberInfo member = FindMember(target.GetType(), prop.Name);
+				if (member == null) throw new InvalidDataException(target.GetType().Name + " has no field " + prop.Name);
+				Type type = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;
+				object value = Convert(prop.Value, type, prop.Name, parent);
+				if (member is FieldInfo fi) fi.SetValue(target, value); else ((PropertyInfo)member).SetValue(target, value);
+			}
+		}
+
+		private static MemberInfo FindMember(Type type, string name)
+		{
+			for (Type t = type; t != null; t = t.BaseType) {
+				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+				MemberInfo m = (MemberInfo)t.GetField(name, flags) ?? t.GetProperty(name, flags);
+				if (m != null) return m;
+			}
+			return null;
+		}
+
+		private static object Convert(JToken token, Type type, string name, Transform parent)
+		{
+			if (token.Type == JTokenType.Null) return null;
+			if (type.IsArray && token is JArray arr) {
+				Type et = type.GetElementType();
+				Array a = Array.CreateInstance(et, arr.Count);
+				for (int i = 0; i < arr.Count; i++) a.SetValue(Convert(arr[i], et, name + i, parent), i);
+				return a;
+			}
+			if (typeof(IList).IsAssignableFrom(type) && type.IsGenericType && token is JArray list) {
+				var l = (IList)Activator.CreateInstance(type);
+				Type et = type.GetGenericArguments()[0];
+				for (int i = 0; i < list.Count; i++) l.Add(Convert(list[i], et, name + i, parent));
+				return l;
+			}
+			if ((typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject)) && token is JObject obj && parent != null) {
+				var go = new GameObject((string)obj["name"] ?? name);
+				go.transform.SetParent(parent, false);
+				Type ct = obj["$type"] != null ? FindComponentType((string)obj["$type"]) : type;
+				object comp = ct == typeof(GameObject) ? go : (object)go.AddComponent(ct);
+				Populate(comp is GameObject g ? g.transform : comp, obj);
+				return comp;
+			}
+			if (token is JObject o && !type.IsPrimitive && type != typeof(string) && !type.IsValueType) {
+				object inst = Activator.CreateInstance(type, true);
+				Populate(inst, o);
+				return inst;
+			}
+			return token.ToObject(type, JsonUtility.Serializer);
+		}
+
+		internal static void FillTree(GameObject go, int depth)
+		{
+			foreach (Component c in go.m_Components.ToArray()) Fill(c, depth);
+		}
+
+		// Each null serialized Component/GameObject field gets a fresh one on a child named after the field.
+		internal static void Fill(Component comp, int depth)
+		{
+			if (depth >= MaxDepth || comp.GetType().Assembly == typeof(Object).Assembly) return;
+			for (Type t = comp.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+					Type ft = f.FieldType;
+					if (!(typeof(Component).IsAssignableFrom(ft) || ft == typeof(GameObject)) || ft.IsAbstract) continue;
+					if (f.GetValue(comp) is Object existing && existing) {
+						if (existing is Component ec && ec.transform.IsChildOf(comp.transform) && ec.gameObject != comp.gameObject) FillTree(ec.gameObject, depth + 1);
+						continue;
+					}
+					var child = new GameObject(f.Name);
+					child.transform.SetParent(comp.transform, false);
+					if (ft == typeof(GameObject)) {
+						f.SetValue(comp, child);
+					} else {
+						f.SetValue(comp, ft == typeof(Transform) ? child.transform : child.AddComponent(ft));
+						FillTree(child, depth + 1);
+					}
+				}
+			}
+		}
+	}
+}
+
+namespace UnityEngine
+{
+	public partial class Transform
+	{
+		public bool IsChildOf(Transform other)
+		{
+			for (Transform t = this; t != null; t = t.parent) if (t == other) return true;
+			return false;
+		}
+	}
+}
