@@ -90,6 +90,7 @@ namespace UnityEngine
 			}
 			var comp = (Component)Activator.CreateInstance(type, true);
 			comp.m_GameObject = this;
+			SceneManagement.SceneBuilder.InitSerialized(comp);
 			m_Components.Add(comp);
 			if (activeInHierarchy && !Player.Building) Player.Wake(comp);
 			return comp;

@@ -124,6 +124,28 @@ namespace UnityEngine.SceneManagement
 			return token.ToObject(type, JsonUtility.Serializer);
 		}
 
+		// As Unity's serializer does for a new component: null serialized arrays, lists and
+		// [Serializable] classes of the game are made empty.
+		internal static void InitSerialized(object target, int depth = 0)
+		{
+			if (depth > MaxDepth || target.GetType().Assembly == typeof(Object).Assembly) return;
+			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
+					Type ft = f.FieldType;
+					if (f.GetValue(target) != null) continue;
+					if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+					else if (ft.IsClass && !ft.IsAbstract && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+						&& ft.IsSerializable && ft.GetConstructor(Type.EmptyTypes) != null) {
+						object inst = Activator.CreateInstance(ft);
+						f.SetValue(target, inst);
+						InitSerialized(inst, depth + 1);
+					}
+				}
+			}
+		}
+
 		internal static void FillTree(GameObject go, int depth)
 		{
 			foreach (Component c in go.m_Components.ToArray()) Fill(c, depth);
