@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Star.GameServer;
 
 namespace Star.Host
 {
@@ -30,7 +31,10 @@ namespace Star.Host
 			Action<Scene> unloaded = s => output.WriteLine("[scene] unloaded " + s.name);
 			SceneManager.sceneLoaded += loaded;
 			SceneManager.sceneUnloaded += unloaded;
+			using var server = new GameServer.GameServer(new Uri(ProjDepend.serverURL).Port, Path.Combine(Application.persistentDataPath, "GameServer.json"));
 			try {
+				server.Start();
+				Boot();
 				SceneManager.LoadSceneAsync(scene, LoadSceneMode.Single);
 				Player.RunFrame();
 				string line;
@@ -47,6 +51,17 @@ namespace Star.Host
 			return 0;
 		}
 
+		// The boot objects: GameSystem (from its prefab) and SceneLoader; frames run until the game is
+		// available or shows an error. True when it is available.
+		public static bool Boot(int maxFrames = 300)
+		{
+			UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/GameSystem"));
+			new GameObject("SceneLoader").AddComponent<SceneLoader>();
+			GameSystem game = SingletonMonoBehaviour<GameSystem>.Inst;
+			for (int i = 0; i < maxFrames && !game.IsAvailable() && !game.CmnMsgWindow.IsActive(); i++) Player.RunFrame();
+			return game.IsAvailable();
+		}
+
 		// Applies one action; returns how many frames to run after it.
 		private static int Act(string line, TextWriter output)
 		{
@@ -55,7 +70,9 @@ namespace Star.Host
 			case "wait":
 				return words.Length > 1 ? int.Parse(words[1]) : 1;
 			case "screen":
-				foreach (Scene s in Enumerable.Range(0, SceneManager.sceneCount).Select(SceneManager.GetSceneAt)) {
+				var scenes = Enumerable.Range(0, SceneManager.sceneCount).Select(SceneManager.GetSceneAt).ToList();
+				scenes.Add(SingletonMonoBehaviour<GameSystem>.Inst.gameObject.scene);	// what DontDestroyOnLoad keeps
+				foreach (Scene s in scenes) {
 					foreach (GameObject go in s.GetRootGameObjects()) Print(go, 0, output);
 				}
 				return 0;

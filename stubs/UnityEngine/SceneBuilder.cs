@@ -118,6 +118,7 @@ namespace UnityEngine.SceneManagement
 			}
 			if (token is JObject o && !type.IsPrimitive && type != typeof(string) && !type.IsValueType) {
 				object inst = Activator.CreateInstance(type, true);
+				if (inst is Object named && o["name"] != null) named.name = (string)o["name"];
 				Populate(inst, o);
 				return inst;
 			}
@@ -146,6 +147,12 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
+		// A part that the description made under this component is filled in turn.
+		private static void FillChild(Component comp, object part, int depth)
+		{
+			if (part is Component pc && pc && pc.gameObject != comp.gameObject && pc.transform.IsChildOf(comp.transform)) FillTree(pc.gameObject, depth + 1);
+		}
+
 		internal static void FillTree(GameObject go, int depth)
 		{
 			foreach (Component c in go.m_Components.ToArray()) Fill(c, depth);
@@ -159,9 +166,14 @@ namespace UnityEngine.SceneManagement
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					Type ft = f.FieldType;
+					object value = f.GetValue(comp);
+					if (value is IEnumerable parts && !(value is string)) {
+						foreach (object part in parts) FillChild(comp, part, depth);
+						continue;
+					}
 					if (!(typeof(Component).IsAssignableFrom(ft) || ft == typeof(GameObject)) || ft.IsAbstract) continue;
-					if (f.GetValue(comp) is Object existing && existing) {
-						if (existing is Component ec && ec.transform.IsChildOf(comp.transform) && ec.gameObject != comp.gameObject) FillTree(ec.gameObject, depth + 1);
+					if (value is Object existing && existing) {
+						FillChild(comp, existing, depth);
 						continue;
 					}
 					var child = new GameObject(f.Name);

@@ -142,9 +142,9 @@ public static class ResultExtension {
         case WWWTypes.ResultCode.ALREADY_COMPLETE_MISSION:
             return "すでに完了しています。";
         case WWWTypes.ResultCode.CURL_CONNECTION_TIMEOUT:
-            return "cURL 通信エラー";
-        case WWWTypes.ResultCode.CURL_CONNETION_ERROR:
             return "cURL タイムアウト";
+        case WWWTypes.ResultCode.CURL_CONNETION_ERROR:
+            return "cURL 通信エラー";
         case WWWTypes.ResultCode.APP_STORE_ERROR:
             return "課金エラー (App Store)";
         case WWWTypes.ResultCode.GOOGLE_PLAY_ERROR:

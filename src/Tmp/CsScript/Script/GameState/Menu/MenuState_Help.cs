@@ -121,6 +121,8 @@ namespace Star
 
 			this.m_UI.PlayIn();
 
+			SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.SetBackButtonCallBack(this.OnClickBackButton);
+
 			return true;
 		}
 

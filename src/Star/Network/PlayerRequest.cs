@@ -1,0 +1,79 @@
+using System;
+using Galvitia;
+using UnityEngine;
+
+namespace Star
+{
+	public static class PlayerRequestTypes
+	{
+		public class Signup
+		{
+			public string name;
+		}
+
+		public class Login
+		{
+			public string uuid;
+		}
+
+		public class Getall
+		{
+		}
+	}
+
+	public static class PlayerResponseTypes
+	{
+		public class Signup : CommonResponse
+		{
+			public string uuid;
+			public long playerId;
+		}
+
+		public class Login : CommonResponse
+		{
+			public string sessionId;
+			public long playerId;
+		}
+
+		public class Getall : CommonResponse
+		{
+			public WWWTypes.Player player;
+		}
+	}
+
+	public static class PlayerRequest
+	{
+		public static MeigewwwParam Signup(PlayerRequestTypes.Signup param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/signup", JsonUtility.ToJson(param), callback);
+		}
+
+		public static MeigewwwParam Login(PlayerRequestTypes.Login param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/login", JsonUtility.ToJson(param), callback);
+		}
+
+		public static MeigewwwParam Getall(PlayerRequestTypes.Getall param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/getall", JsonUtility.ToJson(param), callback);
+		}
+	}
+
+	public static class PlayerResponse
+	{
+		public static PlayerResponseTypes.Signup Signup(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Signup>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Login Login(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Login>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Getall Getall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Getall>(wwwParam, dialogType, onClose);
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace Star
+{
+	/// <summary>
+	/// 端末に保存するデータ (PlayerPrefs).
+	/// </summary>
+	public class LocalSaveData
+	{
+		private const string KEY = "LocalSaveData";
+
+		private static LocalSaveData s_Inst;
+
+		public static LocalSaveData Inst
+		{
+			get
+			{
+				if (s_Inst == null)
+				{
+					string json = PlayerPrefs.GetString(KEY, null);
+					s_Inst = string.IsNullOrEmpty(json) ? new LocalSaveData() : JsonUtility.FromJson<LocalSaveData>(json);
+				}
+				return s_Inst;
+			}
+		}
+
+		// 端末のUUID (サーバー登録で受け取る).
+		public string UUID;
+
+		public void Save()
+		{
+			PlayerPrefs.SetString(KEY, JsonUtility.ToJson(this));
+			PlayerPrefs.Save();
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace Star.UI
+{
+	public class CustomButton : UnityEngine.UI.Button
+	{
+	}
+}

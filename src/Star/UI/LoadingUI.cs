@@ -1,0 +1,27 @@
+namespace Star
+{
+	// 豆知識のカテゴリ.
+	public enum eTipsCategory
+	{
+		None = 0,
+	}
+}
+
+namespace Star.UI
+{
+	/// <summary>
+	/// ローディング画面.
+	/// </summary>
+	public class LoadingUI : HaveTipsUI
+	{
+		public enum eDisplayMode
+		{
+			Default,
+		}
+
+		public void Open(eDisplayMode displayMode, eTipsCategory tipsCategory)
+		{
+			base.Open(tipsCategory);
+		}
+	}
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+
+namespace Star.UI
+{
+	/// <summary>
+	/// 画面の基底. イン → 待機 → アウト → 終了. ボタンは選択を記録してアウトする.
+	/// </summary>
+	public abstract class MenuUIBase : MonoBehaviour
+	{
+		protected enum eStep
+		{
+			Hide,
+			In,
+			Idle,
+			Out,
+			End,
+		}
+
+		[SerializeField]
+		protected AnimUIPlayer m_AnimUIPlayer = null;
+
+		protected eStep m_Step = eStep.Hide;
+
+		public virtual void Setup()
+		{
+			m_Step = eStep.Hide;
+		}
+
+		public virtual void PlayIn()
+		{
+			gameObject.SetActive(true);
+			m_AnimUIPlayer.PlayIn();
+			m_Step = eStep.In;
+		}
+
+		public virtual void PlayOut()
+		{
+			if (m_Step == eStep.Out || m_Step == eStep.End)
+			{
+				return;
+			}
+			m_AnimUIPlayer.PlayOut();
+			m_Step = eStep.Out;
+		}
+
+		public bool IsMenuEnd()
+		{
+			return m_Step == eStep.End;
+		}
+
+		protected virtual void Update()
+		{
+			if (m_Step == eStep.In && m_AnimUIPlayer.State != AnimUIPlayer.eState.IN)
+			{
+				m_Step = eStep.Idle;
+			}
+			else if (m_Step == eStep.Out && m_AnimUIPlayer.State == AnimUIPlayer.eState.HIDE)
+			{
+				m_Step = eStep.End;
+			}
+		}
+	}
+}

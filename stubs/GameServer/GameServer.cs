@@ -1,0 +1,152 @@
+// Stand-in for the game's server: a plain HttpListener on 127.0.0.1 that keeps the players' state,
+// seeded from Seed.json beside it, and answers each API the game calls by applying the request to that
+// state with plain rules, or with the result code the game checks for. Requests and responses are JSON.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+
+namespace Star.GameServer
+{
+	public partial class GameServer : IDisposable
+	{
+		// The result codes the game reads (its WWWTypes.ResultCode).
+		public const int SUCCESS = 0, INVALID_PARAMETERS = 102, PLAYER_NOT_FOUND = 202, PLAYER_SESSION_EXPIRED = 203, UNKNOWN_ERROR = 999;
+
+		private readonly HttpListener m_Listener = new HttpListener();
+		private readonly JObject m_Seed;
+		private readonly Dictionary<string, Func<JObject, JObject, JObject>> m_Routes = new Dictionary<string, Func<JObject, JObject, JObject>>();
+		private readonly Dictionary<string, JObject> m_Players = new Dictionary<string, JObject>();	// by uuid
+		private readonly Dictionary<string, JObject> m_Sessions = new Dictionary<string, JObject>();
+		private long m_NextPlayerID = 1001;
+		private readonly string m_StatePath;
+		private Thread m_Thread;
+
+		public int Port { get; }
+		public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
+		public IEnumerable<JObject> Players { get { return m_Players.Values; } }
+
+		public static int FreePort()
+		{
+			var l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			return port;
+		}
+
+		// statePath: the file the players are kept in between runs (null: kept in memory only).
+		public GameServer(int port, string statePath = null)
+		{
+			Port = port;
+			m_StatePath = statePath;
+			m_Seed = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "Seed.json")));
+			if (statePath != null && File.Exists(statePath)) {
+				JObject saved = JObject.Parse(File.ReadAllText(statePath));
+				m_NextPlayerID = (long)saved["nextPlayerId"];
+				foreach (var p in (JObject)saved["players"]) m_Players[p.Key] = (JObject)p.Value;
+			}
+			m_Listener.Prefixes.Add(Url);
+			m_Routes["player/signup"] = Signup;
+			m_Routes["player/login"] = Login;
+			m_Routes["player/getall"] = (req, p) => Ok(new JObject { ["player"] = p["player"] });
+			m_Routes["friend/getall"] = FriendGetAll;
+		}
+
+		public void Start()
+		{
+			m_Listener.Start();
+			m_Thread = new Thread(Serve) { IsBackground = true, Name = "GameServer" };
+			m_Thread.Start();
+		}
+
+		public void Dispose()
+		{
+			try { m_Listener.Stop(); } catch (ObjectDisposedException) { }
+			m_Listener.Close();
+		}
+
+		private void Serve()
+		{
+			while (m_Listener.IsListening) {
+				HttpListenerContext ctx;
+				try { ctx = m_Listener.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; } catch (InvalidOperationException) { return; }
+				JObject res;
+				try {
+					string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
+					lock (m_Players) res = Handle(ctx.Request.Url.AbsolutePath.Trim('/'), ctx.Request.Headers["X-Star-Session"], string.IsNullOrEmpty(body) ? new JObject() : JObject.Parse(body));
+				} catch (Exception e) {
+					Console.Error.WriteLine("GameServer: " + e.Message);
+					res = Error(UNKNOWN_ERROR);
+				}
+				byte[] bytes = Encoding.UTF8.GetBytes(res.ToString(Newtonsoft.Json.Formatting.None));
+				ctx.Response.ContentType = "application/json";
+				ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				ctx.Response.Close();
+			}
+		}
+
+		// One API call: signup and login need no session; everything else acts on the session's player.
+		public JObject Handle(string api, string session, JObject req)
+		{
+			if (!m_Routes.TryGetValue(api, out var route)) return Error(INVALID_PARAMETERS);
+			JObject player = null;
+			if (api != "player/signup" && api != "player/login" && (session == null || !m_Sessions.TryGetValue(session, out player))) {
+				return Error(PLAYER_SESSION_EXPIRED);
+			}
+			JObject res = route(req, player);
+			if (m_StatePath != null) {
+				var players = new JObject();
+				foreach (var p in m_Players) players[p.Key] = p.Value;
+				File.WriteAllText(m_StatePath, new JObject { ["nextPlayerId"] = m_NextPlayerID, ["players"] = players }.ToString());
+			}
+			return res;
+		}
+
+		private static JObject Ok(JObject res)
+		{
+			res["resultCode"] = SUCCESS;
+			res["serverTime"] = DateTime.UtcNow;
+			return res;
+		}
+
+		private static JObject Error(int code) { return new JObject { ["resultCode"] = code, ["serverTime"] = DateTime.UtcNow }; }
+
+		// A new player, copied from the seed.
+		private JObject Signup(JObject req, JObject none)
+		{
+			var state = (JObject)m_Seed.DeepClone();
+			string uuid = Guid.NewGuid().ToString();
+			long id = m_NextPlayerID++;
+			state["player"]["id"] = id;
+			if (!string.IsNullOrEmpty((string)req["name"])) state["player"]["name"] = (string)req["name"];
+			m_Players[uuid] = state;
+			return Ok(new JObject { ["uuid"] = uuid, ["playerId"] = id });
+		}
+
+		private JObject Login(JObject req, JObject none)
+		{
+			string uuid = (string)req["uuid"];
+			if (uuid == null || !m_Players.TryGetValue(uuid, out JObject state)) return Error(PLAYER_NOT_FOUND);
+			string session = Guid.NewGuid().ToString("N");
+			m_Sessions[session] = state;
+			return Ok(new JObject { ["sessionId"] = session, ["playerId"] = state["player"]["id"] });
+		}
+
+		// type: 1 friends, 2 guests, 3 both (FriendDefine.eGetAllType); the friends' state 0 is Friend.
+		private static JObject FriendGetAll(JObject req, JObject p)
+		{
+			int type = (int?)req["type"] ?? 1;
+			var list = new JArray();
+			foreach (JObject f in (JArray)p["friends"]) {
+				bool isFriend = (int)f["state"] != 3;
+				if ((isFriend && (type & 1) != 0) || (!isFriend && (type & 2) != 0)) list.Add(f);
+			}
+			return Ok(new JObject { ["friends"] = list });
+		}
+	}
+}
