@@ -93,7 +93,7 @@ namespace Star.Tests
 
 			Find<MenuTopUI>().OnClickButton(MenuTopUI.eButton.Help);
 			Screen<MenuHelpUI>();
-			Game.GlobalUI.OnClickShortCutButton(GlobalUI.eShortCutButton.Gacha);
+			Game.GlobalUI.GetComponentsInChildren<ShortCutButton>().Single(b => b.name == "ShortCutGacha").OnClickButtonCallBack();
 			RunUntil(() => IsLoaded("GachaMain"));
 			Assert.False(Game.GlobalUI.IsSelectedShortCut);
 		}

@@ -28,7 +28,6 @@ namespace Star.GameServer
 
 		public int Port { get; }
 		public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
-		public IEnumerable<JObject> Players { get { return m_Players.Values; } }
 
 		public static int FreePort()
 		{

@@ -12,7 +12,6 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length { get; set; }
-		public WrapMode wrapMode { get; set; }
 	}
 
 	public class AnimationState
@@ -37,17 +36,15 @@ namespace UnityEngine
 		private readonly List<AnimationState> m_States = new List<AnimationState>();
 
 		public AnimationClip clip { get; set; }
-		public WrapMode wrapMode { get; set; }
 
 		public void AddClip(AnimationClip c, string newName)
 		{
 			c.name = newName;
 			m_States.RemoveAll(s => s.name == newName);
-			m_States.Add(new AnimationState(c) { wrapMode = c.wrapMode == WrapMode.Default ? wrapMode : c.wrapMode });
+			m_States.Add(new AnimationState(c));
 			if (clip == null) clip = c;
 		}
 
-		public int GetClipCount() { return m_States.Count; }
 
 		public AnimationState this[string animName]
 		{
@@ -92,19 +89,12 @@ namespace UnityEngine
 	{
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
-		public Color backgroundColor { get; set; }
-		public int cullingMask { get; set; } = -1;
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
 	}
 
 	public class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }
-		public static int PropertyToID(string name) { return name.GetHashCode(); }
 	}
 
 	public class Material : Object
@@ -113,12 +103,8 @@ namespace UnityEngine
 		public Material(Shader shader) { this.shader = shader; name = shader?.name ?? string.Empty; }
 		public Material(Material source) { shader = source.shader; name = source.name; foreach (var p in source.m_Values) m_Values[p.Key] = p.Value; }
 		public Shader shader { get; set; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string prop, Color c) { m_Values[prop] = c; }
 		public Color GetColor(string prop) { return m_Values.TryGetValue(prop, out object v) ? (Color)v : Color.white; }
-		public void SetFloat(string prop, float f) { m_Values[prop] = f; }
-		public float GetFloat(string prop) { return m_Values.TryGetValue(prop, out object v) ? (float)v : 0f; }
-		public void SetMatrix(string prop, Matrix4x4 m) { m_Values[prop] = m; }
 	}
 
 	public class Renderer : Component

@@ -171,7 +171,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum Space { World, Self }
 
 	public partial class Transform : Component, IEnumerable
 	{
@@ -205,7 +204,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-		public int childCount { get { return Children.Count; } }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 
@@ -232,9 +230,7 @@ namespace UnityEngine
 
 		private static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
-		public Transform GetChild(int index) { return Children[index]; }
 
-		public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.Children.IndexOf(this); }
 
 		public void SetAsLastSibling()
 		{
@@ -301,23 +297,14 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
-		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
-		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
 
-		public void Translate(Vector3 v) { localPosition += localRotation * v; }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 	}
 
 	public class RectTransform : Transform
 	{
 		public Vector2 anchoredPosition { get; set; }
 		public Vector2 sizeDelta { get; set; }
-		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}

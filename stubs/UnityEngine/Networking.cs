@@ -53,8 +53,6 @@ namespace UnityEngine.Networking
 		public string error { get; private set; }
 		public long responseCode { get; private set; }
 		public bool isDone { get; private set; }
-		public bool isNetworkError { get { return result == Result.ConnectionError; } }
-		public bool isHttpError { get { return result == Result.ProtocolError; } }
 
 		public void SetRequestHeader(string name, string value) { m_Headers[name] = value; }
 

@@ -28,7 +28,6 @@ namespace UnityEngine
 
 		public string name { get; set; } = string.Empty;
 
-		public int GetInstanceID() { return m_InstanceID; }
 
 		public override string ToString() { return name; }
 
@@ -57,7 +56,6 @@ namespace UnityEngine
 			Player.QueueDestroy(obj);
 		}
 
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Player.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -195,6 +193,5 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

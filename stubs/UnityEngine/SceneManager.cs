@@ -26,7 +26,6 @@ namespace UnityEngine.SceneManagement
 		public string name { get { return m_Data?.name; } }
 		public bool isLoaded { get { return m_Data != null && m_Data.isLoaded; } }
 		public bool IsValid() { return m_Data != null; }
-		public int rootCount { get { return GetRootGameObjects().Length; } }
 
 		public GameObject[] GetRootGameObjects()
 		{
@@ -70,7 +69,6 @@ namespace UnityEngine.SceneManagement
 
 		public static int sceneCount { get { return s_Scenes.Count; } }
 		public static Scene GetSceneAt(int index) { return new Scene(s_Scenes[index]); }
-		public static Scene GetActiveScene() { return new Scene(s_Active); }
 		public static Scene GetSceneByName(string name) { return new Scene(s_Scenes.FirstOrDefault(s => s.name == name)); }
 
 		public static bool SetActiveScene(Scene scene)
@@ -152,7 +150,6 @@ namespace UnityEngine
 		public bool isDone { get; private set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 		public event Action<AsyncOperation> completed;
 
 		internal void Complete()

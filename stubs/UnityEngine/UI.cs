@@ -32,8 +32,6 @@ namespace UnityEngine.UI
 	public class Graphic : Behaviour
 	{
 		public Color color { get; set; } = Color.white;
-		public bool raycastTarget { get; set; } = true;
-		public RectTransform rectTransform { get { return (RectTransform)gameObject.AddComponent(typeof(RectTransform)); } }
 	}
 
 	public class MaskableGraphic : Graphic { }
@@ -41,15 +39,11 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text { get; set; } = string.Empty;
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite { get; set; }
-		public Type type { get; set; }
-		public float fillAmount { get; set; } = 1f;
 	}
 
 	public class Selectable : Behaviour
