@@ -155,7 +155,7 @@ namespace UnityEngine
 
 	public static class JsonUtility
 	{
-		// Unity's rule: public fields and [SerializeField] private ones, no properties.
+		// Unity's rule (SceneBuilder.IsSerialized): fields only, no properties.
 		private class FieldResolver : DefaultContractResolver
 		{
 			protected override List<MemberInfo> GetSerializableMembers(Type objectType)
@@ -163,7 +163,7 @@ namespace UnityEngine
 				var list = new List<MemberInfo>();
 				for (Type t = objectType; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType) {
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false)) list.Add(f);
+						if (SceneManagement.SceneBuilder.IsSerialized(f)) list.Add(f);
 					}
 				}
 				return list;

@@ -18,13 +18,22 @@ namespace UnityEngine.SceneManagement
 	{
 		private const int MaxDepth = 6;
 
+		private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+
+		// Unity's rule: public fields and [SerializeField] ones, unless [NonSerialized].
+		internal static bool IsSerialized(FieldInfo f)
+		{
+			return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false);
+		}
+
 		internal static Type FindComponentType(string simpleName)
 		{
+			if (s_Types.TryGetValue(simpleName, out Type found)) return found;
 			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies().Where(a => a != typeof(Object).Assembly)) {
 				Type[] types;
 				try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
 				Type t = types.FirstOrDefault(x => x.Name == simpleName && typeof(MonoBehaviour).IsAssignableFrom(x) && !x.IsAbstract && !x.IsGenericTypeDefinition);
-				if (t != null) return t;
+				if (t != null) return s_Types[simpleName] = t;
 			}
 			return null;
 		}
@@ -132,7 +141,7 @@ namespace UnityEngine.SceneManagement
 			if (depth > MaxDepth || target.GetType().Assembly == typeof(Object).Assembly) return;
 			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
+					if (!IsSerialized(f) || f.IsInitOnly) continue;
 					Type ft = f.FieldType;
 					if (f.GetValue(target) != null) continue;
 					if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
@@ -164,7 +173,7 @@ namespace UnityEngine.SceneManagement
 			if (depth >= MaxDepth || comp.GetType().Assembly == typeof(Object).Assembly) return;
 			for (Type t = comp.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+					if (!IsSerialized(f)) continue;
 					Type ft = f.FieldType;
 					object value = f.GetValue(comp);
 					if (value is IEnumerable parts && !(value is string)) {
