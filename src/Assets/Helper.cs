@@ -15,4 +15,14 @@ public static class Helper
             Debug.Break();
         }
     }
+
+    /// <summary>
+    /// オブジェクトを配下ごと破棄する (nullは無視)
+    /// </summary>
+    public static void DestroyAll( GameObject go )
+    {
+        if( go != null ){
+            Object.Destroy( go );
+        }
+    }
 }

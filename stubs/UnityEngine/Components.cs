@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's built-in components: Animation (plays for its clip's length, a
-// blank clip ends at once), Camera, Renderer and Material as plain data (nothing is drawn), and the
+// blank clip ends at once), Camera, Renderer and Material as plain data (nothing is drawn), LayerMask, and the
 // Android JNI classes as plain stand-ins (there is no Java VM here: calls do nothing and give defaults).
 using System;
 using System.Collections.Generic;
@@ -31,11 +31,14 @@ namespace UnityEngine
 		}
 	}
 
+	public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1 }
+
 	public class Animation : Behaviour
 	{
 		private readonly List<AnimationState> m_States = new List<AnimationState>();
 
 		public AnimationClip clip { get; set; }
+		public AnimationCullingType cullingType { get; set; }
 
 		public void AddClip(AnimationClip c, string newName)
 		{
@@ -92,6 +95,14 @@ namespace UnityEngine
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
 	}
 
+	// The built-in layers (a project's own layers are not known here: -1, as Unity gives for an unknown name).
+	public static class LayerMask
+	{
+		private static readonly string[] s_Builtin = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+
+		public static int NameToLayer(string layerName) { return Array.IndexOf(s_Builtin, layerName); }
+	}
+
 	public class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }
@@ -111,6 +122,7 @@ namespace UnityEngine
 	{
 		private Material m_Material;
 		public bool enabled { get; set; } = true;
+		public int sortingOrder { get; set; }
 		public Material sharedMaterial { get; set; }
 		public Material material
 		{
@@ -151,4 +163,10 @@ namespace UnityEngine
 	}
 
 	public delegate void AndroidJavaRunnable();
+}
+
+namespace UnityEngine.Rendering
+{
+	// The namespace of Unity's render pipeline types; no renderer here, so none is needed.
+	internal static class RenderingNamespace { }
 }

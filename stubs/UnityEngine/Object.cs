@@ -96,6 +96,14 @@ namespace UnityEngine
 			return obj;
 		}
 
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+		{
+			T obj = Instantiate(original, parent);
+			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
+			if (go != null) { go.transform.position = position; go.transform.rotation = rotation; }
+			return obj;
+		}
+
 		public static Object Instantiate(Object original) { return Instantiate(original, null, false); }
 
 		public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
@@ -119,23 +127,41 @@ namespace UnityEngine
 			return original is GameObject ? clone : map[original];
 		}
 
-		private static void Remap(Component comp, Dictionary<Object, Object> map)
+		// References into the copied tree point at the copies; serialized plain classes are copied, as Unity does.
+		private static void Remap(object target, Dictionary<Object, Object> map, int depth = 0)
 		{
-			for (Type t = comp.GetType(); t != null && t != typeof(Component); t = t.BaseType) {
+			for (Type t = target.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					object v = f.GetValue(comp);
-					if (v is Object o && map.TryGetValue(o, out Object c)) {
-						f.SetValue(comp, c);
-					} else if (v is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType())) {
-						var copy = (Array)arr.Clone();
-						for (int i = 0; i < copy.Length; i++) {
-							if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object ce)) copy.SetValue(ce, i);
-						}
-						f.SetValue(comp, copy);
-					}
+					object v = f.GetValue(target);
+					if (v != null) f.SetValue(target, Copy(v, map, depth, SceneManagement.SceneBuilder.IsSerialized(f)));
 				}
 			}
 		}
+
+		private static object Copy(object v, Dictionary<Object, Object> map, int depth, bool serialized)
+		{
+			if (v is Object o) return map.TryGetValue(o, out Object c) ? c : o;
+			Type type = v.GetType();
+			if (v is Array arr && type.GetArrayRank() == 1 && (serialized || typeof(Object).IsAssignableFrom(type.GetElementType()))) {
+				var copy = (Array)arr.Clone();
+				for (int i = 0; i < copy.Length; i++) {
+					if (copy.GetValue(i) != null) copy.SetValue(Copy(copy.GetValue(i), map, depth, serialized), i);
+				}
+				return copy;
+			}
+			if (!serialized || depth >= 6) return v;
+			if (v is System.Collections.IList list && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
+				var l = (System.Collections.IList)Activator.CreateInstance(type);
+				foreach (object e in list) l.Add(e == null ? null : Copy(e, map, depth, true));
+				return l;
+			}
+			if (!type.IsClass || !type.IsSerializable || type.Assembly == typeof(object).Assembly) return v;
+			object clone = s_MemberwiseClone.Invoke(v, null);
+			Remap(clone, map, depth + 1);
+			return clone;
+		}
+
+		private static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		internal object ShallowCopy() { return MemberwiseClone(); }
 	}

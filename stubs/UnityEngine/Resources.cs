@@ -106,6 +106,7 @@ namespace UnityEngine
 		private static Object Placeholder(Type type, string path)
 		{
 			if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = Path.GetFileName(path) };
+			if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(1, 1) { name = Path.GetFileName(path) }, new Rect(0, 0, 1, 1), Vector2.zero);
 			if (type == typeof(Object)) type = typeof(GameObject);
 			if (type == typeof(GameObject)) return SceneManagement.SceneBuilder.BuildPrefab(path, null);
 			var o = (Object)Activator.CreateInstance(type, true);

@@ -166,6 +166,7 @@ namespace UnityEngine
 
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) ? System.Convert.ToString(v) : defaultValue; }
+		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
 

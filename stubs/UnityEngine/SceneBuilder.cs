@@ -3,7 +3,8 @@
 // type gets a fresh one on a child object named after the field. A description file gives the values
 // the code reads that this cannot make up: its keys are component type names on the root, their values
 // the fields to set; a JSON object standing for a Component/GameObject field (or array element) becomes a
-// child object named by its "name" (else the field's) carrying that component, filled the same way.
+// child object named by its "name" (else the field's) carrying that component, filled the same way; a key
+// "/Name" is a child object of that name, described as the root is.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,18 +71,31 @@ namespace UnityEngine.SceneManagement
 
 		private static void Describe(GameObject root, string json)
 		{
-			if (string.IsNullOrEmpty(json)) return;
-			foreach (var prop in JObject.Parse(json).Properties()) {
-				Type type = FindComponentType(prop.Name) ?? typeof(Object).Assembly.GetTypes().FirstOrDefault(t => t.Name == prop.Name);
+			if (!string.IsNullOrEmpty(json)) Describe(root, JObject.Parse(json));
+		}
+
+		// A key "/Name" is a child object of that name, described the same way (a child with several components).
+		private static void Describe(GameObject root, JObject json)
+		{
+			foreach (var prop in json.Properties()) {
+				if (prop.Name.StartsWith("/")) {
+					var child = new GameObject(prop.Name.Substring(1));
+					child.transform.SetParent(root.transform, false);
+					Describe(child, (JObject)prop.Value);
+					FillTree(child, 1);
+					continue;
+				}
+				Type type = TypeNamed(prop.Name);
 				if (type == null) throw new InvalidDataException("no component type " + prop.Name);
 				Component comp = root.GetComponent(type) ?? root.AddComponent(type);
 				Populate(comp, (JObject)prop.Value);
 			}
 		}
 
-		private static void Populate(object target, JObject values)
+		// The parts that a plain class of a component describes go under that component's object.
+		private static void Populate(object target, JObject values, Transform owner = null)
 		{
-			Transform parent = (target as Component)?.transform;
+			Transform parent = (target as Component)?.transform ?? owner;
 			foreach (var prop in values.Properties()) {
 				if (prop.Name == "name" || prop.Name == "$type") continue;
 				MemberInfo member = FindMember(target.GetType(), prop.Name);
@@ -90,6 +104,12 @@ namespace UnityEngine.SceneManagement
 				object value = Convert(prop.Value, type, prop.Name, parent);
 				if (member is FieldInfo fi) fi.SetValue(target, value); else ((PropertyInfo)member).SetValue(target, value);
 			}
+		}
+
+		// A component type of the game's, else of the engine's.
+		private static Type TypeNamed(string name)
+		{
+			return FindComponentType(name) ?? typeof(Object).Assembly.GetTypes().FirstOrDefault(t => t.Name == name);
 		}
 
 		private static MemberInfo FindMember(Type type, string name)
@@ -120,7 +140,7 @@ namespace UnityEngine.SceneManagement
 			if ((typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject)) && token is JObject obj && parent != null) {
 				var go = new GameObject((string)obj["name"] ?? name);
 				go.transform.SetParent(parent, false);
-				Type ct = obj["$type"] != null ? FindComponentType((string)obj["$type"]) : type;
+				Type ct = obj["$type"] != null ? TypeNamed((string)obj["$type"]) : type;
 				object comp = ct == typeof(GameObject) ? go : (object)go.AddComponent(ct);
 				Populate(comp is GameObject g ? g.transform : comp, obj);
 				return comp;
@@ -128,7 +148,7 @@ namespace UnityEngine.SceneManagement
 			if (token is JObject o && !type.IsPrimitive && type != typeof(string) && !type.IsValueType) {
 				object inst = Activator.CreateInstance(type, true);
 				if (inst is Object named && o["name"] != null) named.name = (string)o["name"];
-				Populate(inst, o);
+				Populate(inst, o, parent);
 				return inst;
 			}
 			return token.ToObject(type, JsonUtility.Serializer);

@@ -1,0 +1,14 @@
+namespace Star
+{
+	public static class CharacterUtility
+	{
+		/// <summary>
+		/// Galvitiaのfbxから変換したプレハブ内で、AnimationとMsbHandlerを持つオブジェクトのパス.
+		/// シーンとして書き出したものは、モデルがシーンノード"Scene"の下に入る.
+		/// </summary>
+		public static string ConvertGalvitiaFbx2PrefabObjPath( string fbxName, bool isScene = true )
+		{
+			return isScene ? "Scene/" + fbxName : fbxName;
+		}
+	}
+}

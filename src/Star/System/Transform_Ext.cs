@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Star
+{
+	// Transform の成分を1つだけ変える拡張.
+	public static class Transform_Ext
+	{
+		public static void localPosZ(this Transform transform, float z)
+		{
+			Vector3 pos = transform.localPosition;
+			pos.z = z;
+			transform.localPosition = pos;
+		}
+	}
+}
