@@ -47,6 +47,14 @@ namespace Star.Tests
 			return UnityEngine.Object.FindObjectOfType<T>();
 		}
 
+		// The screen once it is shown and played in.
+		protected static T Screen<T>() where T : Star.UI.MenuUIBase
+		{
+			RunUntil(() => Find<T>() != null);
+			Player.RunFrames(2);
+			return Find<T>();
+		}
+
 		protected static bool IsLoaded(string sceneName)
 		{
 			return UnityEngine.SceneManagement.SceneManager.GetSceneByName(sceneName).isLoaded;

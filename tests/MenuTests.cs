@@ -19,13 +19,6 @@ namespace Star.Tests
 			return Find<MenuMain>();
 		}
 
-		private static T Screen<T>() where T : MenuUIBase
-		{
-			RunUntil(() => Find<T>() != null);
-			Player.RunFrames(2);	// played in
-			return Find<T>();
-		}
-
 		private static string[] Texts(Component c) { return c.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray(); }
 
 		[Fact]

@@ -9,4 +9,12 @@ public static class GalvitiaShaderUtility
 			mat.SetColor( "_MeshColor", color );
 		}
 	}
+
+	//テクスチャをマテリアルに設定
+	public static void SetTexture( Material mat, Texture tex, Galvitia.eTextureType texType )
+	{
+		if( mat != null ){
+			mat.SetTexture( "_" + texType.ToString().Replace( "eTextureType_", string.Empty ) + "Tex", tex );
+		}
+	}
 }

@@ -51,4 +51,9 @@ public class MsbObjectHandler
 	{
 		return m_Work;
 	}
+
+	public Renderer	GetRenderer()
+	{
+		return m_Renderer;
+	}
 }

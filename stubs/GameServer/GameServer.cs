@@ -15,7 +15,8 @@ namespace Star.GameServer
 	public partial class GameServer : IDisposable
 	{
 		// The result codes the game reads (its WWWTypes.ResultCode).
-		public const int SUCCESS = 0, INVALID_PARAMETERS = 102, PLAYER_NOT_FOUND = 202, PLAYER_SESSION_EXPIRED = 203, UNKNOWN_ERROR = 999;
+		public const int SUCCESS = 0, INVALID_PARAMETERS = 102, PLAYER_NOT_FOUND = 202, PLAYER_SESSION_EXPIRED = 203, LIMIT_BREAK_LIMIT = 315,
+			GOLD_IS_SHORT = 401, ITEM_IS_SHORT = 402, UNKNOWN_ERROR = 999;
 
 		private readonly HttpListener m_Listener = new HttpListener();
 		private readonly JObject m_Seed;
@@ -52,7 +53,10 @@ namespace Star.GameServer
 			m_Listener.Prefixes.Add(Url);
 			m_Routes["player/signup"] = Signup;
 			m_Routes["player/login"] = Login;
-			m_Routes["player/getall"] = (req, p) => Ok(new JObject { ["player"] = p["player"] });
+			m_Routes["player/getall"] = GetAll;
+			m_Routes["player/battlepartysetall"] = BattlePartySetAll;
+			m_Routes["player/characterlimitbreak"] = CharacterLimitBreak;
+			m_Routes["player/masterorbset"] = MasterOrbSet;
 			m_Routes["friend/getall"] = FriendGetAll;
 		}
 
@@ -134,6 +138,75 @@ namespace Star.GameServer
 			string session = Guid.NewGuid().ToString("N");
 			m_Sessions[session] = state;
 			return Ok(new JObject { ["sessionId"] = session, ["playerId"] = state["player"]["id"] });
+		}
+
+		// The element of list whose key is id (null: none).
+		private static JObject Find(JToken list, string key, long? id)
+		{
+			foreach (JObject o in list) if ((long)o[key] == id) return o;
+			return null;
+		}
+
+		// The rows of the master data the game ships (Resources/Database/<name>.json).
+		private static JToken Db(string name)
+		{
+			return JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Database", name + ".json")))["m_Params"];
+		}
+
+		// All of the player's state but the friends (friend/getall).
+		private static JObject GetAll(JObject req, JObject p)
+		{
+			var res = (JObject)p.DeepClone();
+			res.Remove("friends");
+			return Ok(res);
+		}
+
+		// Stores the members and weapons of the parties sent (names kept); a party or a character the player
+		// doesn't have stores nothing.
+		private static JObject BattlePartySetAll(JObject req, JObject p)
+		{
+			var parties = (JArray)req["battlePartyMembers"];
+			foreach (JObject m in parties) {
+				if (Find(p["managedBattleParties"], "managedBattlePartyId", (long?)m["managedBattlePartyId"]) == null) return Error(INVALID_PARAMETERS);
+				foreach (long id in m["managedCharacterIds"]) if (id != -1 && Find(p["managedCharacters"], "managedCharacterId", id) == null) return Error(INVALID_PARAMETERS);
+			}
+			foreach (JObject m in parties) {
+				JObject party = Find(p["managedBattleParties"], "managedBattlePartyId", (long)m["managedBattlePartyId"]);
+				party["managedCharacterIds"] = m["managedCharacterIds"];
+				party["managedWeaponIds"] = m["managedWeaponIds"];
+			}
+			return Ok(new JObject());
+		}
+
+		// The character's limit break recipe: spends its gold and the chosen item (itemIndex), raises levelBreak
+		// and the max level.
+		private static JObject CharacterLimitBreak(JObject req, JObject p)
+		{
+			JObject chara = Find(p["managedCharacters"], "managedCharacterId", (long?)req["managedCharacterId"]);
+			JObject row = chara == null ? null : Find(Db("CharacterListDB"), "m_CharaID", (long)chara["characterId"]);
+			JObject recipe = row == null ? null : Find(Db("CharacterLimitBreakListDB"), "m_RecipeID", (long)row["m_LimitBreakRecipeID"]);
+			int index = (int?)req["itemIndex"] ?? -1;
+			if (recipe == null || (long?)req["recipeId"] != (long)recipe["m_RecipeID"] || index < 0 || index >= ((JArray)recipe["m_ItemIDs"]).Count) return Error(INVALID_PARAMETERS);
+			if ((int)chara["levelBreak"] >= (int)recipe["m_LimitBreakMax"]) return Error(LIMIT_BREAK_LIMIT);
+			JToken player = p["player"];
+			if ((long)player["gold"] < (long)recipe["m_Amount"]) return Error(GOLD_IS_SHORT);
+			JObject item = Find(p["itemSummary"], "id", (long)recipe["m_ItemIDs"][index]);
+			int num = (int)recipe["m_ItemNums"][index];
+			if (item == null || (int)item["amount"] < num) return Error(ITEM_IS_SHORT);
+			player["gold"] = (long)player["gold"] - (long)recipe["m_Amount"];
+			item["amount"] = (int)item["amount"] - num;
+			chara["levelBreak"] = (int)chara["levelBreak"] + 1;
+			chara["levelLimit"] = (int)chara["levelLimit"] + (int)recipe["m_AddMaxLv"];
+			return Ok(new JObject { ["managedCharacter"] = chara, ["itemSummary"] = new JArray(item), ["gold"] = player["gold"] });
+		}
+
+		// The orb becomes the only one equipped.
+		private static JObject MasterOrbSet(JObject req, JObject p)
+		{
+			long? id = (long?)req["managedMasterOrbId"];
+			if (Find(p["managedMasterOrbs"], "managedMasterOrbId", id) == null) return Error(INVALID_PARAMETERS);
+			foreach (JObject o in p["managedMasterOrbs"]) o["equipment"] = (long)o["managedMasterOrbId"] == id ? 1 : 0;
+			return Ok(new JObject());
 		}
 
 		// type: 1 friends, 2 guests, 3 both (FriendDefine.eGetAllType); the friends' state 0 is Friend.

@@ -116,6 +116,7 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public void SetColor(string prop, Color c) { m_Values[prop] = c; }
 		public Color GetColor(string prop) { return m_Values.TryGetValue(prop, out object v) ? (Color)v : Color.white; }
+		public void SetTexture(string prop, Texture t) { m_Values[prop] = t; }
 	}
 
 	public class Renderer : Component

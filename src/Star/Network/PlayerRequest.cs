@@ -19,6 +19,23 @@ namespace Star
 		public class Getall
 		{
 		}
+
+		public class Battlepartysetall
+		{
+			public WWWTypes.PlayerBattlePartyMember[] battlePartyMembers;
+		}
+
+		public class Characterlimitbreak
+		{
+			public long managedCharacterId;
+			public int recipeId;
+			public int itemIndex;
+		}
+
+		public class Masterorbset
+		{
+			public long managedMasterOrbId;
+		}
 	}
 
 	public static class PlayerResponseTypes
@@ -38,6 +55,25 @@ namespace Star
 		public class Getall : CommonResponse
 		{
 			public WWWTypes.Player player;
+			public WWWTypes.PlayerCharacter[] managedCharacters;
+			public WWWTypes.PlayerBattleParty[] managedBattleParties;
+			public WWWTypes.PlayerItemSummary[] itemSummary;
+			public WWWTypes.PlayerMasterOrb[] managedMasterOrbs;
+		}
+
+		public class Battlepartysetall : CommonResponse
+		{
+		}
+
+		public class Characterlimitbreak : CommonResponse
+		{
+			public WWWTypes.PlayerCharacter managedCharacter;
+			public WWWTypes.PlayerItemSummary[] itemSummary;
+			public long gold;
+		}
+
+		public class Masterorbset : CommonResponse
+		{
 		}
 	}
 
@@ -57,6 +93,21 @@ namespace Star
 		{
 			return new MeigewwwParam("player/getall", JsonUtility.ToJson(param), callback);
 		}
+
+		public static MeigewwwParam Battlepartysetall(PlayerRequestTypes.Battlepartysetall param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/battlepartysetall", JsonUtility.ToJson(param), callback);
+		}
+
+		public static MeigewwwParam Characterlimitbreak(PlayerRequestTypes.Characterlimitbreak param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/characterlimitbreak", JsonUtility.ToJson(param), callback);
+		}
+
+		public static MeigewwwParam Masterorbset(PlayerRequestTypes.Masterorbset param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/masterorbset", JsonUtility.ToJson(param), callback);
+		}
 	}
 
 	public static class PlayerResponse
@@ -74,6 +125,21 @@ namespace Star
 		public static PlayerResponseTypes.Getall Getall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
 			return ResponseCommon.Func<PlayerResponseTypes.Getall>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Battlepartysetall Battlepartysetall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Battlepartysetall>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Characterlimitbreak Characterlimitbreak(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Characterlimitbreak>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Masterorbset Masterorbset(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Masterorbset>(wwwParam, dialogType, onClose);
 		}
 	}
 }

@@ -17,5 +17,11 @@ namespace Star
 		public bool IsMenuLibraryStart { get; set; }		// メニューをライブラリから開始.
 		public MenuLibADVParameter MenuLibADVParam { get; set; }
 		public long RoomPlayerID { get; set; } = -1;		// 訪問するルームのプレイヤー(-1:自分).
+
+		// 編成.
+		public System.Collections.Generic.List<UserBattlePartyData> SavedPartyData { get; set; }	// 編成に入った時のパーティ(戻す用).
+		public bool IsDirtyPartyEdit { get; set; }			// 未送信の編成がある.
+		public long SelectedCharaMngID { get; set; } = -1;	// 選んだキャラ.
+		public int SelectedPartyMemberIndex { get; set; }	// 選んだパーティのスロット.
 	}
 }

@@ -46,6 +46,8 @@ namespace Star
 		public GameGlobalParameter GlobalParam { get; private set; }
 		public LoginManager LoginManager { get; private set; }
 		public FadeManager FadeMng { get; private set; }
+		public TutorialManager TutorialMng { get; private set; }
+		public SpriteManager SpriteMng { get; private set; }
 
 		protected override void Awake()
 		{
@@ -60,11 +62,15 @@ namespace Star
 			GlobalParam = new GameGlobalParameter();
 			LoginManager = new LoginManager();
 			FadeMng = new FadeManager();
+			TutorialMng = new TutorialManager();
+			SpriteMng = new SpriteManager();
 			m_Step = eStep.First;
 		}
 
 		private void Update()
 		{
+			FadeMng.Update();
+			SpriteMng.Update();
 			switch (m_Step)
 			{
 				case eStep.First:

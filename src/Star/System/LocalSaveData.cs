@@ -27,6 +27,12 @@ namespace Star
 		// 端末のUUID (サーバー登録で受け取る).
 		public string UUID;
 
+		// 編成で選んでいたパーティ.
+		public int SelectedPartyIndex;
+
+		// 出したことのあるチュートリアルTips.
+		public System.Collections.Generic.List<int> OccurredTipsIDs = new System.Collections.Generic.List<int>();
+
 		public void Save()
 		{
 			PlayerPrefs.SetString(KEY, JsonUtility.ToJson(this));

@@ -60,7 +60,13 @@ namespace Star
 			{
 				return;
 			}
-			APIUtility.wwwToUserData(response.player, SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng.UserData);
+			UserDataManager udm = SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng;
+			APIUtility.wwwToUserData(response.player, udm.UserData);
+			APIUtility.wwwToUserData(response.managedCharacters, udm.UserCharaDatas);
+			APIUtility.wwwToUserData(response.managedBattleParties, udm.UserBattlePartyDatas);
+			udm.UserItemDatas.Clear();
+			APIUtility.wwwToUserData(response.itemSummary, udm.UserItemDatas);
+			APIUtility.wwwToUserData(response.managedMasterOrbs, udm.UserMasterOrbDatas);
 			m_OnComplete.Call(true);
 		}
 

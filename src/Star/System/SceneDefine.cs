@@ -55,6 +55,12 @@ namespace Star
 			MenuTopUI,
 			MenuHelpUI,
 			MenuFriendUI,
+			EditTopUI,
+			PartyEditUI,
+			CharaListUI,
+			LimitBreakUI,
+			LimitBreakResultUI,
+			MasterEquipUI,
 		}
 
 		public class ChildSceneInfo
@@ -73,6 +79,12 @@ namespace Star
 			{ eChildSceneID.MenuTopUI, new ChildSceneInfo("MenuTopUI") },
 			{ eChildSceneID.MenuHelpUI, new ChildSceneInfo("MenuHelpUI") },
 			{ eChildSceneID.MenuFriendUI, new ChildSceneInfo("MenuFriendUI") },
+			{ eChildSceneID.EditTopUI, new ChildSceneInfo("EditTopUI") },
+			{ eChildSceneID.PartyEditUI, new ChildSceneInfo("PartyEditUI") },
+			{ eChildSceneID.CharaListUI, new ChildSceneInfo("CharaListUI") },
+			{ eChildSceneID.LimitBreakUI, new ChildSceneInfo("LimitBreakUI") },
+			{ eChildSceneID.LimitBreakResultUI, new ChildSceneInfo("LimitBreakResultUI") },
+			{ eChildSceneID.MasterEquipUI, new ChildSceneInfo("MasterEquipUI") },
 		};
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Star
 {
 	/// <summary>
@@ -16,6 +18,7 @@ namespace Star
 		public long LimitedGem { get; set; }
 		public int Stamina { get; set; }
 		public int StaminaMax { get; set; }
+		public int PartyCost { get; set; }		// パーティ1つのコスト上限.
 	}
 
 	/// <summary>
@@ -24,10 +27,43 @@ namespace Star
 	public class UserDataManager
 	{
 		public UserData UserData { get; private set; }
+		public List<UserCharacterData> UserCharaDatas { get; private set; }
+		public List<UserBattlePartyData> UserBattlePartyDatas { get; private set; }
+		public List<UserItemData> UserItemDatas { get; private set; }
+		public List<UserMasterOrbData> UserMasterOrbDatas { get; private set; }
 
 		public UserDataManager()
 		{
 			UserData = new UserData();
+			UserCharaDatas = new List<UserCharacterData>();
+			UserBattlePartyDatas = new List<UserBattlePartyData>();
+			UserItemDatas = new List<UserItemData>();
+			UserMasterOrbDatas = new List<UserMasterOrbData>();
+		}
+
+		public UserCharacterData GetUserCharaData(long mngID)
+		{
+			return UserCharaDatas.Find((UserCharacterData data) => data.MngID == mngID);
+		}
+
+		public UserBattlePartyData GetUserBattlePartyData(long mngID)
+		{
+			return UserBattlePartyDatas.Find((UserBattlePartyData data) => data.MngID == mngID);
+		}
+
+		public int GetItemNum(int itemID)
+		{
+			UserItemData data = UserItemDatas.Find((UserItemData d) => d.ItemID == itemID);
+			return data != null ? data.ItemNum : 0;
+		}
+
+		/// <summary>
+		/// 装備中のマスターオーブの管理ID. 無ければ -1.
+		/// </summary>
+		public long GetEquipUserMasterOrbMngID()
+		{
+			UserMasterOrbData data = UserMasterOrbDatas.Find((UserMasterOrbData d) => d.IsEquip);
+			return data != null ? data.MngID : -1;
 		}
 	}
 }

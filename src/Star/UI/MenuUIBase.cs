@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Star.UI
 {
@@ -24,6 +26,7 @@ namespace Star.UI
 		public virtual void Setup()
 		{
 			m_Step = eStep.Hide;
+			gameObject.SetActive(false);
 		}
 
 		public virtual void PlayIn()
@@ -48,6 +51,21 @@ namespace Star.UI
 			return m_Step == eStep.End;
 		}
 
+		// 一覧の行を、テキストを並べて作り直す.
+		protected static void SetListTexts(Transform content, IList<string> texts)
+		{
+			foreach (Transform child in content)
+			{
+				Destroy(child.gameObject);
+			}
+			for (int i = 0; i < texts.Count; i++)
+			{
+				GameObject item = new GameObject("Item" + i);
+				item.transform.SetParent(content, false);
+				item.AddComponent<Text>().text = texts[i];
+			}
+		}
+
 		protected virtual void Update()
 		{
 			if (m_Step == eStep.In && m_AnimUIPlayer.State != AnimUIPlayer.eState.IN)
@@ -57,6 +75,7 @@ namespace Star.UI
 			else if (m_Step == eStep.Out && m_AnimUIPlayer.State == AnimUIPlayer.eState.HIDE)
 			{
 				m_Step = eStep.End;
+				gameObject.SetActive(false);
 			}
 		}
 	}

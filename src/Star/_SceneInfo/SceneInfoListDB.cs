@@ -6,6 +6,11 @@ namespace Star
 	public enum eSceneInfo
 	{
 		Friend = 0,
+		Edit,
+		PartyEdit,
+		CharaList,
+		LimitBreak,
+		MasterEquip,
 	}
 
 	public class SceneInfoListDB : ScriptableObject

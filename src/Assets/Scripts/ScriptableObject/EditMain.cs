@@ -85,6 +85,8 @@ namespace Star
 		/// 強化・進化結果リストアップのキャラリスト.
 		/// </summary>
 		public const int STATE_CHARALIST_VIEW = STATE_EVOLUTION_RESULT + 1;
+
+		public enum eState { Top = STATE_EDIT_TOP, MasterEquip = STATE_MASTER_EQUIP, LimitBreak = STATE_LIMITBREAK, LimitBreakResult = STATE_LIMITBREAK_RESULT }
 		#endregion
 
 		#region Member

@@ -17,6 +17,7 @@ namespace Star.UI.BackGround
 		public enum eBackGroundID
 		{
 			Menu,
+			Edit,
 		}
 
 		private class BackGround
@@ -54,6 +55,25 @@ namespace Star.UI.BackGround
 			{
 				Destroy(bg.m_Image.gameObject);
 				m_BackGrounds.Remove(orderID);
+			}
+		}
+
+		// 一時的に隠す/戻す (読み込んだ画像はそのまま).
+		public void Hide(eBackGroundOrderID orderID)
+		{
+			BackGround bg;
+			if (m_BackGrounds.TryGetValue(orderID, out bg))
+			{
+				bg.m_Image.gameObject.SetActive(false);
+			}
+		}
+
+		public void Show(eBackGroundOrderID orderID)
+		{
+			BackGround bg;
+			if (m_BackGrounds.TryGetValue(orderID, out bg))
+			{
+				bg.m_Image.gameObject.SetActive(true);
 			}
 		}
 

@@ -1,5 +1,3 @@
-using XeSys;
-
 namespace Star {
     public class EditState_LimitBreak : EditState {
         private enum eStep

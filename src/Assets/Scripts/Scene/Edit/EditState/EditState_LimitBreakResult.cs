@@ -1,4 +1,3 @@
-using XeSys;
 using UnityEngine;
 
 namespace Star

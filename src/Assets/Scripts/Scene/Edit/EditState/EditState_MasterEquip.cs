@@ -1,5 +1,3 @@
-using XeSys;
-
 namespace Star {
     public class EditState_MasterEquip : EditState {
         private enum eStep

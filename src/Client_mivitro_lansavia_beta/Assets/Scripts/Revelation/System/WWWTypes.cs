@@ -95,6 +95,22 @@ namespace WWWTypes {
 		public long limitedGem;
 		public int stamina;
 		public int staminaMax;
+		public int partyCost;
+	}
+	public class PlayerCharacter {
+		public long managedCharacterId;
+		public int characterId;
+		public int level;
+		public long exp;
+		public int levelLimit;
+		public int levelBreak;
+		public PlayerSkill uniqueSkill;
+		public PlayerSkill[] classSkills;
+	}
+	public class PlayerSkill {
+		public int skillId;
+		public int level;
+		public int maxLevel;
 	}
 	public class Friend {
 		public long playerId;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Galvitia;
+using GameDefine;
 
 namespace Star
 {

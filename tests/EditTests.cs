@@ -1,0 +1,215 @@
+using System.IO;
+using System.Linq;
+using Galvitia;
+using Newtonsoft.Json.Linq;
+using Star.UI.Edit;
+using Star.UI.Global;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Star.Tests
+{
+	public class EditTests : GameTest
+	{
+		private EditMain StartEdit()
+		{
+			Assert.True(Host.Program.Boot());
+			SceneManager.LoadSceneAsync("EditMain", LoadSceneMode.Single);
+			Player.RunFrame();
+			Screen<EditTopUI>();
+			return Find<EditMain>();
+		}
+
+		// The player's state as the server keeps it.
+		private JObject ServerState()
+		{
+			string session = (string)Server.Handle("player/login", null, new JObject { ["uuid"] = LocalSaveData.Inst.UUID })["sessionId"];
+			return Server.Handle("player/getall", session, new JObject());
+		}
+
+		private long[] ServerParty(int index) { return ServerState()["managedBattleParties"][index]["managedCharacterIds"].ToObject<long[]>(); }
+
+		private static string[] Texts(Component c) { return c.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray(); }
+
+		private static void EditPartySlot(int party, int slot, int chara)
+		{
+			Screen<PartyEditUI>().OnClickMemberButton(party, slot);
+			Screen<CharaListUI>().OnClickChara(chara);
+			Screen<PartyEditUI>();
+		}
+
+		[Fact]
+		public void Top_BackEndsTheSceneToTownClosingTheBackground()
+		{
+			StartEdit();
+			Assert.NotNull(Game.BackGroundManager.transform.Find("BackGround_Low"));
+			Assert.Equal("編成", Texts(Game.GlobalUI).Last(t => t != ""));
+			Game.GlobalUI.OnClickBackButton();
+			RunUntil(() => IsLoaded("TownMain"));
+			Assert.Null(Game.BackGroundManager.transform.Find("BackGround_Low"));
+		}
+
+		[Fact]
+		public void PartyEdit_PutsTheChosenCharaInTheSlotAndSendsThePartiesOnBack()
+		{
+			StartEdit();
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.PartyEdit);
+			EditPartySlot(0, 1, 2);
+			Assert.Contains("パーティ1: ランプ / クレア / - / - / -  コスト 20/30", Texts(Find<PartyEditUI>()));
+			Assert.True(Game.GlobalParam.IsDirtyPartyEdit);
+			Game.GlobalUI.OnClickBackButton();
+			Screen<EditTopUI>();
+			Assert.False(Game.GlobalParam.IsDirtyPartyEdit);
+			Assert.Equal(new long[] { 1, 3, -1, -1, -1 }, ServerParty(0));
+		}
+
+		[Fact]
+		public void PartyEdit_OverTheCost_AsksThenRevertsAndSendsOrSendsNothing()
+		{
+			EditMain edit = StartEdit();
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.PartyEdit);
+			EditPartySlot(0, 2, 3);	// 8 + 10 + 15 > 30
+			Game.GlobalUI.OnClickBackButton();
+			Assert.Equal(new[] { "コストオーバー", "コストを超えているパーティがあります。\n元に戻して保存しますか？", "パーティ1" }, Texts(Game.CmnMsgWindow));
+			Game.CmnMsgWindow.OnClickButton(1);	// no: nothing is sent, the screen stays
+			Player.RunFrames(5);
+			Assert.NotNull(Find<PartyEditUI>());
+			Assert.True(Game.GlobalParam.IsDirtyPartyEdit);
+
+			Game.GlobalUI.OnClickBackButton();
+			Game.CmnMsgWindow.OnClickButton(0);	// yes: reverted, then sent
+			Screen<EditTopUI>();
+			Assert.False(Game.GlobalParam.IsDirtyPartyEdit);
+			Assert.Equal(-1, Game.UserDataMng.UserBattlePartyDatas[0].GetMemberAt(2));
+			Assert.Equal(new long[] { 1, 2, -1, -1, -1 }, ServerParty(0));
+
+			edit.SavePartyData();
+			Game.UserDataMng.UserBattlePartyDatas[0].SetMemberAt(0, 5);
+			Game.UserDataMng.UserBattlePartyDatas[1].SetMemberAt(0, 5);
+			edit.RevertPartyData();
+			Assert.Equal(1, Game.UserDataMng.UserBattlePartyDatas[0].GetMemberAt(0));
+			Assert.Equal(4, Game.UserDataMng.UserBattlePartyDatas[1].GetMemberAt(0));
+			Assert.Null(Game.GlobalParam.SavedPartyData);
+		}
+
+		[Fact]
+		public void LimitBreak_SpendsRaisesTheMaxLevelPlaysTheEffectAndShowsTheResult()
+		{
+			EditMain edit = StartEdit();
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.LimitBreak);
+			CharaListUI list = Screen<CharaListUI>();
+			Assert.Equal("限界突破", Texts(Game.CmnMsgWindow)[0]);	// the tip, the first time
+			Game.CmnMsgWindow.OnClickButton(0);
+			list.OnClickChara(0);
+			LimitBreakUI ui = Screen<LimitBreakUI>();
+			Assert.Equal(new[] { "限界突破 0", " 20 /  40", "限界突破 1", " 20/ 50" }, Texts(ui).Take(4));
+			ui.OnClickLimitBreakButton(0);
+
+			MixEffectScene effect = edit.MixEffectScenes[1];
+			RunUntil(() => !effect.IsCompletePlay());	// faded out, prepared, playing
+			Assert.True(effect.transform.Find("Mix_LimitBreak(Clone)").gameObject.activeSelf);
+			Player.QueueTap(100, 100);	// skips the 3 s effect
+			RunUntil(() => Find<LimitBreakResultUI>() != null, 20);
+			LimitBreakResultUI result = Screen<LimitBreakResultUI>();
+			Assert.Equal(new[] { " 20 /  40", " 20/ 50" }, Texts(result).Where(t => t.Contains('/')));
+			Assert.Equal(40000, Game.UserDataMng.UserData.Gold);
+			Assert.Equal(2, Game.UserDataMng.GetItemNum(2001));
+			Assert.Equal(50, (int)ServerState()["managedCharacters"][0]["levelLimit"]);
+
+			result.OnClickCloseButton();
+			Assert.Contains("ランプ Lv.20/50 限界突破1", Texts(Screen<CharaListUI>()));
+			Assert.True(Game.GlobalUI.gameObject.activeSelf);
+			Assert.False(Game.CmnMsgWindow.IsActive());	// no tip the second time
+		}
+
+		[Fact]
+		public void LimitBreak_AtTheLimitStaysWithTheMessageAndAMissingEffectGoesBackToTitle()
+		{
+			StartEdit();
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.LimitBreak);
+			CharaListUI list = Screen<CharaListUI>();
+			Game.CmnMsgWindow.OnClickButton(0);	// the tip
+			list.OnClickChara(2);
+			Screen<LimitBreakUI>().OnClickLimitBreakButton(0);
+			RunUntil(() => Game.CmnMsgWindow.IsActive());
+			Assert.Contains(WWWTypes.ResultCode.LIMIT_BREAK_LIMIT.ToMessageString(), Texts(Game.CmnMsgWindow));
+			Game.CmnMsgWindow.OnClickButton(0);
+			Player.RunFrames(5);
+			Assert.NotNull(Find<LimitBreakUI>());
+
+			Game.GlobalUI.OnClickBackButton();
+			string folder = Path.Combine(System.AppContext.BaseDirectory, "Resources", "mix", "mix_limitbreak.muast");
+			Directory.Move(folder, folder + ".hidden");
+			try {
+				Screen<CharaListUI>().OnClickChara(0);
+				Screen<LimitBreakUI>().OnClickLimitBreakButton(0);
+				RunUntil(() => Game.CmnMsgWindow.IsActive());
+				Assert.Contains("通信エラーが発生しました。", Texts(Game.CmnMsgWindow));
+			} finally {
+				Directory.Move(folder + ".hidden", folder);
+				GalvitiaResourceManager.ClearError("mix/mix_limitbreak.muast");
+			}
+			Game.CmnMsgWindow.OnClickButton(0);
+			RunUntil(() => IsLoaded("Title"));
+		}
+
+		[Fact]
+		public void EvolutionList_ShowsItsTipOnceAndAChoiceComesBackToTheList()
+		{
+			StartEdit();
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.Evolution);
+			CharaListUI list = Screen<CharaListUI>();
+			Assert.Equal("進化", Texts(Game.CmnMsgWindow)[0]);
+			Game.CmnMsgWindow.OnClickButton(0);
+			list.OnClickChara(1);
+			RunUntil(() => Game.GlobalParam.SelectedCharaMngID == 2);
+			Screen<CharaListUI>();	// through EditState_Evolution
+			Assert.False(Game.CmnMsgWindow.IsActive());
+			Game.GlobalUI.OnClickBackButton();
+			Screen<EditTopUI>();
+		}
+
+		[Fact]
+		public void MasterEquip_SendsTheChosenOrbOnBackAndNothingWhenUnchanged()
+		{
+			StartEdit();
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.MasterEquip);
+			Screen<MasterEquipUI>().OnClickOrb(1);
+			Assert.Contains("マスターオーブ2 Lv.1 (装備)", Texts(Find<MasterEquipUI>()));
+			Game.GlobalUI.OnClickBackButton();
+			Screen<EditTopUI>();
+			Assert.Equal(new[] { false, true, false }, Game.UserDataMng.UserMasterOrbDatas.Select(o => o.IsEquip));
+			Assert.Equal(new[] { 0, 1, 0 }, ((JArray)ServerState()["managedMasterOrbs"]).Select(o => (int)o["equipment"]));
+
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.MasterEquip);
+			Screen<MasterEquipUI>();
+			Game.GlobalUI.OnClickBackButton();
+			Assert.True(NetworkQueueManager.IsIdle());
+			Screen<EditTopUI>();
+		}
+
+		[Theory]
+		[InlineData(EditTopUI.eButton.None)]
+		[InlineData(EditTopUI.eButton.PartyEdit)]
+		[InlineData(EditTopUI.eButton.LimitBreak)]
+		[InlineData(EditTopUI.eButton.MasterEquip)]
+		public void ShortCut_FromEachStateEndsTheSceneSendingUnsentPartyEditsFirst(EditTopUI.eButton state)
+		{
+			StartEdit();
+			if (state != EditTopUI.eButton.None) Find<EditTopUI>().OnClickButton(state);
+			if (state == EditTopUI.eButton.PartyEdit) EditPartySlot(1, 1, 4);
+			if (state == EditTopUI.eButton.LimitBreak) {
+				CharaListUI list = Screen<CharaListUI>();
+				Game.CmnMsgWindow.OnClickButton(0);
+				list.OnClickChara(0);
+				Screen<LimitBreakUI>();
+			}
+			if (state == EditTopUI.eButton.MasterEquip) Screen<MasterEquipUI>();
+			Player.RunFrames(3);
+			Game.GlobalUI.OnClickShortCutButton(GlobalUI.eShortCutButton.Gacha);
+			RunUntil(() => IsLoaded("GachaMain"));
+			if (state == EditTopUI.eButton.PartyEdit) Assert.Equal(new long[] { 4, 5, -1, -1, -1 }, ServerParty(1));
+		}
+	}
+}
