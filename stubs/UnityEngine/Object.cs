@@ -14,6 +14,12 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
 
+	[AttributeUsage(AttributeTargets.Field)]
+	public class TooltipAttribute : Attribute
+	{
+		public TooltipAttribute(string tooltip) { }
+	}
+
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{

@@ -51,6 +51,17 @@ namespace UnityEngine.UI
 		public bool interactable { get; set; } = true;
 	}
 
+	public class InputField : Selectable
+	{
+		public string text { get; set; } = string.Empty;
+	}
+
+	// No layout is computed here: nothing to rebuild.
+	public static class LayoutRebuilder
+	{
+		public static void MarkLayoutForRebuild(RectTransform rect) { }
+	}
+
 	public class Button : Selectable
 	{
 		public class ButtonClickedEvent : Events.UnityEvent { }

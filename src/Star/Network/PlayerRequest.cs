@@ -59,6 +59,9 @@ namespace Star
 			public WWWTypes.PlayerBattleParty[] managedBattleParties;
 			public WWWTypes.PlayerItemSummary[] itemSummary;
 			public WWWTypes.PlayerMasterOrb[] managedMasterOrbs;
+			public WWWTypes.PlayerSupport[] managedSupports;
+			public WWWTypes.PlayerWeapon[] managedWeapons;
+			public WWWTypes.PlayerNamedType[] managedNamedTypes;
 		}
 
 		public class Battlepartysetall : CommonResponse

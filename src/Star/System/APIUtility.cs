@@ -129,5 +129,32 @@ namespace Star
 				dest.Add(new UserMasterOrbData { MngID = src[i].managedMasterOrbId, OrbID = src[i].masterOrbId, Lv = src[i].level, IsEquip = src[i].equipment != 0 });
 			}
 		}
+
+		public static void wwwToUserData(WWWTypes.PlayerSupport[] src, List<UserSupportPartyData> dest)
+		{
+			dest.Clear();
+			for (int i = 0; i < src.Length; i++)
+			{
+				dest.Add(new UserSupportPartyData { MngID = src[i].managedSupportId, PartyName = src[i].name, CharaMngIDs = src[i].managedCharacterIds, WeaponMngIDs = src[i].managedWeaponIds });
+			}
+		}
+
+		public static void wwwToUserData(WWWTypes.PlayerWeapon[] src, List<UserWeaponData> dest)
+		{
+			dest.Clear();
+			for (int i = 0; i < src.Length; i++)
+			{
+				dest.Add(new UserWeaponData { MngID = src[i].managedWeaponId, WeaponID = src[i].weaponId, Lv = src[i].level, SkillLv = src[i].skillLevel });
+			}
+		}
+
+		public static void wwwToUserData(WWWTypes.PlayerNamedType[] src, List<UserNamedData> dest)
+		{
+			dest.Clear();
+			for (int i = 0; i < src.Length; i++)
+			{
+				dest.Add(new UserNamedData { NamedType = (eCharaNamedType)src[i].namedType, FriendShip = src[i].level, FriendShipExp = src[i].exp });
+			}
+		}
 	}
 }

@@ -10,5 +10,13 @@ namespace Star
 		{
 			return isScene ? "Scene/" + fbxName : fbxName;
 		}
+
+		/// <summary>
+		/// 武器を装備していないときの、クラスの初期装備.
+		/// </summary>
+		public static void SetupDefaultWeaponParam( WeaponParam weaponParam, eClassType classType )
+		{
+			weaponParam.WeaponID = SingletonMonoBehaviour<GameSystem>.Inst.DbMng.ClassListDB.GetParam( classType ).m_DefaultWeaponID;
+		}
 	}
 }

@@ -18,6 +18,12 @@ namespace Star
 		public CharacterLimitBreakListDB CharaLimitBreakListDB { get; private set; }
 		public TutorialTipsListDB TutorialTipsListDB { get; private set; }
 		public Text_MessageDB TextMessageDB { get; private set; }
+		public Text_CommonDB TextCommonDB { get; private set; }
+		public WeaponListDB WeaponListDB { get; private set; }
+		public SkillExpDB SkillExpDB { get; private set; }
+		public NamedListDB NamedListDB { get; private set; }
+		public NamedFriendshipExpDB NamedFriendshipExpDB { get; private set; }
+		public ClassListDB ClassListDB { get; private set; }
 
 		public void Load()
 		{
@@ -30,6 +36,12 @@ namespace Star
 			CharaLimitBreakListDB = Resources.Load<CharacterLimitBreakListDB>(PATH + "CharacterLimitBreakListDB");
 			TutorialTipsListDB = Resources.Load<TutorialTipsListDB>(PATH + "TutorialTipsListDB");
 			TextMessageDB = Resources.Load<Text_MessageDB>(PATH + "Text_MessageDB");
+			TextCommonDB = Resources.Load<Text_CommonDB>(PATH + "Text_CommonDB");
+			WeaponListDB = Resources.Load<WeaponListDB>(PATH + "WeaponListDB");
+			SkillExpDB = Resources.Load<SkillExpDB>(PATH + "SkillExpDB");
+			NamedListDB = Resources.Load<NamedListDB>(PATH + "NamedListDB");
+			NamedFriendshipExpDB = Resources.Load<NamedFriendshipExpDB>(PATH + "NamedFriendshipExpDB");
+			ClassListDB = Resources.Load<ClassListDB>(PATH + "ClassListDB");
 		}
 
 		public string GetTextMessage(eText_MessageDB id)
@@ -39,6 +51,18 @@ namespace Star
 				if (TextMessageDB.m_Params[i].m_ID == (int)id)
 				{
 					return TextMessageDB.m_Params[i].m_Text;
+				}
+			}
+			return string.Empty;
+		}
+
+		public string GetTextCommon(eText_CommonDB id)
+		{
+			for (int i = 0; i < TextCommonDB.m_Params.Length; i++)
+			{
+				if (TextCommonDB.m_Params[i].m_ID == (int)id)
+				{
+					return TextCommonDB.m_Params[i].m_Text;
 				}
 			}
 			return string.Empty;

@@ -23,5 +23,6 @@ namespace Star
 		public bool IsDirtyPartyEdit { get; set; }			// 未送信の編成がある.
 		public long SelectedCharaMngID { get; set; } = -1;	// 選んだキャラ.
 		public int SelectedPartyMemberIndex { get; set; }	// 選んだパーティのスロット.
+		public int SelectedSupportPartyIndex { get; set; }	// 選んだサポートパーティ.
 	}
 }

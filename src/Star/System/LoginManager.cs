@@ -67,6 +67,9 @@ namespace Star
 			udm.UserItemDatas.Clear();
 			APIUtility.wwwToUserData(response.itemSummary, udm.UserItemDatas);
 			APIUtility.wwwToUserData(response.managedMasterOrbs, udm.UserMasterOrbDatas);
+			APIUtility.wwwToUserData(response.managedSupports, udm.UserSupportPartyDatas);
+			APIUtility.wwwToUserData(response.managedWeapons, udm.UserWeaponDatas);
+			APIUtility.wwwToUserData(response.managedNamedTypes, udm.UserNamedDatas);
 			m_OnComplete.Call(true);
 		}
 

@@ -61,6 +61,7 @@ namespace Star
 			LimitBreakUI,
 			LimitBreakResultUI,
 			MasterEquipUI,
+			SupportEditUI,
 		}
 
 		public class ChildSceneInfo
@@ -85,6 +86,7 @@ namespace Star
 			{ eChildSceneID.LimitBreakUI, new ChildSceneInfo("LimitBreakUI") },
 			{ eChildSceneID.LimitBreakResultUI, new ChildSceneInfo("LimitBreakResultUI") },
 			{ eChildSceneID.MasterEquipUI, new ChildSceneInfo("MasterEquipUI") },
+			{ eChildSceneID.SupportEditUI, new ChildSceneInfo("SupportEditUI") },
 		};
 	}
 }

@@ -30,8 +30,22 @@ namespace Star
 	[Serializable]
 	public class SkillLearnData
 	{
+		public SkillLearnData()
+		{
+		}
+
+		// totalUseNum(使用回数 -1:不明), isConfirmed はクライアントでは使わない.
+		public SkillLearnData(int skillID, int skillLv, int skillMaxLv, long totalUseNum, sbyte expTableID, bool isConfirmed)
+		{
+			SkillID = skillID;
+			SkillLv = skillLv;
+			SkillMaxLv = skillMaxLv;
+			ExpTableID = expTableID;
+		}
+
 		public int SkillID { get; set; }
 		public int SkillLv { get; set; }
 		public int SkillMaxLv { get; set; }
+		public sbyte ExpTableID { get; set; }	// SkillExpDB のテーブル.
 	}
 }

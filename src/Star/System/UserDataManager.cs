@@ -31,6 +31,9 @@ namespace Star
 		public List<UserBattlePartyData> UserBattlePartyDatas { get; private set; }
 		public List<UserItemData> UserItemDatas { get; private set; }
 		public List<UserMasterOrbData> UserMasterOrbDatas { get; private set; }
+		public List<UserSupportPartyData> UserSupportPartyDatas { get; private set; }
+		public List<UserWeaponData> UserWeaponDatas { get; private set; }
+		public List<UserNamedData> UserNamedDatas { get; private set; }
 
 		public UserDataManager()
 		{
@@ -39,6 +42,9 @@ namespace Star
 			UserBattlePartyDatas = new List<UserBattlePartyData>();
 			UserItemDatas = new List<UserItemData>();
 			UserMasterOrbDatas = new List<UserMasterOrbData>();
+			UserSupportPartyDatas = new List<UserSupportPartyData>();
+			UserWeaponDatas = new List<UserWeaponData>();
+			UserNamedDatas = new List<UserNamedData>();
 		}
 
 		public UserCharacterData GetUserCharaData(long mngID)
@@ -49,6 +55,21 @@ namespace Star
 		public UserBattlePartyData GetUserBattlePartyData(long mngID)
 		{
 			return UserBattlePartyDatas.Find((UserBattlePartyData data) => data.MngID == mngID);
+		}
+
+		public UserSupportPartyData GetUserSupportPartyData(long mngID)
+		{
+			return UserSupportPartyDatas.Find((UserSupportPartyData data) => data.MngID == mngID);
+		}
+
+		public UserWeaponData GetUserWeaponData(long mngID)
+		{
+			return UserWeaponDatas.Find((UserWeaponData data) => data.MngID == mngID);
+		}
+
+		public UserNamedData GetUserNamedData(eCharaNamedType namedType)
+		{
+			return UserNamedDatas.Find((UserNamedData data) => data.NamedType == namedType);
 		}
 
 		public int GetItemNum(int itemID)

@@ -3,28 +3,59 @@ using UnityEngine;
 
 namespace Star
 {
+	// 属性.
+	public enum eElementType
+	{
+		None = -1,
+		Fire,
+		Water,
+		Earth,
+		Wind,
+		Moon,
+		Sun,
+	}
+
+	// レアリティ.
+	public enum eRare
+	{
+		None = -1,
+		Star1,
+		Star2,
+		Star3,
+		Star4,
+		Star5,
+	}
+
 	[Serializable]
 	public struct CharacterListDB_Param
 	{
 		public int m_CharaID;
 		public string m_Name;
-		public int m_Rare;
-		public int m_Class;
+		public int m_NamedType;			// eCharaNamedType.
+		public int m_Rare;				// eRare.
+		public int m_Class;				// eClassType.
+		public int m_Element;			// eElementType.
 		public int m_Cost;				// 編成コスト.
 		public int m_LimitBreakRecipeID;	// 限界突破レシピID.
+		public int m_CharaSkillID;		// ユニークスキル.
+		public sbyte m_CharaSkillExpTableID;
+		public int[] m_ClassSkillIDs;	// クラススキル(-1:無し).
 	}
 
 	public class CharacterListDB : ScriptableObject
 	{
 		public CharacterListDB_Param[] m_Params;
+	}
 
-		public CharacterListDB_Param GetParam(int charaID)
+	public static class CharacterListDB_Ext
+	{
+		public static CharacterListDB_Param GetParam(this CharacterListDB self, int charaID)
 		{
-			for (int i = 0; i < m_Params.Length; i++)
+			for (int i = 0; i < self.m_Params.Length; i++)
 			{
-				if (m_Params[i].m_CharaID == charaID)
+				if (self.m_Params[i].m_CharaID == charaID)
 				{
-					return m_Params[i];
+					return self.m_Params[i];
 				}
 			}
 			return default(CharacterListDB_Param);

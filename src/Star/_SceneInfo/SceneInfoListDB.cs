@@ -11,6 +11,7 @@ namespace Star
 		CharaList,
 		LimitBreak,
 		MasterEquip,
+		SupportEdit,
 	}
 
 	public class SceneInfoListDB : ScriptableObject

@@ -12,12 +12,14 @@ namespace Star.UI.BackGround
 		public enum eBackGroundOrderID
 		{
 			Low,
+			OverlayUI,
 		}
 
 		public enum eBackGroundID
 		{
 			Menu,
 			Edit,
+			Common,
 		}
 
 		private class BackGround

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Star.UI.Edit
 {
 	/// <summary>
-	/// 限界突破の結果画面. 突破前と後の最大レベルを出す. 閉じるボタンでアウトする.
+	/// 限界突破の結果画面. 突破前と後(突破後のキャラのラッパー)の最大レベルを出す. 閉じるボタンでアウトする.
 	/// </summary>
 	public class LimitBreakResultUI : MenuUIBase
 	{
@@ -13,11 +13,11 @@ namespace Star.UI.Edit
 		public void Setup(EditMain.LimitBreakResultData data)
 		{
 			base.Setup();
-			UserCharacterData chara = SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng.GetUserCharaData(data.m_CharaMngID);
-			m_LevelData.SetBeforeLevel(chara.Param.Lv, data.m_BeforeMaxLv);
-			m_LevelData.SetAfterLevel(chara.Param.Lv, data.m_AfterMaxLv);
-			m_LevelData.SetBeforeLimitBreakIconValue(chara.Param.LimitBreak - 1);
-			m_LevelData.SetAfterLimitBreakIconValue(chara.Param.LimitBreak);
+			LimitBreakResultBeforeAfterPairAfterPartCharacterWrapper after = new LimitBreakResultBeforeAfterPairAfterPartCharacterWrapper(data);
+			m_LevelData.SetBeforeLevel(after.GetLv(), data.m_BeforeMaxLv);
+			m_LevelData.SetAfterLevel(after.GetLv(), after.GetMaxLv());
+			m_LevelData.SetBeforeLimitBreakIconValue(after.GetLimitBreak() - 1);
+			m_LevelData.SetAfterLimitBreakIconValue(after.GetLimitBreak());
 		}
 
 		public void OnClickCloseButton()

@@ -2,13 +2,6 @@ namespace Star
 {
 	// EditMain.ChangeState が名指しするが画面の無いステート: そのままトップか、元のキャラリストへ戻る.
 
-	public class EditState_SupportEdit : EditState
-	{
-		public EditState_SupportEdit(EditMain owner) : base(owner) { }
-		public override int GetStateID() { return EditMain.STATE_SUPPORT_EDIT; }
-		public override int OnStateUpdate() { return EditMain.STATE_EDIT_TOP; }
-	}
-
 	public class EditState_CharaListSupportEdit : EditState
 	{
 		public EditState_CharaListSupportEdit(EditMain owner) : base(owner) { }

@@ -1,0 +1,99 @@
+using Star.UI.Edit;
+
+namespace Star
+{
+	/// <summary>
+	/// サポート編成. 編集モードのサポート編成画面を出し、閉じたらトップへ.
+	/// </summary>
+	public class EditState_SupportEdit : EditState
+	{
+		private enum eStep
+		{
+			None = -1,
+			First = 0,
+			LoadWait,
+			PlayIn,
+			Main,
+			UnloadChildSceneWait,
+		}
+
+		private SupportEditUI m_UI;
+
+		private eStep m_Step = eStep.None;
+		private SceneDefine.eChildSceneID m_ChildSceneID = SceneDefine.eChildSceneID.SupportEditUI;
+
+		public EditState_SupportEdit(EditMain owner) : base(owner) { }
+
+		public override int GetStateID()
+		{
+			return EditMain.STATE_SUPPORT_EDIT;
+		}
+
+		public override void OnStateEnter()
+		{
+			m_Step = eStep.First;
+		}
+
+		public override void OnDispose()
+		{
+			m_UI = null;
+		}
+
+		public override int OnStateUpdate()
+		{
+			switch (m_Step)
+			{
+				case eStep.First:
+					SingletonMonoBehaviour<SceneLoader>.Inst.AdditiveChildSceneAsync(m_ChildSceneID, true);
+					m_Step = eStep.LoadWait;
+					break;
+
+				case eStep.LoadWait:
+					if (SingletonMonoBehaviour<SceneLoader>.Inst.IsCompleteAdditiveChildScene(m_ChildSceneID))
+					{
+						SingletonMonoBehaviour<SceneLoader>.Inst.ActivationChildScene(m_ChildSceneID);
+						m_Step = eStep.PlayIn;
+					}
+					break;
+
+				case eStep.PlayIn:
+					m_UI = UIUtility.GetMenuComponent<SupportEditUI>(SceneDefine.CHILD_SCENE_INFOS[m_ChildSceneID].m_SceneName);
+					if (m_UI == null)
+					{
+						break;
+					}
+					m_UI.Setup(PartyEditUIBase.eMode.Edit);
+					m_UI.PlayIn();
+					SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.SetBackButtonCallBack(OnClickBackButton);
+					SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.SetSceneInfo(Star.UI.Global.GlobalSceneInfoWindow.eBackButtonIconType.Back, eSceneInfo.SupportEdit);
+					m_Step = eStep.Main;
+					break;
+
+				case eStep.Main:
+					if (m_UI.IsMenuEnd())
+					{
+						m_NextState = SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.IsSelectedShortCut ? GameStateMain.STATEID_FINAL : EditMain.STATE_EDIT_TOP;
+						SingletonMonoBehaviour<SceneLoader>.Inst.UnloadChildSceneAsync(m_ChildSceneID);
+						m_Step = eStep.UnloadChildSceneWait;
+					}
+					break;
+
+				case eStep.UnloadChildSceneWait:
+					if (SingletonMonoBehaviour<SceneLoader>.Inst.IsCompleteUnloadChildScene(m_ChildSceneID))
+					{
+						m_Step = eStep.None;
+						return m_NextState;
+					}
+					break;
+			}
+			return -1;
+		}
+
+		protected override void OnClickBackButton(bool isCallFromShortCut)
+		{
+			base.OnClickBackButton(isCallFromShortCut);
+			SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.CloseSceneInfo();
+			m_UI.PlayOut();
+		}
+	}
+}

@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+
+namespace Star
+{
+	/// <summary>
+	/// 武器を装備できるキャラクターのパーティの並び. パーティごとの名前と管理ID、スロットごとのメンバー.
+	/// </summary>
+	public class EquipWeaponPartiesController
+	{
+		protected string[] m_PartyNames;
+		protected long[] m_PartyMngIds;
+		protected EquipWeaponPartyMemberController[,] m_Members;
+
+		protected void SetupParties( int partyNum, int memberNum )
+		{
+			m_PartyNames = new string[ partyNum ];
+			m_PartyMngIds = new long[ partyNum ];
+			m_Members = new EquipWeaponPartyMemberController[ partyNum, memberNum ];
+		}
+
+		public int HowManyParties() { return m_Members.GetLength( 0 ); }
+		public int HowManyPartyMemberAll() { return m_Members.GetLength( 1 ); }
+		public string GetPartyName( int partyIndex ) { return m_PartyNames[ partyIndex ]; }
+		public long GetPartyMngId( int partyIndex ) { return m_PartyMngIds[ partyIndex ]; }
+		public EquipWeaponPartyMemberController GetMember( int partyIndex, int slotIndex ) { return m_Members[ partyIndex, slotIndex ]; }
+
+		public virtual void SetPartyName( int partyIndex, string partyName )
+		{
+			m_PartyNames[ partyIndex ] = partyName;
+		}
+	}
+
+	/// <summary>
+	/// プレイヤーのサポートパーティ.
+	/// </summary>
+	public class EquipWeaponManagedSupportPartiesController : EquipWeaponPartiesController
+	{
+		public EquipWeaponManagedSupportPartiesController SetupEx()
+		{
+			GameSystem gameSystem = SingletonMonoBehaviour< GameSystem >.Inst;
+			List< UserSupportPartyData > parties = gameSystem.UserDataMng.UserSupportPartyDatas;
+			SetupParties( parties.Count, EditDefine.SUPPORTPARTY_MEMBER_MAX );
+			for( int i = 0; i < parties.Count; i++ )
+			{
+				m_PartyNames[ i ] = parties[ i ].PartyName;
+				m_PartyMngIds[ i ] = parties[ i ].MngID;
+				for( int j = 0; j < EditDefine.SUPPORTPARTY_MEMBER_MAX; j++ )
+				{
+					UserCharacterData chara = j < parties[ i ].GetSlotNum() ? gameSystem.UserDataMng.GetUserCharaData( parties[ i ].GetMemberAt( j ) ) : null;
+					m_Members[ i, j ] = chara != null
+						? new EquipWeaponManagedPartyMemberController( eCharacterDataControllerType.ManagedSupportParty, new UserCharacterDataWrapperBase( eCharacterDataType.UserCharacterData, chara ), i, j )
+						: new EquipWeaponPartyMemberController( eCharacterDataControllerType.Empty, new CharacterDataEmpty(), i, j );
+				}
+			}
+			return this;
+		}
+
+		// パーティのデータにも名前を付ける.
+		public override void SetPartyName( int partyIndex, string partyName )
+		{
+			base.SetPartyName( partyIndex, partyName );
+			EditUtility.GetSupportPartyUserSupportPartyData( partyIndex ).PartyName = partyName;
+		}
+	}
+
+	/// <summary>
+	/// フレンドのサポートパーティ(見るだけ). supportLimit 以降のスロットはロック.
+	/// </summary>
+	public class EquipWeaponUnmanagedSupportPartiesController : EquipWeaponPartiesController
+	{
+		public class UnmanagedSupportPartyInformation
+		{
+			public List< UserSupportData > supportDatas;
+			public string partyName;
+		}
+
+		public EquipWeaponUnmanagedSupportPartiesController SetupEx( List< UnmanagedSupportPartyInformation > infos, int supportLimit )
+		{
+			SetupParties( infos.Count, EditDefine.SUPPORTPARTY_MEMBER_MAX );
+			for( int i = 0; i < infos.Count; i++ )
+			{
+				List< UserSupportData > datas = infos[ i ].supportDatas;
+				m_PartyNames[ i ] = infos[ i ].partyName;
+				m_PartyMngIds[ i ] = -1;
+				for( int j = 0; j < EditDefine.SUPPORTPARTY_MEMBER_MAX; j++ )
+				{
+					if( supportLimit <= j )
+					{
+						m_Members[ i, j ] = new EquipWeaponPartyMemberController( eCharacterDataControllerType.Locked, new CharacterDataLocked(), i, j );
+					}
+					else if( datas != null && j < datas.Count && datas[ j ] != null )
+					{
+						m_Members[ i, j ] = new EquipWeaponPartyMemberController( eCharacterDataControllerType.UnmanagedSupportParty, new UserSupportDataWrapper( datas[ j ] ), i, j );
+					}
+					else
+					{
+						m_Members[ i, j ] = new EquipWeaponPartyMemberController( eCharacterDataControllerType.Empty, new CharacterDataEmpty(), i, j );
+					}
+				}
+			}
+			return this;
+		}
+	}
+}

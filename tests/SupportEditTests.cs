@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using System.Linq;
+using Star.UI;
+using Star.UI.Edit;
+using Star.UI.Global;
+using Star.UI.WeaponList;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Star.Tests
+{
+	public class SupportEditTests : GameTest
+	{
+		private SupportEditUI StartSupportEdit()
+		{
+			Assert.True(Host.Program.Boot());
+			SceneManager.LoadSceneAsync("EditMain", LoadSceneMode.Single);
+			Player.RunFrame();
+			Screen<EditTopUI>().OnClickButton(EditTopUI.eButton.SupportEdit);
+			return Shown<SupportEditUI>();
+		}
+
+		private static T Shown<T>() where T : Component
+		{
+			RunUntil(() => Find<T>() != null);
+			Player.RunFrames(3);
+			return Find<T>();
+		}
+
+		private static string[] Texts(Component c) { return c.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray(); }
+
+		private static SupportEditMainGroup Group { get { return Find<SupportEditMainGroup>(); } }
+
+		private static CustomButton ResetButton { get { return Group.transform.Find("m_ResetButton").GetComponent<CustomButton>(); } }
+
+		[Fact]
+		public void Reset_AskedYesEmptiesTheSupportPartyNoKeepsIt()
+		{
+			SupportEditUI ui = StartSupportEdit();
+			Assert.Contains("ランプ Lv.20/40", Texts(Group));
+			Assert.Contains(Game.DbMng.GetTextCommon(eText_CommonDB.SupportEditMessage), Texts(Group));
+			Assert.True(ResetButton.Interactable);
+			ui.OnClickResetButton();
+			Game.CmnMsgWindow.OnClickButton(1);
+			Assert.Equal(1, Game.UserDataMng.UserSupportPartyDatas[0].GetMemberAt(0));
+			ui.OnClickResetButton();
+			Game.CmnMsgWindow.OnClickButton(0);
+			Assert.All(Game.UserDataMng.UserSupportPartyDatas[0].CharaMngIDs, id => Assert.Equal(-1, id));
+			Assert.True(Game.GlobalParam.IsDirtyPartyEdit);
+			Assert.False(ResetButton.Interactable);
+
+			Game.GlobalUI.OnClickBackButton();
+			Screen<EditTopUI>();
+		}
+
+		[Fact]
+		public void NameChange_NamesThePartyAndThePageAndTheSameNameJustCloses()
+		{
+			SupportEditUI ui = StartSupportEdit();
+			ui.OnNameChangeButton();
+			PartyEditPartyNameChangeGroup window = Find<PartyEditPartyNameChangeGroup>();
+			Assert.Equal("サポート1", window.GetInputFieldText());
+			window.SetInputFieldText("Team2");
+			ui.OnClickDecideNameChangeButton();
+			Assert.Equal("Team2", Game.UserDataMng.UserSupportPartyDatas[0].PartyName);
+			Assert.Contains("Team2", Texts(Group));
+			Assert.Null(Find<PartyEditPartyNameChangeGroup>());
+
+			ui.OnNameChangeButton();
+			ui.OnClickDecideNameChangeButton();
+			Assert.Null(Find<PartyEditPartyNameChangeGroup>());
+		}
+
+		[Fact]
+		public void Weapon_OpensTheClassWeaponsAndTheChoiceShowsOnThePageOrSaysThereIsNone()
+		{
+			StartSupportEdit();
+			Group.OnClickWeaponButton(0);
+			Assert.True(WeaponListPlayer.Inst.IsOpen());
+			WeaponListPlayer.Inst.OnClickWeapon(0);
+			Player.RunFrames(2);
+			Assert.False(WeaponListPlayer.Inst.IsOpen());
+			Assert.Equal(1, Game.UserDataMng.UserSupportPartyDatas[0].GetWeaponAt(0));
+			Assert.Contains(Texts(Group), t => t.StartsWith("ランプ") && t.EndsWith(Game.DbMng.WeaponListDB.GetParam(1).m_WeaponName));
+
+			Group.OnClickWeaponButton(1);	// a Magician: no weapon of that class
+			Assert.False(WeaponListPlayer.Inst.IsOpen());
+			Assert.Equal(Game.DbMng.GetTextCommon(eText_CommonDB.PartyEditNotHaveClassWeaponTitle), Texts(Game.CmnMsgWindow)[0]);
+		}
+
+		[Fact]
+		public void CharaDetail_HoldingAMemberShowsItsFriendshipAndBackReturns()
+		{
+			StartSupportEdit();
+			Group.OnHoldCharaButton(5);	// empty: nothing
+			Player.RunFrames(2);
+			Assert.False(SingletonMonoBehaviour<CharaDetailPlayer>.Inst.IsOpen());
+			Group.OnHoldCharaButton(0);
+			Assert.True(SingletonMonoBehaviour<CharaDetailPlayer>.Inst.IsOpen());
+			Assert.Contains(Texts(SingletonMonoBehaviour<CharaDetailPlayer>.Inst), t => t.StartsWith("絆 "));
+			Game.GlobalUI.OnClickBackButton();
+			Player.RunFrames(2);
+			Assert.False(SingletonMonoBehaviour<CharaDetailPlayer>.Inst.IsOpen());
+			Assert.NotNull(Find<SupportEditUI>());
+			Game.GlobalUI.OnClickBackButton();
+			Screen<EditTopUI>();
+		}
+
+		[Fact]
+		public void SupportView_ShowsAFriendsSupportClosesOnBackAndHandsAShortCutOn()
+		{
+			Assert.True(Host.Program.Boot());
+			SceneManager.LoadSceneAsync("EditMain", LoadSceneMode.Single);
+			Player.RunFrame();
+			Screen<EditTopUI>();
+			var saved = Game.GlobalUI.GetBackButtonCallBack();
+			var datas = new List<UserSupportData> {
+				new UserSupportData { MngID = 501, CharaID = 1003, Lv = 60, MaxLv = 80, LimitBreak = 4, ClassSkillLvs = new[] { 1, 1 }, WeaponID = -1 },
+			};
+			SupportEditPlayer player = SingletonMonoBehaviour<SupportEditPlayer>.Inst;
+			player.Open(datas, "フレンドのサポート", 3);
+			Shown<SupportEditUI>();
+			Assert.False(Group.transform.Find("m_ResetButton").gameObject.activeSelf);
+			string[] texts = Texts(Group);
+			Assert.Contains("クレア Lv.60/80", texts);
+			Assert.Equal(5, texts.Count(t => t == "ロック"));
+			Group.OnClickCharaButton(0);	// in View mode a chara opens its detail
+			Assert.True(SingletonMonoBehaviour<CharaDetailPlayer>.Inst.IsOpen());
+			Game.GlobalUI.OnClickBackButton();
+			Player.RunFrames(2);
+			Game.GlobalUI.OnClickBackButton();
+			RunUntil(() => !player.IsOpen());
+			Assert.Same(saved, Game.GlobalUI.GetBackButtonCallBack());
+
+			player.Open(datas, "フレンドのサポート", 3);
+			Shown<SupportEditUI>();
+			Game.GlobalUI.OnClickShortCutButton(GlobalUI.eShortCutButton.Gacha);
+			RunUntil(() => IsLoaded("GachaMain"));
+		}
+
+		[Fact]
+		public void VoiceNameField_PutsItsHeadingBeforeTheName()
+		{
+			Assert.True(Host.Program.Boot());
+			var field = LoadScene("SelectedCharaInfoCharacterVoiceNameField").GetComponent<SelectedCharaInfoCharacterVoiceNameField>();
+			field.SetCharacterVoiceName("星野");
+			Assert.Contains(Game.DbMng.GetTextCommon(eText_CommonDB.ProfileProfileCharacterVoiceTextHead) + "星野", Texts(field));
+		}
+	}
+}
