@@ -50,6 +50,7 @@ public class CriAtomExPlayer
 	private CriAtomExAcb m_Acb;
 	private string m_CueName;
 	private Status m_Status = Status.Stop;
+	private float m_Volume = 1f;
 
 	public void SetCue(CriAtomExAcb acb, string name)
 	{
@@ -63,6 +64,8 @@ public class CriAtomExPlayer
 		m_Status = m_Acb == null || string.IsNullOrEmpty(m_CueName) ? Status.Error : Status.Playing;
 		return new CriAtomExPlayback { id = s_NextID++ };
 	}
+
+	public void SetVolume(float volume) { m_Volume = volume; }
 
 	public void Stop() { m_Status = Status.Stop; }
 

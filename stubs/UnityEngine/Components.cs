@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's built-in components: Animation (plays for its clip's length, a
-// blank clip ends at once), Camera, Renderer and Material as plain data (nothing is drawn), LayerMask, and the
-// Android JNI classes as plain stand-ins (there is no Java VM here: calls do nothing and give defaults).
+// blank clip ends at once), Camera, Renderer and Material as plain data (nothing is drawn), colliders as
+// plain data (no physics), LayerMask, and the Android JNI classes as plain stand-ins (there is no Java VM
+// here: calls do nothing and give defaults).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,7 +93,18 @@ namespace UnityEngine
 	{
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
+		private float m_Aspect;
+		// Width over height: the screen's, unless set.
+		public float aspect { get { return m_Aspect > 0f ? m_Aspect : (float)Screen.width / Screen.height; } set { m_Aspect = value; } }
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
+	}
+
+	public class Collider : Component { }
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public float radius { get; set; } = 0.5f;
 	}
 
 	// The built-in layers (a project's own layers are not known here: -1, as Unity gives for an unknown name).

@@ -24,6 +24,14 @@ namespace Star
 		public NamedListDB NamedListDB { get; private set; }
 		public NamedFriendshipExpDB NamedFriendshipExpDB { get; private set; }
 		public ClassListDB ClassListDB { get; private set; }
+		public LeaderSkillListDB LeaderSkillListDB { get; private set; }
+		public BattleDefineDB BattleDefineDB { get; private set; }
+		public QuestListDB QuestListDB { get; private set; }
+		public QuestWaveListDB QuestWaveListDB { get; private set; }
+		public QuestWaveRandomListDB QuestWaveRandomListDB { get; private set; }	// ランダム出現のデータは無い(null).
+		public QuestWaveDropItemDB QuestWaveDropItemDB { get; private set; }
+		public QuestEnemyListDB QuestEnemyListDB { get; private set; }
+		public ItemListDB ItemListDB { get; private set; }
 
 		public void Load()
 		{
@@ -42,6 +50,13 @@ namespace Star
 			NamedListDB = Resources.Load<NamedListDB>(PATH + "NamedListDB");
 			NamedFriendshipExpDB = Resources.Load<NamedFriendshipExpDB>(PATH + "NamedFriendshipExpDB");
 			ClassListDB = Resources.Load<ClassListDB>(PATH + "ClassListDB");
+			LeaderSkillListDB = Resources.Load<LeaderSkillListDB>(PATH + "LeaderSkillListDB");
+			BattleDefineDB = Resources.Load<BattleDefineDB>(PATH + "BattleDefineDB");
+			QuestListDB = Resources.Load<QuestListDB>(PATH + "QuestListDB");
+			QuestWaveListDB = Resources.Load<QuestWaveListDB>(PATH + "QuestWaveListDB");
+			QuestWaveDropItemDB = Resources.Load<QuestWaveDropItemDB>(PATH + "QuestWaveDropItemDB");
+			QuestEnemyListDB = Resources.Load<QuestEnemyListDB>(PATH + "QuestEnemyListDB");
+			ItemListDB = Resources.Load<ItemListDB>(PATH + "ItemListDB");
 		}
 
 		public string GetTextMessage(eText_MessageDB id)

@@ -16,6 +16,11 @@ namespace Star
 				Player.Stop();
 			}
 		}
+
+		public bool IsPlaying()
+		{
+			return Player != null && Player.GetStatus() == CriAtomExPlayer.Status.Playing;
+		}
 	}
 
 	/// <summary>
@@ -52,12 +57,36 @@ namespace Star
 			m_IsBgmSet = false;
 		}
 
-		// SEを再生する. hndl があれば再生中のプレイヤーを持たせる.
+		// SEを再生する.
 		public bool PlaySE(eSoundSeListDB seID, SoundHandler hndl = null)
 		{
 			SoundSeListDB_Param se = SingletonMonoBehaviour<GameSystem>.Inst.DbMng.SoundSeListDB.GetParam(seID);
+			return Play(se.m_CueSheetID, se.m_CueName, hndl, 1f);
+		}
+
+		// キャラのボイスを再生する. キューシートはキャラごと(Voice_Original_000)、キュー名は eSoundVoiceListDB の名前.
+		public bool PlayVOICE(eCharaNamedType namedType, eSoundVoiceListDB cueID, SoundHandler hndl, float volume = 1f)
+		{
+			return PlayVOICE(string.Format("Voice_Original_{0:D3}", (int)namedType), cueID.ToString(), hndl, volume);
+		}
+
+		// キューシート名でボイスを再生する. マスターデータに無いキューシートは再生しない.
+		public bool PlayVOICE(string cueSheet, string cueName, SoundHandler hndl, float volume = 1f)
+		{
+			int cueSheetID = System.Array.FindIndex(SingletonMonoBehaviour<GameSystem>.Inst.DbMng.SoundCueSheetDB.m_Params, (SoundCueSheetDB_Param p) => p.m_CueSheet == cueSheet);
+			if (cueSheetID < 0)
+			{
+				return false;
+			}
+			return Play(cueSheetID, cueName, hndl, volume);
+		}
+
+		// キューを新しいプレイヤーで再生する. hndl があれば再生中のプレイヤーを持たせる.
+		private bool Play(int cueSheetID, string cueName, SoundHandler hndl, float volume)
+		{
 			CriAtomExPlayer player = new CriAtomExPlayer();
-			player.SetCue(LoadCueSheet(se.m_CueSheetID), se.m_CueName);
+			player.SetCue(LoadCueSheet(cueSheetID), cueName);
+			player.SetVolume(volume);
 			player.Start();
 			if (hndl != null)
 			{

@@ -11,5 +11,12 @@ namespace Star
 			pos.z = z;
 			transform.localPosition = pos;
 		}
+
+		public static void localScaleY(this Transform transform, float y)
+		{
+			Vector3 scl = transform.localScale;
+			scl.y = y;
+			transform.localScale = scl;
+		}
 	}
 }

@@ -25,5 +25,26 @@ namespace Star
 			}
 			return null;
 		}
+
+		/// <summary>
+		/// 画面上の位置がUIの上か. 表示中のUI部品の矩形に入っていれば true.
+		/// </summary>
+		public static bool CheckPointOverUI(Vector2 screenPos)
+		{
+			foreach (UnityEngine.UI.Graphic graphic in Object.FindObjectsOfType<UnityEngine.UI.Graphic>())
+			{
+				RectTransform rt = graphic.transform as RectTransform;
+				if (rt == null || !graphic.isActiveAndEnabled)
+				{
+					continue;
+				}
+				Rect r = rt.rect;
+				if (new Rect(rt.position.x + r.x, rt.position.y + r.y, r.width, r.height).Contains(screenPos))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
 	}
 }

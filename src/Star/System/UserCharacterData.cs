@@ -22,6 +22,22 @@ namespace Star
 		public int LimitBreak { get; set; }
 		public SkillLearnData UniqueSkillLearnData { get; set; }
 		public List<SkillLearnData> ClassSkillLearnDatas { get; set; }
+
+		// バトルのキャラ.
+		public uint UniqueID { get; set; }				// CharacterManager が振る.
+		public eCharaNamedType NamedType { get; set; } = eCharaNamedType.None;
+		public eClassType ClassType { get; set; }
+		public eElementType ElementType { get; set; }
+		public int LeaderSkillID { get; set; } = -1;
+		public int Hp { get; set; }
+		public int Atk { get; set; }
+		public int Mgc { get; set; }
+		public int Def { get; set; }
+		public int MDef { get; set; }
+		public int Spd { get; set; }
+		public int Luck { get; set; }
+		public int ChargeCountMax { get; set; }
+		public bool[] IsRegistAbnormals { get; set; } = new bool[(int)eStateAbnormal.Num];	// 状態異常ごとの耐性.
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 //---------------------------------------------------
 // BattleDefineListDataBase
@@ -10,4 +11,10 @@ namespace Star
 	{
 		public float m_Value;
 	};
+
+	// バトルの定数. 行の並びは eBattleDefineDB.
+	public class BattleDefineDB : ScriptableObject
+	{
+		public BattleDefineDB_Param[] m_Params;
+	}
 }

@@ -13,6 +13,7 @@ namespace Star
 		Wind,
 		Moon,
 		Sun,
+		Num,
 	}
 
 	// レアリティ.
@@ -40,6 +41,7 @@ namespace Star
 		public int m_CharaSkillID;		// ユニークスキル.
 		public sbyte m_CharaSkillExpTableID;
 		public int[] m_ClassSkillIDs;	// クラススキル(-1:無し).
+		public int m_BodyID;			// 体型(1:短いスカート).
 	}
 
 	public class CharacterListDB : ScriptableObject

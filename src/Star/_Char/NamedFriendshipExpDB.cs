@@ -10,6 +10,14 @@ namespace Star
 		public int m_ID;		// テーブル.
 		public int m_Lv;		// 友情度.
 		public int m_NextExp;	// 次の友情度までの経験値.
+		// ステータス補正(%).
+		public float m_CorrectHp;
+		public float m_CorrectAtk;
+		public float m_CorrectMgc;
+		public float m_CorrectDef;
+		public float m_CorrectMDef;
+		public float m_CorrectSpd;
+		public float m_CorrectLuck;
 	}
 
 	public class NamedFriendshipExpDB : ScriptableObject

@@ -70,6 +70,14 @@ namespace Star
 			return Math.Min(SKILL_MAX_LV_DEFAULT + limitBreak, dbMng.SkillExpDB.GetMaxLv(dbMng.CharaListDB.GetParam(charaID).m_CharaSkillExpTableID));
 		}
 
+		/// <summary>
+		/// ステータスに補正(%)を掛けた値.
+		/// </summary>
+		public static int CalcParamCorrect(int param, float correct)
+		{
+			return (int)(param * (1f + correct / 100f));
+		}
+
 		public static UserBattlePartyData GetBattlePartyUserBattlePartyData(int partyIndex)
 		{
 			return SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng.UserBattlePartyDatas[partyIndex];

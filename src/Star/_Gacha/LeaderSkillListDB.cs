@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 //---------------------------------------------------
 // LeaderSkillListDataBase
@@ -13,4 +14,24 @@ namespace Star
 		public string m_SkillDetail;
 		public LeaderSkillListDB_Data[] m_Datas;
 	};
+
+	public class LeaderSkillListDB : ScriptableObject
+	{
+		public LeaderSkillListDB_Param[] m_Params;
+	}
+
+	public static class LeaderSkillListDB_Ext
+	{
+		public static LeaderSkillListDB_Param GetParam(this LeaderSkillListDB self, int id)
+		{
+			for (int i = 0; i < self.m_Params.Length; i++)
+			{
+				if (self.m_Params[i].m_ID == id)
+				{
+					return self.m_Params[i];
+				}
+			}
+			return default(LeaderSkillListDB_Param);
+		}
+	}
 }

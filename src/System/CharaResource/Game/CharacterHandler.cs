@@ -239,6 +239,7 @@ namespace Star
 			if(srcCharaParam != null)
 			{
 				m_CharaParam = (CharacterParam)Copy.DeepCopy(srcCharaParam);
+				m_CharaParam.UniqueID = uniqueID;
 			}
 			else
 			{

@@ -9,5 +9,9 @@ namespace Star
 	public class WeaponParam
 	{
 		public int WeaponID { get; set; }
+		public int Atk { get; set; }
+		public int Mgc { get; set; }
+		public int Def { get; set; }
+		public int MDef { get; set; }
 	}
 }

@@ -449,4 +449,33 @@ namespace Star
 		Bite = 3,
 		Claw = 4
 	}
+
+	public enum eSkillTurnConsume
+	{
+		Self = 0,
+		Other = 1
+	}
+
+	public enum eSoundVoiceListDB
+	{
+		voice_200 = 0,
+		voice_201 = 1,
+		voice_202 = 2,
+		voice_203 = 3,
+		voice_204 = 4,
+		voice_205 = 5
+	}
+
+	public enum eStateAbnormal
+	{
+		Confusion = 0,
+		Paralysis = 1,
+		Poison = 2,
+		Bearish = 3,
+		Sleep = 4,
+		Unhappy = 5,
+		Silence = 6,
+		Isolation = 7,
+		Num = 8
+	}
 }
