@@ -36,6 +36,14 @@ namespace Star.Tests
 
 		protected static GameSystem Game { get { return SingletonMonoBehaviour<GameSystem>.Inst; } }
 
+		// The signed-up player's state as the server keeps it (the scene asset's part: a test seeds it here).
+		protected Newtonsoft.Json.Linq.JObject ServerPlayer()
+		{
+			var players = (System.Collections.Generic.Dictionary<string, Newtonsoft.Json.Linq.JObject>)typeof(GameServer.GameServer)
+				.GetField("m_Players", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Server);
+			return players[LocalSaveData.Inst.UUID];
+		}
+
 		protected static void RunUntil(Func<bool> condition, int maxFrames = 300)
 		{
 			for (int i = 0; i < maxFrames && !condition(); i++) Player.RunFrame();

@@ -18,6 +18,8 @@ namespace Star.GameServer
 		public const int SUCCESS = 0, INVALID_PARAMETERS = 102, PLAYER_NOT_FOUND = 202, PLAYER_SESSION_EXPIRED = 203, LIMIT_BREAK_LIMIT = 315,
 			GOLD_IS_SHORT = 401, ITEM_IS_SHORT = 402, UNKNOWN_ERROR = 999;
 
+		private const int TUTORIAL_FINISHED = 9;	// the game's eTutorialSeq.Finished
+
 		private readonly HttpListener m_Listener = new HttpListener();
 		private readonly JObject m_Seed;
 		private readonly Dictionary<string, Func<JObject, JObject, JObject>> m_Routes = new Dictionary<string, Func<JObject, JObject, JObject>>();
@@ -57,7 +59,11 @@ namespace Star.GameServer
 			m_Routes["player/battlepartysetall"] = BattlePartySetAll;
 			m_Routes["player/characterlimitbreak"] = CharacterLimitBreak;
 			m_Routes["player/masterorbset"] = MasterOrbSet;
+			m_Routes["player/loginbonus"] = LoginBonus;
 			m_Routes["friend/getall"] = FriendGetAll;
+			m_Routes["information/getall"] = InformationGetAll;
+			m_Routes["quest/deletelog"] = (req, p) => { p["questSaveResponse"] = null; return Ok(new JObject()); };
+			m_Routes["player/tutorial/finish"] = (req, p) => { p["tutorialStep"] = TUTORIAL_FINISHED; return Ok(new JObject()); };
 		}
 
 		public void Start()
@@ -158,6 +164,7 @@ namespace Star.GameServer
 		{
 			var res = (JObject)p.DeepClone();
 			res.Remove("friends");
+			res.Remove("informations");
 			return Ok(res);
 		}
 
@@ -200,6 +207,29 @@ namespace Star.GameServer
 			return Ok(new JObject { ["managedCharacter"] = chara, ["itemSummary"] = new JArray(item), ["gold"] = player["gold"] });
 		}
 
+		// The day's first call (the server's UTC date): each bonus goes on to its next day, whose items go to the
+		// presents, and one more login day is counted; the total-login row of that count, if any, is returned and its
+		// items given too. A second call the same day gives no bonus.
+		private JObject LoginBonus(JObject req, JObject p)
+		{
+			if (((DateTime?)p["lastLoginBonusAt"])?.Date == DateTime.UtcNow.Date) return Ok(new JObject { ["bonuses"] = new JArray(), ["loginDays"] = p["loginDays"] });
+			p["lastLoginBonusAt"] = DateTime.UtcNow;
+			int days = (int)p["loginDays"] + 1;
+			p["loginDays"] = days;
+			var presents = (JArray)p["presents"];
+			foreach (JObject b in p["loginBonuses"]) {
+				b["dayIndex"] = ((int)b["dayIndex"] + 1) % ((JArray)b["bonusDays"]).Count;
+				foreach (JToken item in b["bonusDays"][(int)b["dayIndex"]]["bonusItems"]) presents.Add(item.DeepClone());
+			}
+			var res = new JObject { ["bonuses"] = p["loginBonuses"].DeepClone(), ["loginDays"] = days };
+			foreach (JObject row in p["totalLoginBonuses"]) {
+				if ((int)row["day"] != days) continue;
+				foreach (JToken item in row["bonusItems"]) presents.Add(item.DeepClone());
+				res["totalLoginBonusItems"] = row["bonusItems"].DeepClone();
+			}
+			return Ok(res);
+		}
+
 		// The orb becomes the only one equipped.
 		private static JObject MasterOrbSet(JObject req, JObject p)
 		{
@@ -207,6 +237,16 @@ namespace Star.GameServer
 			if (Find(p["managedMasterOrbs"], "managedMasterOrbId", id) == null) return Error(INVALID_PARAMETERS);
 			foreach (JObject o in p["managedMasterOrbs"]) o["equipment"] = (long)o["managedMasterOrbId"] == id ? 1 : 0;
 			return Ok(new JObject());
+		}
+
+		// The server's notices (the seed's "informations") whose period includes now.
+		private JObject InformationGetAll(JObject req, JObject p)
+		{
+			var list = new JArray();
+			foreach (JObject info in (JArray)m_Seed["informations"]) {
+				if ((DateTime)info["startAt"] <= DateTime.UtcNow && DateTime.UtcNow < (DateTime)info["endAt"]) list.Add(info);
+			}
+			return Ok(new JObject { ["informations"] = list });
 		}
 
 		// type: 1 friends, 2 guests, 3 both (FriendDefine.eGetAllType); the friends' state 0 is Friend.

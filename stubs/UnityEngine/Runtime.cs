@@ -119,8 +119,13 @@ namespace UnityEngine
 
 
 
+	public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+
 	public static class Application
 	{
+		// The game is the Android build (its Escape key is the device's back key).
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
 		public static event LogCallback logMessageReceived;

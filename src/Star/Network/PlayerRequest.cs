@@ -36,6 +36,14 @@ namespace Star
 		{
 			public long managedMasterOrbId;
 		}
+
+		public class Tutorialfinish
+		{
+		}
+
+		public class Loginbonus
+		{
+		}
 	}
 
 	public static class PlayerResponseTypes
@@ -59,6 +67,10 @@ namespace Star
 			public WWWTypes.PlayerBattleParty[] managedBattleParties;
 			public WWWTypes.PlayerItemSummary[] itemSummary;
 			public WWWTypes.PlayerMasterOrb[] managedMasterOrbs;
+			public string questSaveResponse;	// 中断したバトル (無ければ null).
+			public int tutorialStep;			// eTutorialSeq
+			public int[] clearedQuestIds;
+			public int[] occurredAdvIds;
 			public WWWTypes.PlayerSupport[] managedSupports;
 			public WWWTypes.PlayerWeapon[] managedWeapons;
 			public WWWTypes.PlayerNamedType[] managedNamedTypes;
@@ -78,6 +90,18 @@ namespace Star
 		public class Masterorbset : CommonResponse
 		{
 		}
+
+		public class Tutorialfinish : CommonResponse
+		{
+		}
+
+		// bonuses: その日初めてなら各ボーナス(type 0:通常 1:イベント)、2回目からは空. totalLoginBonusItems: 累計ログイン日数 loginDays の報酬(なければ null).
+		public class Loginbonus : CommonResponse
+		{
+			public WWWTypes.Bonus[] bonuses;
+			public int loginDays;
+			public WWWTypes.BonusItem[] totalLoginBonusItems;
+		}
 	}
 
 	public static class PlayerRequest
@@ -90,6 +114,11 @@ namespace Star
 		public static MeigewwwParam Login(PlayerRequestTypes.Login param, MeigewwwParam.Callback callback)
 		{
 			return new MeigewwwParam("player/login", JsonUtility.ToJson(param), callback);
+		}
+
+		public static MeigewwwParam Tutorialfinish(PlayerRequestTypes.Tutorialfinish param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/tutorial/finish", JsonUtility.ToJson(param), callback);
 		}
 
 		public static MeigewwwParam Getall(PlayerRequestTypes.Getall param, MeigewwwParam.Callback callback)
@@ -111,6 +140,11 @@ namespace Star
 		{
 			return new MeigewwwParam("player/masterorbset", JsonUtility.ToJson(param), callback);
 		}
+
+		public static MeigewwwParam Loginbonus(PlayerRequestTypes.Loginbonus param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/loginbonus", JsonUtility.ToJson(param), callback);
+		}
 	}
 
 	public static class PlayerResponse
@@ -123,6 +157,11 @@ namespace Star
 		public static PlayerResponseTypes.Login Login(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
 			return ResponseCommon.Func<PlayerResponseTypes.Login>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Tutorialfinish Tutorialfinish(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Tutorialfinish>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Getall Getall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
@@ -143,6 +182,11 @@ namespace Star
 		public static PlayerResponseTypes.Masterorbset Masterorbset(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
 			return ResponseCommon.Func<PlayerResponseTypes.Masterorbset>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Loginbonus Loginbonus(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Loginbonus>(wwwParam, dialogType, onClose);
 		}
 	}
 }

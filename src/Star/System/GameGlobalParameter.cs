@@ -23,6 +23,22 @@ namespace Star
 		public bool IsDirtyPartyEdit { get; set; }			// 未送信の編成がある.
 		public long SelectedCharaMngID { get; set; } = -1;	// 選んだキャラ.
 		public int SelectedPartyMemberIndex { get; set; }	// 選んだパーティのスロット.
+
+		// ホーム.
+		public bool IsOccuredOpenInfo { get; set; }			// このプレイでお知らせを開いた.
+		public float RefreshBadgeTimeSec { get; set; }		// バッジ更新までの秒.
+
+		// 次に再生するADVと、その後の遷移先.
+		public int AdvID { get; private set; } = -1;
+		public SceneDefine.eSceneID AdvToNextSceneID { get; private set; } = SceneDefine.eSceneID.None;
+		public bool AdvOnlyQuest { get; private set; }		// ADVだけのクエスト.
+
+		public void SetAdvParam(int advID, SceneDefine.eSceneID nextSceneID, bool isOnlyQuest = false)
+		{
+			AdvID = advID;
+			AdvToNextSceneID = nextSceneID;
+			AdvOnlyQuest = isOnlyQuest;
+		}
 		public int SelectedSupportPartyIndex { get; set; }	// 選んだサポートパーティ.
 	}
 }

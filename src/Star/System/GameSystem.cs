@@ -31,6 +31,8 @@ namespace Star
 		private ConnectingIcon m_ConnectingIcon = null;
 		[SerializeField]
 		private NetworkQueueManager m_NetworkQueueManager = null;
+		[SerializeField]
+		private OverlayUIPlayerManager m_OverlayUIMng = null;
 
 		private eStep m_Step = eStep.None;
 
@@ -39,6 +41,7 @@ namespace Star
 		public UIBackGroundManager BackGroundManager { get { return m_BackGroundManager; } }
 		public CommonMessageWindow CmnMsgWindow { get { return m_CmnMsgWindow; } }
 		public ConnectingIcon ConnectingIcon { get { return m_ConnectingIcon; } }
+		public OverlayUIPlayerManager OverlayUIMng { get { return m_OverlayUIMng; } }
 
 		public SoundManager SoundMng { get; private set; }
 		public DatabaseManager DbMng { get; private set; }
@@ -48,6 +51,8 @@ namespace Star
 		public FadeManager FadeMng { get; private set; }
 		public TutorialManager TutorialMng { get; private set; }
 		public SpriteManager SpriteMng { get; private set; }
+		public QuestManager QuestMng { get; private set; }
+		public InputBlock InputBlock { get; private set; }
 
 		protected override void Awake()
 		{
@@ -64,6 +69,8 @@ namespace Star
 			FadeMng = new FadeManager();
 			TutorialMng = new TutorialManager();
 			SpriteMng = new SpriteManager();
+			QuestMng = new QuestManager();
+			InputBlock = new InputBlock();
 			m_Step = eStep.First;
 		}
 
@@ -88,6 +95,11 @@ namespace Star
 			{
 				m_Step = eStep.Available;
 			}
+		}
+
+		// プッシュ通知の登録. 通知サービスは外部のもので、ここには無い.
+		public void RegisterPushNotificationService()
+		{
 		}
 
 		public bool IsAvailable()

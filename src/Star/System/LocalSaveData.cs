@@ -27,6 +27,9 @@ namespace Star
 		// 端末のUUID (サーバー登録で受け取る).
 		public string UUID;
 
+		// バトル前のADVを、見たことがあれば飛ばす.
+		public bool ADVSkipOnBattle;
+
 		// 編成で選んでいたパーティ.
 		public int SelectedPartyIndex;
 

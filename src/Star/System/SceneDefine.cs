@@ -62,6 +62,7 @@ namespace Star
 			LimitBreakResultUI,
 			MasterEquipUI,
 			SupportEditUI,
+			LoginBonusUI,
 		}
 
 		public class ChildSceneInfo
@@ -87,6 +88,7 @@ namespace Star
 			{ eChildSceneID.LimitBreakResultUI, new ChildSceneInfo("LimitBreakResultUI") },
 			{ eChildSceneID.MasterEquipUI, new ChildSceneInfo("MasterEquipUI") },
 			{ eChildSceneID.SupportEditUI, new ChildSceneInfo("SupportEditUI") },
+			{ eChildSceneID.LoginBonusUI, new ChildSceneInfo("LoginBonusUI") },
 		};
 	}
 }

@@ -1,13 +1,52 @@
+using System;
+using Galvitia;
 using GameDefine;
 using Star.UI;
 
 namespace Star
 {
+	// チュートリアルの進み具合 (サーバーと共通).
+	public enum eTutorialSeq
+	{
+		None = 0,
+		PresentGot_NextIsADVGachaPrevPlay,
+		ADVGachaPrevPlayed_NextIsGachaPlay,
+		GachaPlayed_NextIsGachaDecide,
+		GachaDecided_NextIsADVGachaAfterPlay,
+		ADVGachaAfterPlayed_NextIsADVPrologueIntro,
+		ADVPrologueIntro,
+		QuestLogSeted_NextIsADVPrologueEnd,
+		ADVPrologueEndPlayed,
+		Finished,
+	}
+
 	/// <summary>
-	/// チュートリアル. 機能の初回に出すTipsは、出したことを端末に保存する.
+	/// チュートリアル. 進み具合はサーバーが持つ. 機能の初回に出すTipsは、出したことを端末に保存する.
 	/// </summary>
 	public class TutorialManager
 	{
+		private eTutorialSeq m_TutorialSeq = eTutorialSeq.Finished;
+		private Action m_OnResponseTutorialFinish;
+
+		public eTutorialSeq GetTutoarialSeq()
+		{
+			return m_TutorialSeq;
+		}
+
+		public void SetTutorialSeq(eTutorialSeq seq)
+		{
+			m_TutorialSeq = seq;
+		}
+
+		/// <summary>
+		/// Tipsのウィンドウを出す. 閉じたら onClose.
+		/// </summary>
+		public void OpenTipsWindow(eTutorialTipsListDB tipsID, Action onClose)
+		{
+			TutorialTipsListDB_Data data = SingletonMonoBehaviour<GameSystem>.Inst.DbMng.TutorialTipsListDB.GetParam(tipsID).m_Datas[0];
+			SingletonMonoBehaviour<GameSystem>.Inst.CmnMsgWindow.Open(CommonMessageWindow.eType.OK, data.m_Title, data.m_Text, null, (int answer) => onClose.Call());
+		}
+
 		/// <summary>
 		/// まだ出していないTipsならウィンドウを出す.
 		/// </summary>
@@ -18,11 +57,36 @@ namespace Star
 			{
 				return false;
 			}
-			TutorialTipsListDB_Data data = SingletonMonoBehaviour<GameSystem>.Inst.DbMng.TutorialTipsListDB.GetParam(tipsID).m_Datas[0];
-			SingletonMonoBehaviour<GameSystem>.Inst.CmnMsgWindow.Open(CommonMessageWindow.eType.OK, data.m_Title, data.m_Text);
+			OpenTipsWindow(tipsID, null);
 			save.OccurredTipsIDs.Add((int)tipsID);
 			save.Save();
 			return true;
+		}
+
+		/// <summary>
+		/// チュートリアルを終えたことをサーバーに送る.
+		/// </summary>
+		public void Request_TutorialFinish(Action onResponse)
+		{
+			m_OnResponseTutorialFinish = onResponse;
+			NetworkQueueManager.Request(PlayerRequest.Tutorialfinish(new PlayerRequestTypes.Tutorialfinish(), OnResponse_TutorialFinish));
+			SingletonMonoBehaviour<GameSystem>.Inst.ConnectingIcon.Open();
+		}
+
+		private void OnResponse_TutorialFinish(MeigewwwParam wwwParam)
+		{
+			PlayerResponseTypes.Tutorialfinish response = PlayerResponse.Tutorialfinish(wwwParam);
+			if (response == null)
+			{
+				return;
+			}
+			if (response.GetResult() != WWWTypes.ResultCode.SUCCESS)
+			{
+				APIUtility.ShowErrorWindowOk(response.GetResult().ToMessageString());
+				return;
+			}
+			m_TutorialSeq = eTutorialSeq.Finished;
+			m_OnResponseTutorialFinish.Call();
 		}
 	}
 }

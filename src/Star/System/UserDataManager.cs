@@ -31,6 +31,7 @@ namespace Star
 		public List<UserBattlePartyData> UserBattlePartyDatas { get; private set; }
 		public List<UserItemData> UserItemDatas { get; private set; }
 		public List<UserMasterOrbData> UserMasterOrbDatas { get; private set; }
+		public UserAdvData UserAdvData { get; private set; }
 		public List<UserSupportPartyData> UserSupportPartyDatas { get; private set; }
 		public List<UserWeaponData> UserWeaponDatas { get; private set; }
 		public List<UserNamedData> UserNamedDatas { get; private set; }
@@ -42,6 +43,7 @@ namespace Star
 			UserBattlePartyDatas = new List<UserBattlePartyData>();
 			UserItemDatas = new List<UserItemData>();
 			UserMasterOrbDatas = new List<UserMasterOrbData>();
+			UserAdvData = new UserAdvData();
 			UserSupportPartyDatas = new List<UserSupportPartyData>();
 			UserWeaponDatas = new List<UserWeaponData>();
 			UserNamedDatas = new List<UserNamedData>();

@@ -40,6 +40,13 @@ namespace Star.UI
 			gameObject.SetActive(true);
 		}
 
+		// マスターデータの文言で開く.
+		public void Open(eType type, eText_MessageDB title, eText_MessageDB message, Action<int> onClose = null)
+		{
+			DatabaseManager db = SingletonMonoBehaviour<GameSystem>.Inst.DbMng;
+			Open(type, db.GetTextMessage(title), db.GetTextMessage(message), null, onClose);
+		}
+
 		public bool IsActive()
 		{
 			return gameObject.activeSelf;

@@ -23,5 +23,11 @@ namespace Star.UI
 		{
 			base.Open(tipsCategory);
 		}
+
+		// 画面を覆っている(開き終わって閉じていない).
+		public bool IsOverlay()
+		{
+			return m_Body.activeSelf && IsComplete();
+		}
 	}
 }

@@ -6,6 +6,7 @@ namespace GameDefine
 	{
 		FIRST_CHARA_LIMITBREAK = 1,
 		FIRST_CHARA_EVOLUTION = 2,
+		TUTORIAL_FINISH = 3,
 	}
 }
 

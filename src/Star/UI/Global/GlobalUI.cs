@@ -48,6 +48,15 @@ namespace Star.UI.Global
 			gameObject.SetActive(false);
 		}
 
+		// Androidの戻るキーは戻るボタン.
+		private void Update()
+		{
+			if (Input.GetKeyDown(KeyCode.Escape))
+			{
+				OnClickBackButton();
+			}
+		}
+
 		public void Open()
 		{
 			gameObject.SetActive(true);

@@ -38,7 +38,7 @@ namespace Star
                     {
                         return new TrainingState_Main(this);
                     }
-                case INVALID_ID:			//終了
+                case STATE_FINAL:			//終了
                     {
                         return new CommonState_Final(this);
                     }

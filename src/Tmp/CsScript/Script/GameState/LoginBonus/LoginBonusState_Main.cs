@@ -118,6 +118,8 @@ namespace Star
 			{
 				return false;
 			}
+
+			this.m_UI.PlayIn();
 			
 			return true;
 		}

@@ -1,8 +1,6 @@
 using UnityEngine.SceneManagement;
 
-using TownFacility;
 using Galvitia;
-using TALVORA.Common;
 using Star.UI.Global;
 
 // タウンゲームの遷移処理

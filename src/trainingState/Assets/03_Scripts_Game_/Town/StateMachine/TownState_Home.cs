@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using TownFacility;
 using Galvitia;
 using GameDefine;
-using TALVORA.Common;
 using Star.UI;
 using Star.UI.BackGround;
 using Star.UI.Global;

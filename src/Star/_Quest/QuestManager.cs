@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using Galvitia;
+
+namespace Star
+{
+	/// <summary>
+	/// クエスト. 中断したバトルの保存データと、クリアしたクエスト.
+	/// </summary>
+	public class QuestManager
+	{
+		public class QuestData
+		{
+			public QuestListDB_Param m_Param;
+			public bool m_IsCleared;
+
+			public bool IsCleared()
+			{
+				return m_IsCleared;
+			}
+		}
+
+		private List<int> m_ClearedQuestIDs = new List<int>();
+		private bool m_IsOnQuestLogSet;
+		private Action m_OnResponseDeleteBSD;
+
+		// 中断したバトルの保存データ (無ければ null).
+		public string SaveResponse { get; set; }
+
+		public void SetClearedQuestIDs(int[] questIDs)
+		{
+			m_ClearedQuestIDs = new List<int>(questIDs ?? new int[0]);
+		}
+
+		public bool IsExistSaveResponse()
+		{
+			return !string.IsNullOrEmpty(SaveResponse);
+		}
+
+		// クエストログの登録中の状態を解く.
+		public void ResetOnQuestLogSet()
+		{
+			m_IsOnQuestLogSet = false;
+		}
+
+		public QuestData GetQuestData(int questID)
+		{
+			QuestListDB_Param param = SingletonMonoBehaviour<GameSystem>.Inst.DbMng.QuestListDB.GetParam(questID);
+			if (param.m_ID != questID)
+			{
+				return null;
+			}
+			QuestData data = new QuestData();
+			data.m_Param = param;
+			data.m_IsCleared = m_ClearedQuestIDs.Contains(questID);
+			return data;
+		}
+
+		// 保存されているバトルを破棄する.
+		public void Request_DeleteBSD(Action onResponse)
+		{
+			m_OnResponseDeleteBSD = onResponse;
+			NetworkQueueManager.Request(QuestRequest.Deletelog(new QuestRequestTypes.Deletelog(), OnResponse_DeleteBSD));
+			SingletonMonoBehaviour<GameSystem>.Inst.ConnectingIcon.Open();
+		}
+
+		private void OnResponse_DeleteBSD(MeigewwwParam wwwParam)
+		{
+			QuestResponseTypes.Deletelog response = QuestResponse.Deletelog(wwwParam);
+			if (response == null)
+			{
+				return;
+			}
+			if (response.GetResult() != WWWTypes.ResultCode.SUCCESS)
+			{
+				APIUtility.ShowErrorWindowOk(response.GetResult().ToMessageString());
+				return;
+			}
+			SaveResponse = null;
+			m_OnResponseDeleteBSD.Call();
+		}
+	}
+}
