@@ -62,6 +62,7 @@ namespace Star.GameServer
 			m_Routes["player/loginbonus"] = LoginBonus;
 			m_Routes["friend/getall"] = FriendGetAll;
 			m_Routes["information/getall"] = InformationGetAll;
+			m_Routes["room/get"] = RoomGet;
 			m_Routes["quest/deletelog"] = (req, p) => { p["questSaveResponse"] = null; return Ok(new JObject()); };
 			m_Routes["player/tutorial/finish"] = (req, p) => { p["tutorialStep"] = TUTORIAL_FINISHED; return Ok(new JObject()); };
 		}
@@ -129,6 +130,7 @@ namespace Star.GameServer
 		private JObject Signup(JObject req, JObject none)
 		{
 			var state = (JObject)m_Seed.DeepClone();
+			state.Remove("friendRooms");
 			string uuid = Guid.NewGuid().ToString();
 			long id = m_NextPlayerID++;
 			state["player"]["id"] = id;
@@ -247,6 +249,16 @@ namespace Star.GameServer
 				if ((DateTime)info["startAt"] <= DateTime.UtcNow && DateTime.UtcNow < (DateTime)info["endAt"]) list.Add(info);
 			}
 			return Ok(new JObject { ["informations"] = list });
+		}
+
+		// The rooms of the player asked for: the signed-in player's own, or a friend's (the seed's "friendRooms", kept
+		// server-wide); any other id is PLAYER_NOT_FOUND.
+		private JObject RoomGet(JObject req, JObject p)
+		{
+			long id = (long?)req["playerId"] ?? -1;
+			JToken rooms = id == (long)p["player"]["id"] ? p["playerRooms"] : m_Seed["friendRooms"][id.ToString()];
+			if (rooms == null) return Error(PLAYER_NOT_FOUND);
+			return Ok(new JObject { ["playerRooms"] = rooms.DeepClone() });
 		}
 
 		// type: 1 friends, 2 guests, 3 both (FriendDefine.eGetAllType); the friends' state 0 is Friend.

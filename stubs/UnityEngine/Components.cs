@@ -89,6 +89,12 @@ namespace UnityEngine
 		}
 	}
 
+	// Draw order only (nothing is drawn).
+	public class Canvas : Behaviour
+	{
+		public bool overrideSorting { get; set; }
+	}
+
 	public class Camera : Behaviour
 	{
 		public bool orthographic { get; set; }

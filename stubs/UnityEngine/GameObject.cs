@@ -88,6 +88,9 @@ namespace UnityEngine
 				}
 				return transform;
 			}
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true)) {
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
+			}
 			var comp = (Component)Activator.CreateInstance(type, true);
 			comp.m_GameObject = this;
 			SceneManagement.SceneBuilder.InitSerialized(comp);

@@ -23,7 +23,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{
-		public RequireComponent(Type type) { }
+		public Type m_Type0;
+		public RequireComponent(Type type) { m_Type0 = type; }
 	}
 
 	public class Object

@@ -56,6 +56,12 @@ namespace UnityEngine.UI
 		public string text { get; set; } = string.Empty;
 	}
 
+	// No scrolling here: which directions may scroll.
+	public class ScrollRect : Behaviour
+	{
+		public bool vertical { get; set; } = true;
+	}
+
 	// No layout is computed here: nothing to rebuild.
 	public static class LayoutRebuilder
 	{

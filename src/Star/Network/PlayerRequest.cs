@@ -74,6 +74,11 @@ namespace Star
 			public WWWTypes.PlayerSupport[] managedSupports;
 			public WWWTypes.PlayerWeapon[] managedWeapons;
 			public WWWTypes.PlayerNamedType[] managedNamedTypes;
+			public WWWTypes.PlayerTown[] playerTowns;
+			public WWWTypes.PlayerTownFacility[] playerTownFacilities;
+			public WWWTypes.PlayerRoomObject[] playerRoomObjects;
+			public WWWTypes.PlayerRoom[] playerRooms;
+			public WWWTypes.PlayerFieldPartyMember[] playerFieldPartyMembers;
 		}
 
 		public class Battlepartysetall : CommonResponse

@@ -52,6 +52,7 @@ namespace Star
 			dest.Stamina = src.stamina;
 			dest.StaminaMax = src.staminaMax;
 			dest.PartyCost = src.partyCost;
+			dest.RoomObjectLimit = src.roomObjectLimit;
 		}
 
 		public static void wwwToUserData(WWWTypes.PlayerCharacter[] src, List<UserCharacterData> dest)

@@ -32,6 +32,9 @@ namespace Star
 		public QuestWaveDropItemDB QuestWaveDropItemDB { get; private set; }
 		public QuestEnemyListDB QuestEnemyListDB { get; private set; }
 		public ItemListDB ItemListDB { get; private set; }
+		public RoomObjectListDB RoomObjectListDB { get; private set; }
+		public FieldItemDropListDB FieldItemDropListDB { get; private set; }
+		public TownObjectListDB TownObjectListDB { get; private set; }
 
 		public void Load()
 		{
@@ -57,6 +60,9 @@ namespace Star
 			QuestWaveDropItemDB = Resources.Load<QuestWaveDropItemDB>(PATH + "QuestWaveDropItemDB");
 			QuestEnemyListDB = Resources.Load<QuestEnemyListDB>(PATH + "QuestEnemyListDB");
 			ItemListDB = Resources.Load<ItemListDB>(PATH + "ItemListDB");
+			RoomObjectListDB = Resources.Load<RoomObjectListDB>(PATH + "RoomObjectListDB");
+			FieldItemDropListDB = Resources.Load<FieldItemDropListDB>(PATH + "FieldItemDropListDB");
+			TownObjectListDB = Resources.Load<TownObjectListDB>(PATH + "TownObjectListDB");
 		}
 
 		public string GetTextMessage(eText_MessageDB id)

@@ -33,6 +33,8 @@ namespace Star
 		private NetworkQueueManager m_NetworkQueueManager = null;
 		[SerializeField]
 		private OverlayUIPlayerManager m_OverlayUIMng = null;
+		[SerializeField]
+		private TutorialMessage m_TutorialMessage = null;
 
 		private eStep m_Step = eStep.None;
 
@@ -42,8 +44,10 @@ namespace Star
 		public CommonMessageWindow CmnMsgWindow { get { return m_CmnMsgWindow; } }
 		public ConnectingIcon ConnectingIcon { get { return m_ConnectingIcon; } }
 		public OverlayUIPlayerManager OverlayUIMng { get { return m_OverlayUIMng; } }
+		public TutorialMessage TutorialMessage { get { return m_TutorialMessage; } }
 
 		public SoundManager SoundMng { get; private set; }
+		public VoiceController VoiceCtrl { get; private set; }
 		public DatabaseManager DbMng { get; private set; }
 		public UserDataManager UserDataMng { get; private set; }
 		public GameGlobalParameter GlobalParam { get; private set; }
@@ -62,6 +66,7 @@ namespace Star
 				return;
 			}
 			SoundMng = new SoundManager();
+			VoiceCtrl = new VoiceController();
 			DbMng = new DatabaseManager();
 			UserDataMng = new UserDataManager();
 			GlobalParam = new GameGlobalParameter();

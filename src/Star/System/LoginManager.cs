@@ -83,6 +83,11 @@ namespace Star
 			APIUtility.wwwToUserData(response.managedSupports, udm.UserSupportPartyDatas);
 			APIUtility.wwwToUserData(response.managedWeapons, udm.UserWeaponDatas);
 			APIUtility.wwwToUserData(response.managedNamedTypes, udm.UserNamedDatas);
+			WWWComUtil.SetTownBuildListKey(response.playerTowns, true);
+			WWWComUtil.SetTownObjectListKey(response.playerTownFacilities, true);
+			WWWComUtil.SetRoomObjectList(response.playerRoomObjects, true);
+			WWWComUtil.SetRoomPlacementKey(response.playerRooms, true);
+			WWWComUtil.SetFieldPartyListKey(response.playerFieldPartyMembers, true);
 			m_IsLoginBonusCall = true;
 			m_OnComplete.Call(true);
 		}

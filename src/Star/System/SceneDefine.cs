@@ -63,6 +63,8 @@ namespace Star
 			MasterEquipUI,
 			SupportEditUI,
 			LoginBonusUI,
+			RoomUI,
+			RoomShopListUI,
 		}
 
 		public class ChildSceneInfo
@@ -89,6 +91,8 @@ namespace Star
 			{ eChildSceneID.MasterEquipUI, new ChildSceneInfo("MasterEquipUI") },
 			{ eChildSceneID.SupportEditUI, new ChildSceneInfo("SupportEditUI") },
 			{ eChildSceneID.LoginBonusUI, new ChildSceneInfo("LoginBonusUI") },
+			{ eChildSceneID.RoomUI, new ChildSceneInfo("RoomUI") },
+			{ eChildSceneID.RoomShopListUI, new ChildSceneInfo("RoomShopListUI") },
 		};
 	}
 }

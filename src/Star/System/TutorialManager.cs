@@ -39,6 +39,14 @@ namespace Star
 		}
 
 		/// <summary>
+		/// ルームのチュートリアル中か. 進み具合にルームの段階は無いので、ルームはいつもチュートリアルの外.
+		/// </summary>
+		public bool IsRoomTutorial()
+		{
+			return false;
+		}
+
+		/// <summary>
 		/// Tipsのウィンドウを出す. 閉じたら onClose.
 		/// </summary>
 		public void OpenTipsWindow(eTutorialTipsListDB tipsID, Action onClose)

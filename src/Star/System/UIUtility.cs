@@ -27,6 +27,14 @@ namespace Star
 		}
 
 		/// <summary>
+		/// 所持金の表示 (3桁区切り).
+		/// </summary>
+		public static string GoldValueToString(long gold)
+		{
+			return gold.ToString("#,0", System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
 		/// 画面上の位置がUIの上か. 表示中のUI部品の矩形に入っていれば true.
 		/// </summary>
 		public static bool CheckPointOverUI(Vector2 screenPos)

@@ -19,6 +19,7 @@ namespace Star
 		public int Stamina { get; set; }
 		public int StaminaMax { get; set; }
 		public int PartyCost { get; set; }		// パーティ1つのコスト上限.
+		public int RoomObjectLimit { get; set; }	// しまっておける家具の数の上限.
 	}
 
 	/// <summary>
@@ -35,6 +36,11 @@ namespace Star
 		public List<UserSupportPartyData> UserSupportPartyDatas { get; private set; }
 		public List<UserWeaponData> UserWeaponDatas { get; private set; }
 		public List<UserNamedData> UserNamedDatas { get; private set; }
+		public UserTownData UserTownData { get; private set; }
+		public List<UserTownObjectData> UserTownObjDatas { get; private set; }
+		public List<UserRoomObjectData> UserRoomObjDatas { get; private set; }
+		public UserRoomListData UserRoomListData { get; private set; }
+		public UserFieldCharaData UserFieldChara { get; private set; }
 
 		public UserDataManager()
 		{
@@ -47,6 +53,11 @@ namespace Star
 			UserSupportPartyDatas = new List<UserSupportPartyData>();
 			UserWeaponDatas = new List<UserWeaponData>();
 			UserNamedDatas = new List<UserNamedData>();
+			UserTownData = new UserTownData();
+			UserTownObjDatas = new List<UserTownObjectData>();
+			UserRoomObjDatas = new List<UserRoomObjectData>();
+			UserRoomListData = new UserRoomListData();
+			UserFieldChara = new UserFieldCharaData();
 		}
 
 		public UserCharacterData GetUserCharaData(long mngID)

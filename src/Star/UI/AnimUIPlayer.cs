@@ -50,6 +50,12 @@ namespace Star.UI
 			gameObject.SetActive(false);
 		}
 
+		// インするまでは非表示.
+		private void Awake()
+		{
+			gameObject.SetActive(m_State != eState.HIDE);
+		}
+
 		private void Update()
 		{
 			if (m_Anim.isPlaying)

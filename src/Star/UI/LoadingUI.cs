@@ -24,6 +24,15 @@ namespace Star.UI
 			base.Open(tipsCategory);
 		}
 
+		// 表示していなければ開く (豆知識なし).
+		public void OpenQuickIfNotDisplay()
+		{
+			if (!m_Body.activeSelf)
+			{
+				Open(eDisplayMode.Default, eTipsCategory.None);
+			}
+		}
+
 		// 画面を覆っている(開き終わって閉じていない).
 		public bool IsOverlay()
 		{

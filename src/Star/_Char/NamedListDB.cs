@@ -9,6 +9,7 @@ namespace Star
 		public int m_NamedType;			// eCharaNamedType.
 		public string m_NickName;
 		public sbyte m_FriendshipTableID;	// NamedFriendshipExpDB のテーブル.
+		public int m_DropItemKey;			// 行動予定ドロップのテーブル番号に足す値.
 	}
 
 	public class NamedListDB : ScriptableObject

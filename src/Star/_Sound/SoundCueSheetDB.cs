@@ -7,6 +7,7 @@ namespace Star
 	{
 		BGM = 0,
 		Mix = 1,
+		Voice_Original_003 = 2,
 	}
 
 	public class SoundCueSheetDB : ScriptableObject

@@ -11,6 +11,24 @@ namespace Star
 		SupportEditFriendSupportMessage,
 		SupportEditMessage,
 		ProfileProfileCharacterVoiceTextHead,
+		CommonAll,
+		RoomStore,
+		RoomShop,
+
+		// 部屋オブジェクトのカテゴリ名 (eRoomObjectCategory の順).
+		RoomObjCategoryDesk = 40000,
+		RoomObjCategoryChair,
+		RoomObjCategoryStorage,
+		RoomObjCategoryBedding,
+		RoomObjCategoryAppliances,
+		RoomObjCategoryGoods,
+		RoomObjCategoryHobby,
+		RoomObjCategoryWallDecoration,
+		RoomObjCategoryCarpet,
+		RoomObjCategoryScreen,
+		RoomObjCategoryFloor,
+		RoomObjCategoryWall,
+		RoomObjCategoryBackground,
 	}
 
 	public class Text_CommonDB : ScriptableObject

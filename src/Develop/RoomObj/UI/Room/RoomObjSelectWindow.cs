@@ -72,7 +72,7 @@ namespace Star
 
 				protected override bool CheckOutEnd()
 				{
-					return base.CheckInEnd()
+					return base.CheckOutEnd()
 						&& m_TextAnim.State != AnimUIPlayer.eState.OUT
 						&& m_InfoButtonsAnim.State != AnimUIPlayer.eState.OUT
 						&& m_EditButtonsAnim.State != AnimUIPlayer.eState.OUT

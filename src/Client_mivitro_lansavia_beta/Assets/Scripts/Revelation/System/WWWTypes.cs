@@ -96,6 +96,7 @@ namespace WWWTypes {
 		public int stamina;
 		public int staminaMax;
 		public int partyCost;
+		public int roomObjectLimit;
 	}
 	public class PlayerCharacter {
 		public long managedCharacterId;
@@ -118,6 +119,17 @@ namespace WWWTypes {
 		public int level;
 		public string comment;
 		public int state;
+	}
+	public class PlayerTownFacility {
+		public long managedTownFacilityId;
+		public int facilityId;
+		public int level;
+		public long actionTime;
+	}
+	public class PlayerFieldPartyMember {
+		public long managedCharacterId;
+		public int characterId;
+		public int roomId;
 	}
 	// 以下は他のDTOから参照される型.
 	public class GachaOneStep {

@@ -1,8 +1,6 @@
 using UnityEngine.UI;
 using UnityEngine; 
 using Star.UI.Global;
-using Star.UI.Briefing;
-using Star.UI.Mix;
 using Star.UI.Edit;
 using Star.UI.Room;
 

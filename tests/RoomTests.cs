@@ -1,0 +1,190 @@
+using System.Linq;
+using Star.UI;
+using Star.UI.Menu;
+using Star.UI.Room;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Star.Tests
+{
+	public class RoomTests : GameTest
+	{
+		private static readonly string[] FriendInvalid = { "ObjListButton", "ShopButton", "MoveButton", "PutAwayButton" };
+
+		private static string[] Texts(Component c) { return c.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray(); }
+
+		// The list's rows: the first text of each (the object's name).
+		private static string[] Rows(RoomObjListWindow list) { return list.GetComponentsInChildren<RoomObjListItem>().Select(i => Texts(i)[0]).ToArray(); }
+
+		// The objects the builder put in the room.
+		private static string[] RoomObjects(RoomMain room) { return room.transform.Find("Room").Cast<Transform>().Select(t => t.name).ToArray(); }
+
+		// The select window's parts that are shown.
+		private static string[] Shown(RoomObjSelectWindow select) { return select.GetComponentsInChildren<AnimUIPlayer>().Select(a => a.name).ToArray(); }
+
+		private static bool[] FriendInvalidInteractable(RoomUI ui)
+		{
+			return ui.GetComponentsInChildren<CustomButton>(true).Where(b => FriendInvalid.Contains(b.name)).Select(b => b.Interactable).ToArray();
+		}
+
+		private static void Load(string scene)
+		{
+			Assert.True(Host.Program.Boot());
+			SceneManager.LoadSceneAsync(scene, LoadSceneMode.Single);
+		}
+
+		// The room once its Init is done.
+		private static RoomUI Room()
+		{
+			RunUntil(() => Find<RoomMain>()?.PrevStateID == (int)RoomState.eStateID.Init);
+			return Screen<RoomUI>();
+		}
+
+		private static RoomUI StartRoom()
+		{
+			Load("RoomMain");
+			return Room();
+		}
+
+		private static RoomObjListWindow OpenList(RoomObjListWindow list, RoomObjListWindow.eMode mode)
+		{
+			list.Open(mode);
+			RunUntil(() => list.IsIdle());
+			return list;
+		}
+
+		[Fact]
+		public void OwnRoom_LoadsBothUIsBuildsTheSeedsRoomAndBackGoesToTown()
+		{
+			RoomUI ui = StartRoom();
+			RoomMain room = Find<RoomMain>();
+			Assert.True(IsLoaded("RoomUI") && IsLoaded("RoomShopListUI"));
+			Assert.Equal(-1, room.PlayerID);
+			Assert.False(room.Builder.IsPreparing());
+			Assert.Equal(new[] { "木の机", "木のイス", "シンプルベッド" }, RoomObjects(room));	// background, wall and floor are not in the room
+			Assert.Equal(new[] { true, true, true, true }, FriendInvalidInteractable(ui));
+			Game.GlobalUI.OnClickBackButton();
+			RunUntil(() => IsLoaded("TownMain"));
+			Assert.False(IsLoaded("RoomUI"));
+		}
+
+		[Fact]
+		public void FriendRoom_FromTheMenuIsTheServersWithTheEditButtonsOff()
+		{
+			Load("MenuMain");
+			Screen<MenuTopUI>().OnClickButton(MenuTopUI.eButton.Friend);
+			Screen<MenuFriendUI>().OnClickRoomButton(0);
+			RoomUI ui = Room();
+			RoomMain room = Find<RoomMain>();
+			Assert.Equal(-1, Game.GlobalParam.RoomPlayerID);
+			Assert.Equal(2001, room.PlayerID);
+			Assert.Equal(new[] { "ガラスの机", "ふかふかベッド" }, RoomObjects(room));
+			Assert.Equal(new[] { false, false, false, false }, FriendInvalidInteractable(ui));
+			ui.OnClickObjListButton(RoomObjListWindow.eMode.Have);
+			Player.RunFrames(2);
+			Assert.False(ui.ObjListWindow.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void FriendRoom_OfAnUnknownPlayerShowsTheErrorThenGoesToTown()
+		{
+			Assert.True(Host.Program.Boot());
+			Game.GlobalParam.RoomPlayerID = 9999;
+			SceneManager.LoadSceneAsync("RoomMain", LoadSceneMode.Single);
+			RunUntil(() => Game.CmnMsgWindow.IsActive());
+			Assert.Contains(Texts(Game.CmnMsgWindow), t => t.StartsWith("該当するユーザーが見つかりませんでした。"));
+			Game.CmnMsgWindow.OnClickButton(0);
+			RunUntil(() => IsLoaded("TownMain"));
+		}
+
+		[Fact]
+		public void ObjList_ShowsTheCountsAndTheStoredObjectsOfTheChosenTab()
+		{
+			RoomObjListWindow list = OpenList(StartRoom().ObjListWindow, RoomObjListWindow.eMode.Have);
+			string[] texts = Texts(list);
+			Assert.Contains("6 / 50", texts);		// placed, background, wall and floor too
+			Assert.Contains("2 / 100", texts);		// stored / RoomObjectLimit
+			Assert.Contains("50,000", texts);
+			Assert.Contains("所持品", texts);
+			Assert.Contains("寝具", texts);
+			Assert.Equal(new[] { "シンプルベッド", "ガラスの机" }, Rows(list));
+			list.OnClickTabCallBack(list.CategoryToTabIdx(eRoomObjectCategory.Bedding));
+			Assert.Equal(new[] { "シンプルベッド" }, Rows(list));
+		}
+
+		[Fact]
+		public void ObjList_BeddingOnlyKeepsToBeddingAndItsPlacementOpensTheSelectWindow()
+		{
+			RoomUI ui = StartRoom();
+			RoomObjListWindow list = OpenList(ui.ObjListWindow, RoomObjListWindow.eMode.HaveBedding);
+			TabGroup tabs = list.GetComponentInChildren<TabGroup>();
+			Assert.Equal(Enumerable.Range(0, 14).Select(i => i == 4).ToArray(), tabs.GetComponentsInChildren<CustomButton>().Select(b => b.Interactable).ToArray());
+			tabs.OnClickButton(0);
+			Assert.Equal(4, tabs.SelectIdx);
+			Assert.Equal(new[] { "シンプルベッド" }, Rows(list));
+
+			list.GetComponentInChildren<RoomObjListItem>().OnClickPlacementButton();
+			Player.RunFrames(2);
+			Assert.False(list.gameObject.activeSelf);
+			Assert.Equal(RoomObjListWindow.eButton.Placement, list.SelectButton);
+			Assert.Equal(eRoomObjectCategory.Bedding, list.SelectObjCategory);
+			Assert.Contains("シンプルベッド", Texts(ui.SelectWindow));
+			Assert.Equal(new[] { "WindowAnim", "m_TextAnim", "m_EditButtonsAnim" }, Shown(ui.SelectWindow));
+		}
+
+		[Fact]
+		public void SelectWindow_ShowsOnlyItsModesButtonsAndCancelWaitsForTheWindowsOut()
+		{
+			RoomObjSelectWindow select = StartRoom().SelectWindow;
+			select.OpenInfo(eRoomObjectCategory.Desk, 1);
+			Player.RunFrames(2);
+			Assert.Equal(new[] { "WindowAnim", "m_TextAnim", "m_InfoButtonsAnim" }, Shown(select));
+			Assert.Contains("木の机", Texts(select));
+			select.OpenEdit(eRoomObjectCategory.Chair, 1);
+			Player.RunFrames(2);
+			Assert.Equal(new[] { "WindowAnim", "m_TextAnim", "m_EditButtonsAnim" }, Shown(select));
+			select.OpenBuy(eRoomObjectCategory.Bedding, 2);
+			Player.RunFrames(2);
+			Assert.Equal(new[] { "WindowAnim", "m_TextAnim", "m_BuyButtonsAnim" }, Shown(select));
+			Assert.True(select.IsIdle());
+
+			select.OnClickCancelButton();
+			Player.RunFrames(3);
+			Assert.Equal(new[] { "WindowAnim" }, Shown(select));	// its own parts are out; the window's 0.3 s out plays on
+			Assert.True(select.gameObject.activeSelf);
+			RunUntil(() => select.IsDonePlayOut, 10);
+			Assert.False(select.gameObject.activeSelf);
+			Assert.Equal(RoomObjSelectWindow.eButton.None, select.SelectButton);
+		}
+
+		[Fact]
+		public void Shop_ListsThePricedObjectsWithTheVoiceAndBuyGoesToTheRoom()
+		{
+			Load("ShopMain");
+			RoomShopListUI ui = Screen<RoomShopListUI>();
+			RoomObjListWindow list = ui.GetComponentInChildren<RoomObjListWindow>();
+			RunUntil(() => list.IsIdle());
+			Assert.True(Game.VoiceCtrl.IsPlaying("voice_210"));
+			Assert.Contains("ショップ", Texts(list));
+			RoomObjListItem[] items = list.GetComponentsInChildren<RoomObjListItem>();
+			Assert.Equal(new[] { "ガラスの机 1,500 pickup", "木のイス 500", "ふかふかベッド 3,000 sale" }, items.Select(i =>
+				string.Join(" ", Texts(i)) + (i.transform.Find("m_PickupIcon").gameObject.activeSelf ? " pickup" : "") + (i.transform.Find("m_SaleIcon").gameObject.activeSelf ? " sale" : "")));
+
+			list.OnBuyButtonCallBack(eRoomObjectCategory.Bedding, 2);
+			RunUntil(() => IsLoaded("RoomMain"));
+			Assert.False(IsLoaded("RoomShopListUI"));
+		}
+
+		[Fact]
+		public void Shop_BackWithoutChoosingGoesBackToTopThenToTown()
+		{
+			Load("ShopMain");
+			Screen<RoomShopListUI>();
+			ShopMain shop = Find<ShopMain>();
+			Game.GlobalUI.OnClickBackButton();
+			RunUntil(() => IsLoaded("TownMain"));
+			Assert.Equal((int)ShopState.eStateID.BackToTop, shop.PrevStateID);
+		}
+	}
+}
