@@ -18,7 +18,7 @@ namespace Star.GameServer
 		public const int SUCCESS = 0, INVALID_PARAMETERS = 102, PLAYER_NOT_FOUND = 202, PLAYER_SESSION_EXPIRED = 203, LIMIT_BREAK_LIMIT = 315,
 			GOLD_IS_SHORT = 401, ITEM_IS_SHORT = 402, UNKNOWN_ERROR = 999;
 
-		private const int TUTORIAL_FINISHED = 9;	// the game's eTutorialSeq.Finished
+		private const int TUTORIAL_FINISHED = 10;	// the game's eTutorialSeq.Finished
 
 		private readonly HttpListener m_Listener = new HttpListener();
 		private readonly JObject m_Seed;
