@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -19,6 +20,7 @@ namespace Star.GameServer
 			GOLD_IS_SHORT = 401, ITEM_IS_SHORT = 402, UNKNOWN_ERROR = 999;
 
 		private const int TUTORIAL_FINISHED = 10;	// the game's eTutorialSeq.Finished
+		private const int TUTORIAL_QUEST_ID = 1100001;	// the quest the tutorial plays (QuestListDB)
 
 		private readonly HttpListener m_Listener = new HttpListener();
 		private readonly JObject m_Seed;
@@ -65,6 +67,9 @@ namespace Star.GameServer
 			m_Routes["room/get"] = RoomGet;
 			m_Routes["quest/deletelog"] = (req, p) => { p["questSaveResponse"] = null; return Ok(new JObject()); };
 			m_Routes["player/tutorial/finish"] = (req, p) => { p["tutorialStep"] = TUTORIAL_FINISHED; return Ok(new JObject()); };
+			m_Routes["player/tutorial/quest"] = (req, p) => { p["currentQuestId"] = TUTORIAL_QUEST_ID; return Ok(new JObject()); };
+			m_Routes["player/quest_log/set"] = QuestLogSet;
+			m_Routes["adv/add"] = AdvAdd;
 		}
 
 		public void Start()
@@ -230,6 +235,35 @@ namespace Star.GameServer
 				res["totalLoginBonusItems"] = row["bonusItems"].DeepClone();
 			}
 			return Ok(res);
+		}
+
+		// The ADV seen is recorded; its present gems (ADVListDB) are given the first time only. A stepCode (> 0) is the
+		// player's tutorial step from now on.
+		private static JObject AdvAdd(JObject req, JObject p)
+		{
+			if (!int.TryParse((string)req["advId"], out int advID)) return Error(INVALID_PARAMETERS);
+			var seen = (JArray)p["occurredAdvIds"];
+			if (!seen.Any(id => (int)id == advID)) {
+				seen.Add(advID);
+				JObject row = Find(Db("ADVListDB"), "m_AdvID", advID);
+				if (row != null) p["player"]["limitedGem"] = (long)p["player"]["limitedGem"] + (int)row["m_PresentGemNum"];
+			}
+			int step = (int?)req["stepCode"] ?? 0;
+			if (step > 0) p["tutorialStep"] = step;
+			return Ok(new JObject());
+		}
+
+		// The player's current quest is cleared (added to the cleared ones the first time) and its reward gold paid.
+		private static JObject QuestLogSet(JObject req, JObject p)
+		{
+			JObject quest = Find(Db("QuestListDB"), "m_ID", (long?)p["currentQuestId"] ?? -1);
+			if (quest == null) return Error(INVALID_PARAMETERS);
+			p["currentQuestId"] = -1;
+			var cleared = (JArray)p["clearedQuestIds"];
+			if (!cleared.Any(id => (long)id == (long)quest["m_ID"])) cleared.Add(quest["m_ID"]);
+			JToken player = p["player"];
+			player["gold"] = (long)player["gold"] + (long)quest["m_RewardMoney"];
+			return Ok(new JObject { ["questId"] = quest["m_ID"], ["gold"] = player["gold"] });
 		}
 
 		// The orb becomes the only one equipped.

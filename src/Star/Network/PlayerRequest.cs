@@ -41,6 +41,14 @@ namespace Star
 		{
 		}
 
+		public class Tutorialquest
+		{
+		}
+
+		public class Questlogset
+		{
+		}
+
 		public class Loginbonus
 		{
 		}
@@ -100,6 +108,17 @@ namespace Star
 		{
 		}
 
+		public class Tutorialquest : CommonResponse
+		{
+		}
+
+		// questId: クリアしたクエスト. gold: 報酬を足した所持ゴールド.
+		public class Questlogset : CommonResponse
+		{
+			public int questId;
+			public long gold;
+		}
+
 		// bonuses: その日初めてなら各ボーナス(type 0:通常 1:イベント)、2回目からは空. totalLoginBonusItems: 累計ログイン日数 loginDays の報酬(なければ null).
 		public class Loginbonus : CommonResponse
 		{
@@ -124,6 +143,16 @@ namespace Star
 		public static MeigewwwParam Tutorialfinish(PlayerRequestTypes.Tutorialfinish param, MeigewwwParam.Callback callback)
 		{
 			return new MeigewwwParam("player/tutorial/finish", JsonUtility.ToJson(param), callback);
+		}
+
+		public static MeigewwwParam Tutorialquest(PlayerRequestTypes.Tutorialquest param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/tutorial/quest", JsonUtility.ToJson(param), callback);
+		}
+
+		public static MeigewwwParam Questlogset(PlayerRequestTypes.Questlogset param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/quest_log/set", JsonUtility.ToJson(param), callback);
 		}
 
 		public static MeigewwwParam Getall(PlayerRequestTypes.Getall param, MeigewwwParam.Callback callback)
@@ -167,6 +196,16 @@ namespace Star
 		public static PlayerResponseTypes.Tutorialfinish Tutorialfinish(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
 			return ResponseCommon.Func<PlayerResponseTypes.Tutorialfinish>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Tutorialquest Tutorialquest(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Tutorialquest>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Questlogset Questlogset(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Questlogset>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Getall Getall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)

@@ -35,6 +35,7 @@ namespace Star
 		public RoomObjectListDB RoomObjectListDB { get; private set; }
 		public FieldItemDropListDB FieldItemDropListDB { get; private set; }
 		public TownObjectListDB TownObjectListDB { get; private set; }
+		public ADVListDB ADVListDB { get; private set; }
 
 		public void Load()
 		{
@@ -63,6 +64,7 @@ namespace Star
 			RoomObjectListDB = Resources.Load<RoomObjectListDB>(PATH + "RoomObjectListDB");
 			FieldItemDropListDB = Resources.Load<FieldItemDropListDB>(PATH + "FieldItemDropListDB");
 			TownObjectListDB = Resources.Load<TownObjectListDB>(PATH + "TownObjectListDB");
+			ADVListDB = Resources.Load<ADVListDB>(PATH + "ADVListDB");
 		}
 
 		public string GetTextMessage(eText_MessageDB id)

@@ -21,6 +21,11 @@ namespace Star
 			m_TargetRatio = fRatio;
 		}
 
+		public void FadeOut()
+		{
+			FadeOut(DEFAULT_SEC);
+		}
+
 		public void FadeOut(float sec)
 		{
 			FadeColor = Color.black;

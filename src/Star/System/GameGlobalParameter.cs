@@ -39,6 +39,27 @@ namespace Star
 			AdvToNextSceneID = nextSceneID;
 			AdvOnlyQuest = isOnlyQuest;
 		}
+
+		// 次に再生するムービーと、その後の遷移先.
+		public string MovieFileName { get; private set; }
+		public SceneDefine.eSceneID MovieToNextSceneID { get; private set; } = SceneDefine.eSceneID.None;
+
+		public void SetMoviePlayParam(string fileName, SceneDefine.eSceneID nextSceneID)
+		{
+			MovieFileName = fileName;
+			MovieToNextSceneID = nextSceneID;
+		}
+
+		// クエストシーンに入る時の指定.
+		public enum eQuestStartMode
+		{
+			None,
+			List,		// クエストリストから.
+		}
+
+		public bool IsRequestAPIWhenEnterQuestScene { get; set; }	// 入った時にクエストリストを取り直す.
+		public bool QuestFirstCleared { get; set; }			// 直前のクエストが初クリア.
+		public eQuestStartMode QuestStartMode { get; set; }
 		public int SelectedSupportPartyIndex { get; set; }	// 選んだサポートパーティ.
 	}
 }

@@ -21,6 +21,16 @@ namespace Star
 		Finished,
 	}
 
+	// チュートリアルのADV.
+	public enum eTutorialADVId
+	{
+		Prev_InGacha = 1000000,		// ガチャの前.
+		After_InGacha = 1000001,	// ガチャの後.
+		PrologueIntro1 = 1000002,
+		PrologueIntro2 = 1000003,	// この後チュートリアルのクエスト.
+		PrologueEnd = 1000004,		// チュートリアルのクエストの後.
+	}
+
 	/// <summary>
 	/// チュートリアル. 進み具合はサーバーが持つ. 機能の初回に出すTipsは、出したことを端末に保存する.
 	/// </summary>
@@ -28,6 +38,7 @@ namespace Star
 	{
 		private eTutorialSeq m_TutorialSeq = eTutorialSeq.Finished;
 		private Action m_OnResponseTutorialFinish;
+		private Action m_OnResponseTutorialQuest;
 
 		public eTutorialSeq GetTutoarialSeq()
 		{
@@ -37,6 +48,15 @@ namespace Star
 		public void SetTutorialSeq(eTutorialSeq seq)
 		{
 			m_TutorialSeq = seq;
+		}
+
+		// 次の段階へ (サーバーへは ADV追加 の stepCode で送ってある).
+		public void ApplyNextTutorialSeq()
+		{
+			if (m_TutorialSeq < eTutorialSeq.Finished)
+			{
+				m_TutorialSeq++;
+			}
 		}
 
 		/// <summary>
@@ -96,6 +116,31 @@ namespace Star
 			}
 			m_TutorialSeq = eTutorialSeq.Finished;
 			m_OnResponseTutorialFinish.Call();
+		}
+
+		/// <summary>
+		/// チュートリアルのクエストを始めることをサーバーに送る (サーバーのプレイ中のクエストになる).
+		/// </summary>
+		public void Request_TutorialQuest(Action onResponse)
+		{
+			m_OnResponseTutorialQuest = onResponse;
+			NetworkQueueManager.Request(PlayerRequest.Tutorialquest(new PlayerRequestTypes.Tutorialquest(), OnResponse_TutorialQuest));
+			SingletonMonoBehaviour<GameSystem>.Inst.ConnectingIcon.Open();
+		}
+
+		private void OnResponse_TutorialQuest(MeigewwwParam wwwParam)
+		{
+			PlayerResponseTypes.Tutorialquest response = PlayerResponse.Tutorialquest(wwwParam);
+			if (response == null)
+			{
+				return;
+			}
+			if (response.GetResult() != WWWTypes.ResultCode.SUCCESS)
+			{
+				APIUtility.ShowErrorWindowOk(response.GetResult().ToMessageString());
+				return;
+			}
+			m_OnResponseTutorialQuest.Call();
 		}
 	}
 }

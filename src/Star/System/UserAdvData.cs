@@ -18,5 +18,13 @@ namespace Star
 		{
 			return m_OccurredAdvIDs.Contains(advID);
 		}
+
+		public void AddOccurredAdvID(int advID)
+		{
+			if (!m_OccurredAdvIDs.Contains(advID))
+			{
+				m_OccurredAdvIDs.Add(advID);
+			}
+		}
 	}
 }

@@ -14,6 +14,7 @@ namespace Star
 		public int m_AdvID_AfterBranch;			// 敗北クリア時のADV(-1:無し).
 		public string m_ItemDropCorrectCharaIDs;	// ドロップ率が上がるキャラ(';'区切り).
 		public float m_ItemDropProbabilityAdd;	// そのキャラが参加した時の加算率(%).
+		public int m_RewardMoney;				// クリア報酬のゴールド.
 	}
 
 	public class QuestListDB : ScriptableObject

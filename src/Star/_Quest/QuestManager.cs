@@ -23,6 +23,8 @@ namespace Star
 		private List<int> m_ClearedQuestIDs = new List<int>();
 		private bool m_IsOnQuestLogSet;
 		private Action m_OnResponseDeleteBSD;
+		private Action<MeigewwwParam, PlayerResponseTypes.Questlogset> m_OnResponseQuestLogSet;
+		private BattleResult m_Result;
 
 		// 中断したバトルの保存データ (無ければ null).
 		public string SaveResponse { get; set; }
@@ -41,6 +43,12 @@ namespace Star
 		public void ResetOnQuestLogSet()
 		{
 			m_IsOnQuestLogSet = false;
+		}
+
+		// 直前のクエストの結果.
+		public BattleResult GetResult()
+		{
+			return m_Result;
 		}
 
 		public QuestData GetQuestData(int questID)
@@ -78,6 +86,31 @@ namespace Star
 			}
 			SaveResponse = null;
 			m_OnResponseDeleteBSD.Call();
+		}
+
+		// ADVだけのクエスト: サーバーのプレイ中のクエストをクリアにする. 応答は成否を問わず callback へ.
+		public void Request_QuestSuccessAdvOnly(Action<MeigewwwParam, PlayerResponseTypes.Questlogset> callback)
+		{
+			m_OnResponseQuestLogSet = callback;
+			NetworkQueueManager.Request(PlayerRequest.Questlogset(new PlayerRequestTypes.Questlogset(), OnResponse_QuestLogSet));
+			SingletonMonoBehaviour<GameSystem>.Inst.ConnectingIcon.Open();
+		}
+
+		private void OnResponse_QuestLogSet(MeigewwwParam wwwParam)
+		{
+			PlayerResponseTypes.Questlogset response = PlayerResponse.Questlogset(wwwParam);
+			if (response != null && response.GetResult() == WWWTypes.ResultCode.SUCCESS)
+			{
+				m_Result = new BattleResult();
+				m_Result.m_IsFirstClear = !m_ClearedQuestIDs.Contains(response.questId);
+				m_Result.m_RewardGold = SingletonMonoBehaviour<GameSystem>.Inst.DbMng.QuestListDB.GetParam(response.questId).m_RewardMoney;
+				if (m_Result.m_IsFirstClear)
+				{
+					m_ClearedQuestIDs.Add(response.questId);
+				}
+				SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng.UserData.Gold = response.gold;
+			}
+			m_OnResponseQuestLogSet(wwwParam, response);
 		}
 	}
 }
