@@ -75,7 +75,7 @@ namespace Star.Tests
 
 		[Theory]
 		[InlineData(false, "TownMain")]
-		[InlineData(true, "GachaMain")]
+		[InlineData(true, "Quest")]
 		public void Training_BackGoesToTownAndAShortCutToItsScene(bool shortCut, string scene)
 		{
 			Assert.True(Host.Program.Boot());
@@ -86,7 +86,7 @@ namespace Star.Tests
 			Assert.NotNull(Game.BackGroundManager.transform.Find("BackGround_Low"));
 			Assert.NotNull(Find<TrainingMain>().m_NpcUI);
 
-			if (shortCut) Game.GlobalUI.OnClickShortCutButton(Star.UI.Global.GlobalUI.eShortCutButton.Gacha); else Game.GlobalUI.OnClickBackButton();
+			if (shortCut) Game.GlobalUI.OnClickShortCutButton(Star.UI.Global.GlobalUI.eShortCutButton.Quest); else Game.GlobalUI.OnClickBackButton();
 			RunUntil(() => IsLoaded(scene));
 			Assert.False(IsLoaded("TrainingMain"));
 			Assert.Null(Game.BackGroundManager.transform.Find("BackGround_Low"));

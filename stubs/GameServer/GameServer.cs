@@ -70,6 +70,7 @@ namespace Star.GameServer
 			m_Routes["player/tutorial/quest"] = (req, p) => { p["currentQuestId"] = TUTORIAL_QUEST_ID; return Ok(new JObject()); };
 			m_Routes["player/quest_log/set"] = QuestLogSet;
 			m_Routes["adv/add"] = AdvAdd;
+			AddGachaRoutes();
 		}
 
 		public void Start()

@@ -36,6 +36,7 @@ namespace Star
 		public FieldItemDropListDB FieldItemDropListDB { get; private set; }
 		public TownObjectListDB TownObjectListDB { get; private set; }
 		public ADVListDB ADVListDB { get; private set; }
+		public GachaCutInListDB GachaCutInListDB { get; private set; }
 
 		public void Load()
 		{
@@ -65,6 +66,7 @@ namespace Star
 			FieldItemDropListDB = Resources.Load<FieldItemDropListDB>(PATH + "FieldItemDropListDB");
 			TownObjectListDB = Resources.Load<TownObjectListDB>(PATH + "TownObjectListDB");
 			ADVListDB = Resources.Load<ADVListDB>(PATH + "ADVListDB");
+			GachaCutInListDB = Resources.Load<GachaCutInListDB>(PATH + "GachaCutInListDB");
 		}
 
 		public string GetTextMessage(eText_MessageDB id)
@@ -77,6 +79,11 @@ namespace Star
 				}
 			}
 			return string.Empty;
+		}
+
+		public string GetTextMessage(eText_MessageDB id, params object[] args)
+		{
+			return string.Format(GetTextMessage(id), args);
 		}
 
 		public string GetTextCommon(eText_CommonDB id)

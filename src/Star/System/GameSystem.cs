@@ -57,6 +57,7 @@ namespace Star
 		public SpriteManager SpriteMng { get; private set; }
 		public QuestManager QuestMng { get; private set; }
 		public InputBlock InputBlock { get; private set; }
+		public Gacha Gacha { get; private set; }
 
 		protected override void Awake()
 		{
@@ -76,6 +77,7 @@ namespace Star
 			SpriteMng = new SpriteManager();
 			QuestMng = new QuestManager();
 			InputBlock = new InputBlock();
+			Gacha = new Gacha();
 			m_Step = eStep.First;
 		}
 

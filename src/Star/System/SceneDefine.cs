@@ -65,6 +65,7 @@ namespace Star
 			LoginBonusUI,
 			RoomUI,
 			RoomShopListUI,
+			GachaSelectUI,
 		}
 
 		public class ChildSceneInfo
@@ -93,6 +94,7 @@ namespace Star
 			{ eChildSceneID.LoginBonusUI, new ChildSceneInfo("LoginBonusUI") },
 			{ eChildSceneID.RoomUI, new ChildSceneInfo("RoomUI") },
 			{ eChildSceneID.RoomShopListUI, new ChildSceneInfo("RoomShopListUI") },
+			{ eChildSceneID.GachaSelectUI, new ChildSceneInfo("GachaSelectUI") },
 		};
 	}
 }

@@ -20,6 +20,12 @@ namespace Star
 		public int StaminaMax { get; set; }
 		public int PartyCost { get; set; }		// パーティ1つのコスト上限.
 		public int RoomObjectLimit { get; set; }	// しまっておける家具の数の上限.
+
+		// 石(無償+有償)が n に足りない.
+		public bool IsShortOfGem(long n) { return UnlimitedGem + LimitedGem < n; }
+
+		// 無償石が n に足りない.
+		public bool IsShortOfUnlimitedGem(long n) { return UnlimitedGem < n; }
 	}
 
 	/// <summary>

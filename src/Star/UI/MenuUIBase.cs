@@ -52,7 +52,7 @@ namespace Star.UI
 		}
 
 		// 一覧の行を、テキストを並べて作り直す.
-		protected static void SetListTexts(Transform content, IList<string> texts)
+		public static void SetListTexts(Transform content, IList<string> texts)
 		{
 			foreach (Transform child in content)
 			{

@@ -16,5 +16,21 @@ namespace Star.UI
 			m_NpcImage.sprite = Resources.Load<Sprite>("Texture/NPC/npc_claire");
 			gameObject.SetActive(true);
 		}
+
+		public void PlayInVoice(eSoundVoiceControllListDB voiceID)
+		{
+			SingletonMonoBehaviour<GameSystem>.Inst.VoiceCtrl.Request(eSoundCueSheetDB.Voice_Original_003, voiceID.ToString(), true);
+		}
+
+		public void PlayInNpc(NpcIllust.eNpc npc)
+		{
+			m_NpcImage.sprite = Resources.Load<Sprite>("Texture/NPC/npc_" + npc.ToString().ToLower());
+			gameObject.SetActive(true);
+		}
+
+		public void PlayOut()
+		{
+			gameObject.SetActive(false);
+		}
 	}
 }

@@ -12,6 +12,7 @@ namespace Star
 		LimitBreak,
 		MasterEquip,
 		SupportEdit,
+		Gacha,
 	}
 
 	public class SceneInfoListDB : ScriptableObject

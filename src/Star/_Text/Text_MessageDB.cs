@@ -14,6 +14,14 @@ namespace Star
 		QuestRestartDeleteMessage = 8,
 		AppQuitConfirmTitle = 9,
 		AppQuitConfirmMessage = 10,
+		GachaPlayConfirmTitle = 11,
+		GachaPlayConfirm = 12,		// {0}: 石, {1}: 回数.
+		GachaPlayConfirmItem = 13,	// {0}: アイテム名, {1}: 個数, {2}: 回数.
+		GachaPlayConfirmStep = 14,	// {0}: 石, {1}: ステップ, {2}: 最大ステップ.
+		GachaPlayGemIsShortTitle = 15,
+		GachaPlayGemIsShort = 16,
+		GachaPlayItemIsShortTitle = 17,
+		GachaPlayItemIsShort = 18,	// {0}: アイテム名.
 	}
 
 	public class Text_MessageDB : ScriptableObject

@@ -133,6 +133,33 @@ namespace WWWTypes {
 	}
 	// 以下は他のDTOから参照される型.
 	public class GachaOneStep {
+		public int limitedGem;		// -1: 無し.
+		public int unlimitedGem;	// -1: 無し.
+	}
+	// 通常ガチャ. 料金 -1 はそのプレイが無い. type: eGachaType.
+	public class Gacha {
+		public int id;
+		public string name;
+		public int type;
+		public System.DateTime startAt;
+		public System.DateTime endAt;
+		public int wonLimit;
+		public int wonReset;
+		public int gem1;
+		public int gem10;
+		public int first10;
+		public int unlimitedGem1;
+		public int itemId;
+		public int itemAmount;
+	}
+	// ガチャとプレイヤーのプレイ回数.
+	public class GachaList {
+		public Gacha gacha;
+		public int gem1Total;
+		public int gem10Total;
+		public int unlimitedGem1Total;
+		public int unlimitedGem1Daily;
+		public int item1Total;
 	}
 	public class EventQuest {
 	}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Star
+{
+	// ガチャ演出のカットイン(キャラごとの台詞とボイス).
+	public class GachaCutInListDB : ScriptableObject
+	{
+		public GachaCutInListDB_Param[] m_Params;
+	}
+}
