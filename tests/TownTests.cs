@@ -36,7 +36,7 @@ namespace Star.Tests
 		private HomeUI StartHome(Action<Newtonsoft.Json.Linq.JObject> seed = null)
 		{
 			Assert.True(Host.Program.Boot());
-			Relogin(p => { NoBonusToday(p); seed?.Invoke(p); });
+			Relogin(p => { NoBonusToday(p); p["questSaveResponse"] = null; seed?.Invoke(p); });
 			StartTown();
 			HomeUI home = Screen<HomeUI>();
 			RunUntil(() => Game.CmnMsgWindow.IsActive() || IsInfoOpen);	// the home has started
@@ -47,6 +47,7 @@ namespace Star.Tests
 		public void Home_TheDaysFirstShowsTheBonusThenTheTotalLoginThenInfo()
 		{
 			Assert.True(Host.Program.Boot());
+			Relogin(p => p["questSaveResponse"] = null);
 			StartTown();
 			LoginBonusUI bonus = Screen<LoginBonusUI>();
 			Assert.False(Game.GlobalUI.gameObject.activeSelf);

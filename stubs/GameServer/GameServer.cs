@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -254,17 +255,37 @@ namespace Star.GameServer
 			return Ok(new JObject());
 		}
 
-		// The player's current quest is cleared (added to the cleared ones the first time) and its reward gold paid.
+		// A battle's end (state: the game's BattleResult.eStatus, 1 Clear, 2 Lose) is that of the saved battle's quest (none
+		// saved: INVALID_PARAMETERS) and ends the save; no state is an ADV-only quest: the player's current quest. A clear adds
+		// the quest to the cleared ones the first time, pays its reward gold and adds the drops to the items.
 		private static JObject QuestLogSet(JObject req, JObject p)
 		{
-			JObject quest = Find(Db("QuestListDB"), "m_ID", (long?)p["currentQuestId"] ?? -1);
+			int state = (int?)req["state"] ?? 0;
+			JObject quest = Find(Db("QuestListDB"), "m_ID", state == 0 ? (long?)p["currentQuestId"] ?? -1 : SavedQuestID((string)p["questSaveResponse"]));
 			if (quest == null) return Error(INVALID_PARAMETERS);
-			p["currentQuestId"] = -1;
-			var cleared = (JArray)p["clearedQuestIds"];
-			if (!cleared.Any(id => (long)id == (long)quest["m_ID"])) cleared.Add(quest["m_ID"]);
+			if (state == 0) p["currentQuestId"] = -1; else p["questSaveResponse"] = null;
 			JToken player = p["player"];
-			player["gold"] = (long)player["gold"] + (long)quest["m_RewardMoney"];
-			return Ok(new JObject { ["questId"] = quest["m_ID"], ["gold"] = player["gold"] });
+			var items = new List<JObject>();
+			if (state != 2) {
+				var cleared = (JArray)p["clearedQuestIds"];
+				if (!cleared.Any(id => (long)id == (long)quest["m_ID"])) cleared.Add(quest["m_ID"]);
+				player["gold"] = (long)player["gold"] + (long)quest["m_RewardMoney"];
+				foreach (JObject drop in req["dropItems"] as JArray ?? new JArray()) {
+					JObject item = Find(p["itemSummary"], "id", (long)drop["id"]);
+					if (item == null) ((JArray)p["itemSummary"]).Add(item = new JObject { ["id"] = drop["id"], ["amount"] = 0 });
+					item["amount"] = (int)item["amount"] + (int)drop["amount"];
+					if (!items.Contains(item)) items.Add(item);
+				}
+			}
+			return Ok(new JObject { ["questId"] = quest["m_ID"], ["gold"] = player["gold"], ["itemSummary"] = new JArray(items) });
+		}
+
+		// The quest of a saved battle (the game's BattleUtility.BSDToSaveResponse: its JSON without braces, zlib, base64); -1: none.
+		private static long SavedQuestID(string save)
+		{
+			if (string.IsNullOrEmpty(save)) return -1;
+			using (var zs = new ZLibStream(new MemoryStream(Convert.FromBase64String(save)), CompressionMode.Decompress))
+			using (var reader = new StreamReader(zs)) return (long?)JObject.Parse("{" + reader.ReadToEnd() + "}")["QuestID"] ?? -1;
 		}
 
 		// The orb becomes the only one equipped.

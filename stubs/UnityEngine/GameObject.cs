@@ -91,6 +91,8 @@ namespace UnityEngine
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true)) {
 				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			}
+			// UI objects (a Graphic, or any object under a RectTransform) carry a RectTransform, as under a Canvas.
+			if (!(transform is RectTransform) && (typeof(UI.Graphic).IsAssignableFrom(type) || transform.parent is RectTransform)) AddComponent(typeof(RectTransform));
 			var comp = (Component)Activator.CreateInstance(type, true);
 			comp.m_GameObject = this;
 			SceneManagement.SceneBuilder.InitSerialized(comp);

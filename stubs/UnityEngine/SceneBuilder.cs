@@ -4,7 +4,7 @@
 // the code reads that this cannot make up: its keys are component type names on the root, their values
 // the fields to set; a JSON object standing for a Component/GameObject field (or array element) becomes a
 // child object named by its "name" (else the field's) carrying that component, filled the same way; a key
-// "/Name" is a child object of that name, described as the root is.
+// "/Name" (on the root or in a component's object) is a child object of that name, described as the root is.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -98,6 +98,13 @@ namespace UnityEngine.SceneManagement
 			Transform parent = (target as Component)?.transform ?? owner;
 			foreach (var prop in values.Properties()) {
 				if (prop.Name == "name" || prop.Name == "$type") continue;
+				if (prop.Name.StartsWith("/") && target is Component) {
+					var child = new GameObject(prop.Name.Substring(1));
+					child.transform.SetParent(parent, false);
+					Describe(child, (JObject)prop.Value);
+					FillTree(child, 1);
+					continue;
+				}
 				MemberInfo member = FindMember(target.GetType(), prop.Name);
 				if (member == null) throw new InvalidDataException(target.GetType().Name + " has no field " + prop.Name);
 				Type type = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;

@@ -32,6 +32,7 @@ namespace UnityEngine.UI
 	public class Graphic : Behaviour
 	{
 		public Color color { get; set; } = Color.white;
+		public Material material { get; set; }
 	}
 
 	public class MaskableGraphic : Graphic { }

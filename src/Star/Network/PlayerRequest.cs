@@ -45,8 +45,11 @@ namespace Star
 		{
 		}
 
+		// state: バトルの結果(BattleResult.eStatus, ADVだけのクエストは None). dropItems: ドロップしたアイテム.
 		public class Questlogset
 		{
+			public int state;
+			public WWWTypes.PlayerItemSummary[] dropItems;
 		}
 
 		public class Loginbonus
@@ -112,11 +115,12 @@ namespace Star
 		{
 		}
 
-		// questId: クリアしたクエスト. gold: 報酬を足した所持ゴールド.
+		// questId: クリアしたクエスト. gold: 報酬を足した所持ゴールド. itemSummary: ドロップを足したアイテム.
 		public class Questlogset : CommonResponse
 		{
 			public int questId;
 			public long gold;
+			public WWWTypes.PlayerItemSummary[] itemSummary;
 		}
 
 		// bonuses: その日初めてなら各ボーナス(type 0:通常 1:イベント)、2回目からは空. totalLoginBonusItems: 累計ログイン日数 loginDays の報酬(なければ null).

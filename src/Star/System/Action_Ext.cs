@@ -20,5 +20,13 @@ namespace Star
 				action(arg);
 			}
 		}
+
+		public static void Call<T1, T2, T3>(this Action<T1, T2, T3> action, T1 arg1, T2 arg2, T3 arg3)
+		{
+			if (action != null)
+			{
+				action(arg1, arg2, arg3);
+			}
+		}
 	}
 }

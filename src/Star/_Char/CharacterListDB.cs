@@ -42,6 +42,7 @@ namespace Star
 		public sbyte m_CharaSkillExpTableID;
 		public int[] m_ClassSkillIDs;	// クラススキル(-1:無し).
 		public int m_BodyID;			// 体型(1:短いスカート).
+		public int m_Hp, m_Atk, m_Def, m_Spd;	// バトルのステータス.
 	}
 
 	public class CharacterListDB : ScriptableObject

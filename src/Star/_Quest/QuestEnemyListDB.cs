@@ -8,6 +8,8 @@ namespace Star
 	{
 		public int m_ID;
 		public string m_CharaName;
+		public int m_Element;			// eElementType.
+		public int m_Hp, m_Atk, m_Def, m_Spd;
 	}
 
 	public class QuestEnemyListDB : ScriptableObject

@@ -24,7 +24,7 @@ namespace Star
 		private bool m_IsOnQuestLogSet;
 		private Action m_OnResponseDeleteBSD;
 		private Action<MeigewwwParam, PlayerResponseTypes.Questlogset> m_OnResponseQuestLogSet;
-		private BattleResult m_Result;
+		private BattleResult m_Result = new BattleResult();
 
 		// 中断したバトルの保存データ (無ければ null).
 		public string SaveResponse { get; set; }
@@ -91,8 +91,28 @@ namespace Star
 		// ADVだけのクエスト: サーバーのプレイ中のクエストをクリアにする. 応答は成否を問わず callback へ.
 		public void Request_QuestSuccessAdvOnly(Action<MeigewwwParam, PlayerResponseTypes.Questlogset> callback)
 		{
+			m_Result = new BattleResult();
+			Request_QuestLogSet(new PlayerRequestTypes.Questlogset(), callback);
+		}
+
+		// バトルの終わり: 中断データのクエストに結果(GetResult の勝敗とドロップ)を送る. 応答は成否を問わず callback へ.
+		public void Request_QuestLogSet(Action<MeigewwwParam, PlayerResponseTypes.Questlogset> callback)
+		{
+			List<WWWTypes.PlayerItemSummary> items = new List<WWWTypes.PlayerItemSummary>();
+			foreach (BattleDropItem drop in m_Result.m_DropItems)
+			{
+				for (int i = 0; i < drop.GetDropDataNum(); i++)
+				{
+					items.Add(new WWWTypes.PlayerItemSummary { id = drop.GetDropDataAt(i).ID, amount = drop.GetDropDataAt(i).Num });
+				}
+			}
+			Request_QuestLogSet(new PlayerRequestTypes.Questlogset { state = (int)m_Result.m_Status, dropItems = items.ToArray() }, callback);
+		}
+
+		private void Request_QuestLogSet(PlayerRequestTypes.Questlogset param, Action<MeigewwwParam, PlayerResponseTypes.Questlogset> callback)
+		{
 			m_OnResponseQuestLogSet = callback;
-			NetworkQueueManager.Request(PlayerRequest.Questlogset(new PlayerRequestTypes.Questlogset(), OnResponse_QuestLogSet));
+			NetworkQueueManager.Request(PlayerRequest.Questlogset(param, OnResponse_QuestLogSet));
 			SingletonMonoBehaviour<GameSystem>.Inst.ConnectingIcon.Open();
 		}
 
@@ -101,14 +121,22 @@ namespace Star
 			PlayerResponseTypes.Questlogset response = PlayerResponse.Questlogset(wwwParam);
 			if (response != null && response.GetResult() == WWWTypes.ResultCode.SUCCESS)
 			{
-				m_Result = new BattleResult();
-				m_Result.m_IsFirstClear = !m_ClearedQuestIDs.Contains(response.questId);
-				m_Result.m_RewardGold = SingletonMonoBehaviour<GameSystem>.Inst.DbMng.QuestListDB.GetParam(response.questId).m_RewardMoney;
-				if (m_Result.m_IsFirstClear)
+				UserDataManager udm = SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng;
+				if (m_Result.m_Status != BattleResult.eStatus.Lose)
 				{
-					m_ClearedQuestIDs.Add(response.questId);
+					m_Result.m_IsFirstClear = !m_ClearedQuestIDs.Contains(response.questId);
+					m_Result.m_RewardGold = SingletonMonoBehaviour<GameSystem>.Inst.DbMng.QuestListDB.GetParam(response.questId).m_RewardMoney;
+					if (m_Result.m_IsFirstClear)
+					{
+						m_ClearedQuestIDs.Add(response.questId);
+					}
 				}
-				SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng.UserData.Gold = response.gold;
+				if (m_Result.m_Status != BattleResult.eStatus.None)
+				{
+					SaveResponse = null;
+				}
+				udm.UserData.Gold = response.gold;
+				APIUtility.wwwToUserData(response.itemSummary, udm.UserItemDatas);
 			}
 			m_OnResponseQuestLogSet(wwwParam, response);
 		}
