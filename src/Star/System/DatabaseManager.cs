@@ -36,6 +36,10 @@ namespace Star
 		public FieldItemDropListDB FieldItemDropListDB { get; private set; }
 		public TownObjectListDB TownObjectListDB { get; private set; }
 		public ADVListDB ADVListDB { get; private set; }
+		public ADVCharacterListDB ADVCharacterListDB { get; private set; }
+		public ADVTextTagArgListDB ADVTextTagArgListDB { get; private set; }
+		public ADVEmotionListDB ADVEmotionListDB { get; private set; }
+		public ADVMotionListDB ADVMotionListDB { get; private set; }
 		public GachaCutInListDB GachaCutInListDB { get; private set; }
 
 		public void Load()
@@ -66,6 +70,10 @@ namespace Star
 			FieldItemDropListDB = Resources.Load<FieldItemDropListDB>(PATH + "FieldItemDropListDB");
 			TownObjectListDB = Resources.Load<TownObjectListDB>(PATH + "TownObjectListDB");
 			ADVListDB = Resources.Load<ADVListDB>(PATH + "ADVListDB");
+			ADVCharacterListDB = Resources.Load<ADVCharacterListDB>(PATH + "ADVCharacterListDB");
+			ADVTextTagArgListDB = Resources.Load<ADVTextTagArgListDB>(PATH + "ADVTextTagArgListDB");
+			ADVEmotionListDB = Resources.Load<ADVEmotionListDB>(PATH + "ADVEmotionListDB");
+			ADVMotionListDB = Resources.Load<ADVMotionListDB>(PATH + "ADVMotionListDB");
 			GachaCutInListDB = Resources.Load<GachaCutInListDB>(PATH + "GachaCutInListDB");
 		}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Star
 {
-	// ADVのマスターデータ. ADVPlayer が Resources/Database/ から読む.
+	// ADVのマスターデータ. DatabaseManager が Resources/Database/ から読む.
 	public class ADVCharacterListDB : ScriptableObject
 	{
 		public ADVCharacterListDB_Param[] m_Params;

@@ -24,7 +24,6 @@ namespace Star.ADV
 			public string m_Position;		// 立ち位置のタグ引数 (left, center, ...)
 		}
 
-		private const string DB_PATH = "Database/";
 		private const float SHAKE_SEC = 0.5f;
 		private static readonly Vector3[] EMOTION_OFFSETS = { new Vector3(0f, 360f, 0f), new Vector3(-160f, 300f, 0f), new Vector3(160f, 300f, 0f) };	// eADVEmotionPosition
 		private static readonly Vector3[] SHAKE_AXES = { Vector3.right, Vector3.up, new Vector3(1f, 1f, 0f) };	// eADVShakeType
@@ -38,10 +37,6 @@ namespace Star.ADV
 		[SerializeField]
 		private TransformShaker m_Stage;		// 立ち絵を載せる. ShakeAll で揺らす.
 
-		private ADVCharacterListDB m_CharacterListDB;
-		private ADVTextTagArgListDB m_TextTagArgListDB;
-		private ADVEmotionListDB m_EmotionListDB;
-		private ADVMotionListDB m_MotionListDB;
 
 		private ADVParser m_Parser;
 		private Script m_Script;
@@ -63,10 +58,6 @@ namespace Star.ADV
 		public void Play(int advID)
 		{
 			AdvID = advID;
-			m_CharacterListDB = Resources.Load<ADVCharacterListDB>(DB_PATH + "ADVCharacterListDB");
-			m_TextTagArgListDB = Resources.Load<ADVTextTagArgListDB>(DB_PATH + "ADVTextTagArgListDB");
-			m_EmotionListDB = Resources.Load<ADVEmotionListDB>(DB_PATH + "ADVEmotionListDB");
-			m_MotionListDB = Resources.Load<ADVMotionListDB>(DB_PATH + "ADVMotionListDB");
 			SoundManager = new ADVSoundManager();
 			StandPicManager = new ADVStandPicManager(this, m_Stage.transform);
 			m_Parser = new ADVParser(this, m_TalkWindow);
@@ -199,7 +190,7 @@ namespace Star.ADV
 		public void PlayEmotion(string chara, string emotionID, eADVEmotionPosition position)
 		{
 			ADVStandPic standPic = StandPicManager.GetStandPic(chara);
-			ADVEmotionListDB_Param param = Find(m_EmotionListDB.m_Params, (ADVEmotionListDB_Param p) => p.m_EmotionID == emotionID, emotionID);
+			ADVEmotionListDB_Param param = Find(SingletonMonoBehaviour<GameSystem>.Inst.DbMng.ADVEmotionListDB.m_Params, (ADVEmotionListDB_Param p) => p.m_EmotionID == emotionID, emotionID);
 			if (standPic == null)
 			{
 				Debug.LogError("指定されたキャラクタが存在しません. キャラクタ：" + chara);
@@ -228,12 +219,12 @@ namespace Star.ADV
 
 		public ADVTextTagArgDB_Param GetADVTextTagParam(string referenceName)
 		{
-			return Find(m_TextTagArgListDB.m_Params, (ADVTextTagArgDB_Param p) => p.m_ReferenceName == referenceName, referenceName);
+			return Find(SingletonMonoBehaviour<GameSystem>.Inst.DbMng.ADVTextTagArgListDB.m_Params, (ADVTextTagArgDB_Param p) => p.m_ReferenceName == referenceName, referenceName);
 		}
 
 		public ADVCharacterListDB_Param GetADVCharacterParam(string chara)
 		{
-			return Find(m_CharacterListDB.m_Params, (ADVCharacterListDB_Param p) => p.m_ADVCharaID == chara, chara);
+			return Find(SingletonMonoBehaviour<GameSystem>.Inst.DbMng.ADVCharacterListDB.m_Params, (ADVCharacterListDB_Param p) => p.m_ADVCharaID == chara, chara);
 		}
 
 		public ADVCharacterListDB_Data GetADVCharacterListDBData(string chara, string posePrefix)
@@ -243,7 +234,7 @@ namespace Star.ADV
 
 		public ADVMotionListDB_Param GetADVMotionParam(string motionID)
 		{
-			return Find(m_MotionListDB.m_Params, (ADVMotionListDB_Param p) => p.m_MotionID == motionID, motionID);
+			return Find(SingletonMonoBehaviour<GameSystem>.Inst.DbMng.ADVMotionListDB.m_Params, (ADVMotionListDB_Param p) => p.m_MotionID == motionID, motionID);
 		}
 
 		private static T Find<T>(T[] rows, Predicate<T> match, string name)
