@@ -70,14 +70,15 @@ namespace Star.Tests
 			EditMain edit = StartEdit();
 			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.PartyEdit);
 			EditPartySlot(0, 2, 3);	// 8 + 10 + 15 > 30
-			Game.GlobalUI.OnClickBackButton();
+			Game.GlobalUI.OnClickShortCutButton(GlobalUI.eShortCutButton.Gacha);
 			Assert.Equal(new[] { "コストオーバー", "コストを超えているパーティがあります。\n元に戻して保存しますか？", "パーティ1" }, Texts(Game.CmnMsgWindow));
-			Game.CmnMsgWindow.OnClickButton(1);	// no: nothing is sent, the screen stays
+			Game.CmnMsgWindow.OnClickButton(1);	// no: nothing is sent, the screen stays, the shortcut is dropped
 			Player.RunFrames(5);
-			Assert.NotNull(Find<PartyEditUI>());
 			Assert.True(Game.GlobalParam.IsDirtyPartyEdit);
+			EditPartySlot(0, 2, 3);
 
 			Game.GlobalUI.OnClickBackButton();
+			Assert.Equal("コストオーバー", Texts(Game.CmnMsgWindow)[0]);
 			Game.CmnMsgWindow.OnClickButton(0);	// yes: reverted, then sent
 			Screen<EditTopUI>();
 			Assert.False(Game.GlobalParam.IsDirtyPartyEdit);

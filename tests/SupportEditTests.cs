@@ -34,6 +34,15 @@ namespace Star.Tests
 
 		private static CustomButton ResetButton { get { return Group.transform.Find("m_ResetButton").GetComponent<CustomButton>(); } }
 
+		private long[] ServerMembers(int party) { return ServerPlayer()["managedSupports"][party]["managedCharacterIds"].ToObject<long[]>(); }
+
+		private static void ChooseMember(int slot, int chara)
+		{
+			Group.OnClickCharaButton(slot);
+			Screen<CharaListUI>().OnClickChara(chara);
+			Shown<SupportEditUI>();
+		}
+
 		[Fact]
 		public void Reset_AskedYesEmptiesTheSupportPartyNoKeepsIt()
 		{
@@ -50,6 +59,62 @@ namespace Star.Tests
 			Assert.True(Game.GlobalParam.IsDirtyPartyEdit);
 			Assert.False(ResetButton.Interactable);
 
+			Game.GlobalUI.OnClickBackButton();
+			Screen<EditTopUI>();
+			Assert.All(ServerMembers(0), id => Assert.Equal(-1, id));
+		}
+
+		[Fact]
+		public void MemberChoice_PutsTheCharaInThatPagesSlotAndBackSendsOnlyEdits()
+		{
+			StartSupportEdit();
+			ServerPlayer()["managedSupports"][0]["name"] = "サーバー";
+			Game.GlobalUI.OnClickBackButton();	// no edit: nothing sent
+			Screen<EditTopUI>().OnClickButton(EditTopUI.eButton.SupportEdit);
+			Shown<SupportEditUI>();
+			Assert.Equal("サーバー", (string)ServerPlayer()["managedSupports"][0]["name"]);
+
+			ChooseMember(2, 3);	// an empty slot
+			Assert.Contains("1/2", Texts(Group));
+			Assert.Contains("ソラ Lv.1/40", Texts(Group));
+			Group.OnClickCharaButton(0);	// a member is replaced the same way
+			Assert.Contains("ランプ Lv.20/40 コスト8 (選択中)", Texts(Screen<CharaListUI>()));
+			Find<CharaListUI>().OnClickChara(4);
+			Shown<SupportEditUI>();
+			Find<PartyScroll>().OnClickPageSignal(1);
+			ChooseMember(2, 3);
+			Assert.Contains("2/2", Texts(Group));
+			Assert.Equal(new long[] { -1, -1, 4, -1, -1, -1, -1, -1 }, Game.UserDataMng.UserSupportPartyDatas[1].CharaMngIDs);
+
+			Group.OnClickCharaButton(3);	// a shortcut from the list sends the edits first
+			Screen<CharaListUI>();
+			Game.GlobalUI.OnClickShortCutButton(GlobalUI.eShortCutButton.Gacha);
+			RunUntil(() => IsLoaded("GachaMain"));
+			Assert.Equal(new long[] { 5, 2, 4, -1, -1, -1, -1, -1 }, ServerMembers(0));
+			Assert.Equal(new long[] { -1, -1, 4, -1, -1, -1, -1, -1 }, ServerMembers(1));
+			Assert.Equal("サポート1", (string)ServerPlayer()["managedSupports"][0]["name"]);
+		}
+
+		[Fact]
+		public void AfterAReset_AHoldOrAWeaponPressOpensOnceAndBackLeaves()
+		{
+			Assert.True(Host.Program.Boot());
+			Game.UserDataMng.UserSupportPartyDatas[1].SetMemberAt(0, 1);
+			SceneManager.LoadSceneAsync("EditMain", LoadSceneMode.Single);
+			Player.RunFrame();
+			Screen<EditTopUI>().OnClickButton(EditTopUI.eButton.SupportEdit);
+			SupportEditUI ui = Shown<SupportEditUI>();
+			ui.OnClickResetButton();
+			Game.CmnMsgWindow.OnClickButton(0);
+			Find<PartyScroll>().OnClickPageSignal(1);
+			Group.OnHoldCharaButton(0);
+			Game.GlobalUI.OnClickBackButton();
+			Player.RunFrames(2);
+			Assert.False(SingletonMonoBehaviour<CharaDetailPlayer>.Inst.IsOpen());
+			Group.OnClickWeaponButton(0);
+			Assert.True(WeaponListPlayer.Inst.IsOpen());
+			Game.GlobalUI.OnClickBackButton();
+			Player.RunFrames(2);
 			Game.GlobalUI.OnClickBackButton();
 			Screen<EditTopUI>();
 		}
@@ -70,6 +135,9 @@ namespace Star.Tests
 			ui.OnNameChangeButton();
 			ui.OnClickDecideNameChangeButton();
 			Assert.Null(Find<PartyEditPartyNameChangeGroup>());
+			Game.GlobalUI.OnClickBackButton();
+			Screen<EditTopUI>();
+			Assert.Equal("Team2", (string)ServerPlayer()["managedSupports"][0]["name"]);
 		}
 
 		[Fact]

@@ -60,6 +60,7 @@ namespace Star.GameServer
 			m_Routes["player/login"] = Login;
 			m_Routes["player/getall"] = GetAll;
 			m_Routes["player/battlepartysetall"] = BattlePartySetAll;
+			m_Routes["player/supportsetall"] = SupportSetAll;
 			m_Routes["player/characterlimitbreak"] = CharacterLimitBreak;
 			m_Routes["player/masterorbset"] = MasterOrbSet;
 			m_Routes["player/loginbonus"] = LoginBonus;
@@ -177,17 +178,27 @@ namespace Star.GameServer
 			return Ok(res);
 		}
 
-		// Stores the members and weapons of the parties sent (names kept); a party or a character the player
-		// doesn't have stores nothing.
 		private static JObject BattlePartySetAll(JObject req, JObject p)
 		{
-			var parties = (JArray)req["battlePartyMembers"];
-			foreach (JObject m in parties) {
-				if (Find(p["managedBattleParties"], "managedBattlePartyId", (long?)m["managedBattlePartyId"]) == null) return Error(INVALID_PARAMETERS);
+			return PartySetAll((JArray)req["battlePartyMembers"], p, "managedBattleParties", "managedBattlePartyId");
+		}
+
+		private static JObject SupportSetAll(JObject req, JObject p)
+		{
+			return PartySetAll((JArray)req["managedSupports"], p, "managedSupports", "managedSupportId");
+		}
+
+		// Stores the members and weapons of the parties sent, and their names where sent (the support parties'); a party
+		// or a character the player doesn't have stores nothing.
+		private static JObject PartySetAll(JArray sent, JObject p, string listKey, string idKey)
+		{
+			foreach (JObject m in sent) {
+				if (Find(p[listKey], idKey, (long?)m[idKey]) == null) return Error(INVALID_PARAMETERS);
 				foreach (long id in m["managedCharacterIds"]) if (id != -1 && Find(p["managedCharacters"], "managedCharacterId", id) == null) return Error(INVALID_PARAMETERS);
 			}
-			foreach (JObject m in parties) {
-				JObject party = Find(p["managedBattleParties"], "managedBattlePartyId", (long)m["managedBattlePartyId"]);
+			foreach (JObject m in sent) {
+				JObject party = Find(p[listKey], idKey, (long)m[idKey]);
+				if (m["name"] != null) party["name"] = m["name"];
 				party["managedCharacterIds"] = m["managedCharacterIds"];
 				party["managedWeaponIds"] = m["managedWeaponIds"];
 			}

@@ -55,11 +55,12 @@ namespace Star
 			return this;
 		}
 
-		// パーティのデータにも名前を付ける.
+		// パーティのデータにも名前を付ける(未送信の編成になる).
 		public override void SetPartyName( int partyIndex, string partyName )
 		{
 			base.SetPartyName( partyIndex, partyName );
 			EditUtility.GetSupportPartyUserSupportPartyData( partyIndex ).PartyName = partyName;
+			SingletonMonoBehaviour< GameSystem >.Inst.GlobalParam.IsDirtyPartyEdit = true;
 		}
 	}
 

@@ -25,6 +25,11 @@ namespace Star
 			public WWWTypes.PlayerBattlePartyMember[] battlePartyMembers;
 		}
 
+		public class Supportsetall
+		{
+			public WWWTypes.PlayerSupport[] managedSupports;
+		}
+
 		public class Characterlimitbreak
 		{
 			public long managedCharacterId;
@@ -93,6 +98,10 @@ namespace Star
 		}
 
 		public class Battlepartysetall : CommonResponse
+		{
+		}
+
+		public class Supportsetall : CommonResponse
 		{
 		}
 
@@ -169,6 +178,11 @@ namespace Star
 			return new MeigewwwParam("player/battlepartysetall", JsonUtility.ToJson(param), callback);
 		}
 
+		public static MeigewwwParam Supportsetall(PlayerRequestTypes.Supportsetall param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/supportsetall", JsonUtility.ToJson(param), callback);
+		}
+
 		public static MeigewwwParam Characterlimitbreak(PlayerRequestTypes.Characterlimitbreak param, MeigewwwParam.Callback callback)
 		{
 			return new MeigewwwParam("player/characterlimitbreak", JsonUtility.ToJson(param), callback);
@@ -220,6 +234,11 @@ namespace Star
 		public static PlayerResponseTypes.Battlepartysetall Battlepartysetall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
 			return ResponseCommon.Func<PlayerResponseTypes.Battlepartysetall>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Supportsetall Supportsetall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Supportsetall>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Characterlimitbreak Characterlimitbreak(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)

@@ -31,6 +31,11 @@ namespace Star.UI
 
 		public void Open(EquipWeaponCharacterDataController cdc)
 		{
+			if (m_IsOpen)
+			{
+				Debug.LogWarning("CharaDetailPlayer.Open() is failed. already open.");
+				return;
+			}
 			CharacterListDB_Param param = SingletonMonoBehaviour<GameSystem>.Inst.DbMng.CharaListDB.GetParam(cdc.GetCharaId());
 			m_NameText.text = param.m_Name + " Lv." + cdc.GetLv() + "/" + cdc.GetMaxLv();
 			m_Friendship.SetFriendship(cdc);

@@ -311,6 +311,31 @@ namespace Star
 			SingletonMonoBehaviour<GameSystem>.Inst.ConnectingIcon.Open();
 		}
 
+		/// <summary>
+		/// サポートパーティ送信.
+		/// </summary>
+		public void Request_SupportPartySetAll(System.Action callback)
+		{
+			m_OnResultPartySetAllCallBack = callback;
+			System.Collections.Generic.List<UserSupportPartyData> parties = SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng.UserSupportPartyDatas;
+
+			PlayerRequestTypes.Supportsetall param = new PlayerRequestTypes.Supportsetall();
+			param.managedSupports = new WWWTypes.PlayerSupport[parties.Count];
+			for (int i = 0; i < param.managedSupports.Length; i++)
+			{
+				param.managedSupports[i] = new WWWTypes.PlayerSupport();
+				param.managedSupports[i].managedSupportId = parties[i].MngID;
+				param.managedSupports[i].name = parties[i].PartyName;
+				param.managedSupports[i].managedCharacterIds = parties[i].CharaMngIDs;
+				param.managedSupports[i].managedWeaponIds = parties[i].WeaponMngIDs;
+			}
+
+			Galvitia.MeigewwwParam wwwParam = PlayerRequest.Supportsetall(param, OnResponse_SupportPartySetAll);
+			Galvitia.NetworkQueueManager.Request(wwwParam);
+
+			SingletonMonoBehaviour<GameSystem>.Inst.ConnectingIcon.Open();
+		}
+
 		private void OnConfirmCostOver(int btn)
 		{
 			if (btn == 0)	// 0:はい
@@ -318,6 +343,29 @@ namespace Star
 				RevertBattlePartyData(overIdxs);
 				Request_BattlePartySetAll(m_OnResultPartySetAllCallBack);
 			}
+			else
+			{
+				SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.ResetSelectedShortCut();
+			}
+		}
+
+		private void OnResponse_SupportPartySetAll(Galvitia.MeigewwwParam wwwParam)
+		{
+			PlayerResponseTypes.Supportsetall response = PlayerResponse.Supportsetall(wwwParam, ResponseCommon.DialogType.None);
+			if (response == null)
+			{
+				return;
+			}
+
+			WWWTypes.ResultCode result = response.GetResult();
+			if (result != WWWTypes.ResultCode.SUCCESS)
+			{
+				APIUtility.ShowErrorWindowOk(ResultExtension.ToMessageString(result));
+				return;
+			}
+
+			SingletonMonoBehaviour<GameSystem>.Inst.GlobalParam.IsDirtyPartyEdit = false;
+			Action_Ext.Call(m_OnResultPartySetAllCallBack);
 		}
 
 		private void OnResponse_BattlePartySetAll(Galvitia.MeigewwwParam wwwParam)

@@ -25,7 +25,7 @@ namespace Star.UI.Edit
 		private Transform m_Content = null;
 
 		private eMode m_Mode;
-		private int m_PartyIndex;
+		private UserBattlePartyData m_Party;
 		private int m_MemberIndex;
 
 		public eButton SelectButton { get; private set; }
@@ -33,8 +33,14 @@ namespace Star.UI.Edit
 
 		public void SetPartyEditMode(int partyIndex, int memberIndex)
 		{
+			SetPartyEditMode(SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng.UserBattlePartyDatas[partyIndex], memberIndex);
+		}
+
+		// サポートパーティも同じ.
+		public void SetPartyEditMode(UserBattlePartyData party, int memberIndex)
+		{
 			m_Mode = eMode.PartyEdit;
-			m_PartyIndex = partyIndex;
+			m_Party = party;
 			m_MemberIndex = memberIndex;
 		}
 
@@ -63,7 +69,7 @@ namespace Star.UI.Edit
 				{
 					case eMode.PartyEdit:
 						text += " コスト" + param.m_Cost;
-						if (gameSystem.UserDataMng.UserBattlePartyDatas[m_PartyIndex].GetMemberAt(m_MemberIndex) == chara.MngID)
+						if (m_Party.GetMemberAt(m_MemberIndex) == chara.MngID)
 						{
 							text += " (選択中)";
 						}

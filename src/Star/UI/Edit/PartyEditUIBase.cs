@@ -41,6 +41,9 @@ namespace Star.UI.Edit
 
 		public event Action OnClickButton;
 
+		public eButton SelectButton { get { return m_SelectButton; } }
+		public EquipWeaponPartyMemberController SelectPartyChara { get { return GetMainGroupBase().SelectPartyChara; } }
+
 		public abstract void Setup(eMode mode = eMode.Edit, int startPartyIndex = -1, EquipWeaponPartiesController parties = null);
 		public abstract void PlayIn();
 		public abstract void PlayOut();

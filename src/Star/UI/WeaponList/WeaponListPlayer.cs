@@ -45,6 +45,11 @@ namespace Star.UI.WeaponList
 
 		private void Open(long[] weaponMngIDs, long charaMngID, int slot)
 		{
+			if (m_IsOpen)
+			{
+				Debug.LogWarning("WeaponListPlayer.Open() is failed. already open.");
+				return;
+			}
 			GameSystem gameSystem = SingletonMonoBehaviour<GameSystem>.Inst;
 			m_WeaponMngIDs = weaponMngIDs;
 			m_Slot = slot;

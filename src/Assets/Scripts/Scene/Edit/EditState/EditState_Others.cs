@@ -2,13 +2,6 @@ namespace Star
 {
 	// EditMain.ChangeState が名指しするが画面の無いステート: そのままトップか、元のキャラリストへ戻る.
 
-	public class EditState_CharaListSupportEdit : EditState
-	{
-		public EditState_CharaListSupportEdit(EditMain owner) : base(owner) { }
-		public override int GetStateID() { return EditMain.STATE_CHARALIST_SUPPORT_EDIT; }
-		public override int OnStateUpdate() { return EditMain.STATE_SUPPORT_EDIT; }
-	}
-
 	public class EditState_CharaListUpgrade : EditState
 	{
 		public EditState_CharaListUpgrade(EditMain owner) : base(owner) { }

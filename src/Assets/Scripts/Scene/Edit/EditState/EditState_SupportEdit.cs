@@ -3,7 +3,7 @@ using Star.UI.Edit;
 namespace Star
 {
 	/// <summary>
-	/// サポート編成. 編集モードのサポート編成画面を出し、閉じたらトップへ.
+	/// サポート編成. 編集モードのサポート編成画面を出す. スロットを選ぶとキャラリストへ. 戻る時に未送信の編成があれば送る.
 	/// </summary>
 	public class EditState_SupportEdit : EditState
 	{
@@ -63,6 +63,7 @@ namespace Star
 						break;
 					}
 					m_UI.Setup(PartyEditUIBase.eMode.Edit);
+					m_UI.OnClickButton += OnClickCharaButton;
 					m_UI.PlayIn();
 					SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.SetBackButtonCallBack(OnClickBackButton);
 					SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.SetSceneInfo(Star.UI.Global.GlobalSceneInfoWindow.eBackButtonIconType.Back, eSceneInfo.SupportEdit);
@@ -72,7 +73,14 @@ namespace Star
 				case eStep.Main:
 					if (m_UI.IsMenuEnd())
 					{
-						m_NextState = SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.IsSelectedShortCut ? GameStateMain.STATEID_FINAL : EditMain.STATE_EDIT_TOP;
+						if (SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.IsSelectedShortCut)
+						{
+							m_NextState = GameStateMain.STATEID_FINAL;
+						}
+						else
+						{
+							m_NextState = m_UI.SelectButton == PartyEditUIBase.eButton.Chara ? EditMain.STATE_CHARALIST_SUPPORT_EDIT : EditMain.STATE_EDIT_TOP;
+						}
 						SingletonMonoBehaviour<SceneLoader>.Inst.UnloadChildSceneAsync(m_ChildSceneID);
 						m_Step = eStep.UnloadChildSceneWait;
 					}
@@ -89,9 +97,30 @@ namespace Star
 			return -1;
 		}
 
+		// スロットを選んだ. そのページとスロットを覚えてキャラリストへ.
+		private void OnClickCharaButton()
+		{
+			GameGlobalParameter param = SingletonMonoBehaviour<GameSystem>.Inst.GlobalParam;
+			param.SelectedSupportPartyIndex = m_UI.SelectPartyChara.GetPartyIndex();
+			param.SelectedPartyMemberIndex = m_UI.SelectPartyChara.GetPartySlotIndex();
+			m_UI.PlayOut();
+		}
+
 		protected override void OnClickBackButton(bool isCallFromShortCut)
 		{
 			base.OnClickBackButton(isCallFromShortCut);
+			if (SingletonMonoBehaviour<GameSystem>.Inst.GlobalParam.IsDirtyPartyEdit)
+			{
+				m_Owner.Request_SupportPartySetAll(GoToMenuEnd);
+			}
+			else
+			{
+				GoToMenuEnd();
+			}
+		}
+
+		private void GoToMenuEnd()
+		{
 			SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.CloseSceneInfo();
 			m_UI.PlayOut();
 		}
