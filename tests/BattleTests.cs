@@ -9,9 +9,10 @@ namespace Star.Tests
 	public class BattleTests : GameTest
 	{
 		// Boots, seeds a saved battle of the quest (server and client) and loads BattleMain until it has started.
-		private BattleSystem Start(int questID)
+		private BattleSystem Start(int questID, System.Action<UserDataManager> seed = null)
 		{
 			Assert.True(Host.Program.Boot());
+			seed?.Invoke(Game.UserDataMng);
 			string save = BattleUtility.BSDToSaveResponse(new BattleSystemData { QuestID = questID });
 			ServerPlayer()["questSaveResponse"] = save;
 			Game.QuestMng.SaveResponse = save;
@@ -49,6 +50,7 @@ namespace Star.Tests
 			Assert.Equal(0, sys.WaveIdx);
 			Assert.Equal(new[] { "ヨロイクロモン", "クロモン" }, sys.Enemies.Select(h => h.CharaBattle.Name));
 			Assert.Same(sys.Party[0], sys.TurnOwner);	// the fastest
+			Assert.Equal(new[] { 312, 62 + 12 }, new[] { P(sys.Party[0]).FixedMaxHp(), P(sys.Party[0]).FixedAtk() });	// 300, 60 +4% (friendship 3), the class default's Atk
 			Assert.True(UI.IsTargetMarkerVisible());
 			Assert.Equal(Star.UI.Battle.TargetMarker.eMode.Resist, UI.TargetMode);	// the first enemy resists fire
 
@@ -60,7 +62,7 @@ namespace Star.Tests
 			UI.OnClickAttack();
 			Player.RunFrames(30);
 			Assert.Equal(expected, P(weak).GetHp());
-			Assert.Equal(50, expected);
+			Assert.Equal(22, expected);
 			Assert.Same(sys.Party[1], sys.TurnOwner);
 
 			// the second member, then the enemies hit the front member; attack on their turn is ignored
@@ -73,6 +75,27 @@ namespace Star.Tests
 			Assert.Equal(enemyHp, P(sys.Enemies[0]).GetHp() + P(weak).GetHp());
 			Assert.True(P(sys.Party[0]).GetHp() < P(sys.Party[0]).FixedMaxHp());
 			Assert.Equal(P(sys.Party[1]).FixedMaxHp(), P(sys.Party[1]).GetHp());
+		}
+
+		[Fact]
+		public void Stats_AnEquippedWeaponAddsItsOwnAndFriendshipOneNoCorrection()
+		{
+			BattleSystem sys = Start(1101001, udm => { udm.UserBattlePartyDatas[0].WeaponMngIDs[0] = 3; udm.UserBattlePartyDatas[0].SetMemberAt(1, 4); });
+			Assert.Equal(new[] { 62 + 20, 31 + 6 }, new[] { P(sys.Party[0]).FixedAtk(), P(sys.Party[0]).FixedDef() });	// アイアンソード
+			Assert.Equal(new[] { 260, 58 + 5, 28 + 12 }, new[] { P(sys.Party[1]).FixedMaxHp(), P(sys.Party[1]).FixedAtk(), P(sys.Party[1]).FixedDef() });	// ソラ: アイアンシールド
+			Assert.Equal(new[] { 120, 45 }, new[] { P(sys.Enemies[0]).FixedMaxHp(), P(sys.Enemies[0]).FixedAtk() });	// enemies: their master stats
+		}
+
+		[Fact]
+		public void NoSavedBattle_TheErrorWindowThenTheTown()
+		{
+			Assert.True(Host.Program.Boot());
+			Game.QuestMng.SaveResponse = null;
+			SceneManager.LoadSceneAsync("BattleMain", LoadSceneMode.Single);
+			RunUntil(() => Game.CmnMsgWindow.IsActive());
+			Assert.Contains(Game.DbMng.GetTextMessage(eText_MessageDB.QuestRestartFailedMessage), Game.CmnMsgWindow.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
+			Game.CmnMsgWindow.OnClickButton(0);
+			RunUntil(() => IsLoaded("TownMain"));
 		}
 
 		[Fact]

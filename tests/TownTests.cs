@@ -112,7 +112,11 @@ namespace Star.Tests
 			Assert.False(IsInfoOpen);
 			Game.CmnMsgWindow.OnClickButton(0);
 			RunUntil(() => IsLoaded(scene));
-			if (scene == "ADVMain") Assert.Equal(SceneDefine.eSceneID.Battle, Game.GlobalParam.AdvToNextSceneID);
+			if (scene != "ADVMain") return;
+			Assert.Equal(SceneDefine.eSceneID.Battle, Game.GlobalParam.AdvToNextSceneID);
+			RunUntil(() => Find<ADVMain>() != null && Texts(Find<ADVMain>()).Contains("はじまりの森に着きました！"));	// its opening ADV
+			int frame = 0;
+			RunUntil(() => { if (frame++ % 5 == 0) Player.QueueTap(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f); return IsLoaded("BattleMain"); }, 3000);
 		}
 
 		[Fact]

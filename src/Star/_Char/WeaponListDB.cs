@@ -13,6 +13,10 @@ namespace Star
 		public int m_LimitLv;		// 最大レベル.
 		public int m_SkillID;
 		public sbyte m_SkillExpTableID;
+		public int m_Atk;			// ステータス(装備したキャラに足す).
+		public int m_Mgc;
+		public int m_Def;
+		public int m_MDef;
 	}
 
 	public class WeaponListDB : ScriptableObject

@@ -40,7 +40,13 @@ namespace Star
 		public void SystemAwake()
 		{
 			GameSystem gs = SingletonMonoBehaviour<GameSystem>.Inst;
-			m_QuestParam = gs.QuestMng.GetQuestData(BattleUtility.SaveResponseToBSD(gs.QuestMng.SaveResponse).QuestID).m_Param;
+			QuestManager.QuestData quest = gs.QuestMng.GetQuestData(BattleUtility.GetQuestIDFromSaveResponse(gs.QuestMng.SaveResponse));
+			if (quest == null)
+			{	// 中断したバトルが無い(終わった)か、そのクエストが無い: エラーを出して街へ.
+				APIUtility.ShowErrorWindowOk(gs.DbMng.GetTextMessage(eText_MessageDB.QuestRestartFailedMessage), () => SingletonMonoBehaviour<SceneLoader>.Inst.TransitSceneAsync(SceneDefine.eSceneID.Town));
+				return;
+			}
+			m_QuestParam = quest.m_Param;
 			m_QuestResult = gs.QuestMng.GetResult();
 			m_QuestResult.Reset();
 
@@ -62,7 +68,7 @@ namespace Star
 					continue;
 				}
 				CharacterListDB_Param db = gs.DbMng.CharaListDB.GetParam(uc.Param.CharaID);
-				CharacterParam cp = new CharacterParam { CharaID = db.m_CharaID, Lv = uc.Param.Lv, ClassType = (eClassType)db.m_Class, ElementType = (eElementType)db.m_Element, Hp = db.m_Hp, Atk = db.m_Atk, Def = db.m_Def, Spd = db.m_Spd };
+				CharacterParam cp = new CharacterParam { CharaID = db.m_CharaID, Lv = uc.Param.Lv, NamedType = (eCharaNamedType)db.m_NamedType, ClassType = (eClassType)db.m_Class, ElementType = (eElementType)db.m_Element, Hp = db.m_Hp, Atk = db.m_Atk, Def = db.m_Def, Spd = db.m_Spd };
 				WeaponParam wp = new WeaponParam();
 				UserWeaponData uw = udm.UserWeaponDatas.Find((UserWeaponData w) => w.MngID == party.GetWeaponAt(i));
 				if (uw != null)
@@ -73,7 +79,11 @@ namespace Star
 				{
 					CharacterUtility.SetupDefaultWeaponParam(wp, cp.ClassType);
 				}
-				m_Party.Add(CreateChara(cp, wp, true, m_PlayerLocator.GetLocator(m_Party.Count)));
+				WeaponListDB_Param wdb = gs.DbMng.WeaponListDB.GetParam(wp.WeaponID);
+				wp.Atk = wdb.m_Atk; wp.Mgc = wdb.m_Mgc; wp.Def = wdb.m_Def; wp.MDef = wdb.m_MDef;
+				UserNamedData und = udm.GetUserNamedData(cp.NamedType);
+				NamedParam np = und == null ? null : new NamedParam { FriendShip = und.FriendShip };
+				m_Party.Add(CreateChara(cp, np, wp, true, m_PlayerLocator.GetLocator(m_Party.Count)));
 				charaIDs.Add(cp.CharaID);
 			}
 			BattlePartyData partyData = new BattlePartyData(m_Party, 0);
@@ -94,9 +104,9 @@ namespace Star
 			m_IsAwake = true;
 		}
 
-		private CharacterHandler CreateChara(CharacterParam cp, WeaponParam wp, bool isUser, Transform locator)
+		private CharacterHandler CreateChara(CharacterParam cp, NamedParam np, WeaponParam wp, bool isUser, Transform locator)
 		{
-			CharacterHandler h = m_CharaMng.InstantiateCharacter(cp, null, wp, isUser ? eCharaResourceType.Player : eCharaResourceType.Enemy, cp.CharaID, CharacterDefine.eMode.Battle, isUser, CharacterDefine.eFriendType.None, (isUser ? "Player" : "Enemy") + cp.CharaID, transform);
+			CharacterHandler h = m_CharaMng.InstantiateCharacter(cp, np, wp, isUser ? eCharaResourceType.Player : eCharaResourceType.Enemy, cp.CharaID, CharacterDefine.eMode.Battle, isUser, CharacterDefine.eFriendType.None, (isUser ? "Player" : "Enemy") + cp.CharaID, transform);
 			h.PrepareWithoutResourceSetup(true);
 			h.CacheTransform.position = locator.position;
 			return h;
@@ -117,7 +127,7 @@ namespace Star
 			{
 				QuestEnemyListDB_Param ep = db.QuestEnemyListDB.GetParam(oe.m_EnemyID);
 				CharacterParam cp = new CharacterParam { CharaID = ep.m_ID, Lv = oe.m_EnemyLv, ElementType = (eElementType)ep.m_Element, Hp = ep.m_Hp, Atk = ep.m_Atk, Def = ep.m_Def, Spd = ep.m_Spd };
-				CharacterHandler h = CreateChara(cp, null, false, m_EnemyLocator.GetLocator(m_Enemies.Count));
+				CharacterHandler h = CreateChara(cp, null, null, false, m_EnemyLocator.GetLocator(m_Enemies.Count));
 				h.CharaBattle.MyParty = enemyParty;
 				h.CharaBattle.Param.SetupParams(h, null);
 				m_Enemies.Add(h);
