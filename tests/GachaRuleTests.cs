@@ -132,12 +132,20 @@ namespace Star.Tests
 			Assert.False(GachaUtility.IsEnablePlayFirst10(Game.Gacha.GetGachaData(2)));
 			Assert.Equal(GachaDefine.eReturnGachaPlay.GachaDrawLimit, Play(2, GachaDefine.ePlayType.Gem1));
 			Assert.Equal(WWWTypes.ResultCode.GACHA_DRAW_LIMIT.ToMessageString(), s_Message);
+			p["gachas"][1]["gem10Total"] = 0;
+			p["player"]["limitedGem"] = 1000;
+			GetAll();
+			Assert.Equal(GachaDefine.eReturnGachaPlay.Success, Play(2, GachaDefine.ePlayType.Gem1));
+			Assert.Equal(GachaDefine.eReturnGachaPlay.GachaDrawLimit, Play(2, GachaDefine.ePlayType.Gem10));	// 1 + 10 > 10
+			Assert.Equal(1, GachaUtility.GetPlayNum(Game.Gacha.GetGachaData(2)));
+			for (int i = 0; i < 9; i++) Assert.Equal(GachaDefine.eReturnGachaPlay.Success, Play(2, GachaDefine.ePlayType.Gem1));
+			Assert.Equal(10, GachaUtility.GetPlayNum(Game.Gacha.GetGachaData(2)));
 			p["gachas"][1]["gacha"]["wonReset"] = 1;	// a resetting one goes on
 			Assert.Equal(GachaDefine.eReturnGachaPlay.Success, Play(2, GachaDefine.ePlayType.Gem1));
 		}
 
 		[Fact]
-		public void StepDraw_ChargesEachStepAndStopsPastTheLast_OutOfPeriodIsNotListed()
+		public void StepDraw_ChargesEachStepAndStopsPastTheLast_OutOfPeriodOrNotStartedIsNotListed()
 		{
 			JObject p = Boot();
 			p["player"]["limitedGem"] = 1000;
@@ -152,12 +160,14 @@ namespace Star.Tests
 			Assert.Equal(GachaDefine.eReturnGachaPlay.GemIsShort, StepPlay(3));
 
 			Server.EndGacha(1);
+			p["gachas"][1]["gacha"]["startAt"] = System.DateTime.UtcNow.AddDays(1);	// not started yet
 			Assert.Equal(GachaDefine.eReturnGachaPlay.GachaOutOfPeriod, Play(1, GachaDefine.ePlayType.Gem1));
 			Assert.Equal(WWWTypes.ResultCode.GACHA_OUT_OF_PERIOD.ToMessageString(), s_Message);
+			Assert.Equal(GachaDefine.eReturnGachaPlay.GachaOutOfPeriod, Play(2, GachaDefine.ePlayType.Gem1));
 			Server.EndGacha(3);
 			Assert.Equal(GachaDefine.eReturnGachaPlay.GachaOutOfPeriod, StepPlay(3));
 			GetAll();
-			Assert.Equal(new[] { 2 }, Game.Gacha.GetGachaDataList().Select(d => d.m_ID));
+			Assert.Empty(Game.Gacha.GetGachaDataList());
 		}
 
 		[Fact]

@@ -70,6 +70,25 @@ namespace Star.Tests
 		}
 
 		[Fact]
+		public void OwnRoom_WithNoRoomIsEmptyListsTheStoredObjectsAndBackGoesToTown()
+		{
+			Assert.True(Host.Program.Boot());
+			ServerPlayer()["playerRooms"] = new Newtonsoft.Json.Linq.JArray();
+			bool done = false;
+			Game.LoginManager.Request_Login(ok => done = ok);
+			RunUntil(() => done);
+			SceneManager.LoadSceneAsync("RoomMain", LoadSceneMode.Single);
+			RoomUI ui = Room();
+			Assert.Empty(RoomObjects(Find<RoomMain>()));
+			Assert.Single(Find<RoomMain>().transform.Cast<Transform>(), t => t.name == "Room");
+			ui.OnClickObjListButton(RoomObjListWindow.eMode.Have);
+			RunUntil(() => ui.ObjListWindow.IsIdle());
+			Assert.Contains("木の机", Rows(ui.ObjListWindow));
+			Game.GlobalUI.OnClickBackButton();
+			RunUntil(() => IsLoaded("TownMain"));
+		}
+
+		[Fact]
 		public void FriendRoom_FromTheMenuIsTheServersWithTheEditButtonsOff()
 		{
 			Load("MenuMain");

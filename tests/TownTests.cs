@@ -152,6 +152,23 @@ namespace Star.Tests
 		}
 
 		[Fact]
+		public void Transit_BlocksTheBackKeyButtonAndShortCutUntilTheTownHasEnded()
+		{
+			HomeUI home = StartHome();
+			Overlay.OnClickCloseButton();
+			Player.RunFrames(2);
+			home.OnClickTransitButton(TownMain.eTransit.Room);
+			Player.QueueKey(KeyCode.Escape);
+			Player.RunFrame();
+			Game.GlobalUI.OnClickBackButton();
+			Game.GlobalUI.OnClickShortCutButton(GlobalUI.eShortCutButton.Gacha);
+			Assert.False(Game.CmnMsgWindow.IsActive());
+			Assert.False(Game.GlobalUI.IsSelectedShortCut);
+			RunUntil(() => IsLoaded("RoomMain"));
+			Assert.False(Game.InputBlock.IsBlockInput());
+		}
+
+		[Fact]
 		public void Quit_EscapeAtHomeAsksAndYesQuits()
 		{
 			StartHome();

@@ -36,8 +36,6 @@ namespace Star.GameServer
 			}
 		}
 
-		private static bool IsEnded(JToken gacha) { return (DateTime)gacha["endAt"] <= DateTime.UtcNow; }
-
 		// The free single's daily count goes back to 0 on the next day (UTC).
 		private static JObject Daily(JObject g)
 		{
@@ -45,12 +43,12 @@ namespace Star.GameServer
 			return g;
 		}
 
-		// The gachas and step gachas not ended, with the player's counts and step.
+		// The gachas and step gachas in period, with the player's counts and step.
 		private static JObject GachaGetAll(JObject req, JObject p)
 		{
 			return Ok(new JObject {
-				["gachas"] = new JArray(p["gachas"].Where(g => !IsEnded(g["gacha"])).Select(g => Daily((JObject)g).DeepClone())),
-				["gachaSteps"] = new JArray(p["gachaSteps"].Where(g => !IsEnded(g["gachaStep"])).Select(g => g.DeepClone())),
+				["gachas"] = new JArray(p["gachas"].Where(g => IsInPeriod(g["gacha"])).Select(g => Daily((JObject)g).DeepClone())),
+				["gachaSteps"] = new JArray(p["gachaSteps"].Where(g => IsInPeriod(g["gachaStep"])).Select(g => g.DeepClone())),
 			});
 		}
 
@@ -61,10 +59,10 @@ namespace Star.GameServer
 			int type = (int?)req["drawType"] ?? 0;
 			if (list == null || type < PLAY_UNLIMITED || type > PLAY_ITEM) return Error(INVALID_PARAMETERS);
 			JToken gacha = list["gacha"];
-			if (IsEnded(gacha)) return Error(GACHA_OUT_OF_PERIOD);
+			if (!IsInPeriod(gacha)) return Error(GACHA_OUT_OF_PERIOD);
 			Daily(list);
 			int plays = (int)list["gem1Total"] + (int)list["gem10Total"] * 10 + (int)list["unlimitedGem1Total"] + (int)list["item1Total"];
-			if (((int)gacha["type"] == 1 && (int)gacha["wonReset"] == 0 && plays >= (int)gacha["wonLimit"])
+			if (((int)gacha["type"] == 1 && (int)gacha["wonReset"] == 0 && plays + (type == PLAY_GEM10 ? 10 : 1) > (int)gacha["wonLimit"])
 				|| (type == PLAY_UNLIMITED && (int)list["unlimitedGem1Daily"] > 0)) return Error(GACHA_DRAW_LIMIT);
 			int cost = (int)gacha[type == PLAY_UNLIMITED ? "unlimitedGem1" : type == PLAY_GEM1 ? "gem1" : type == PLAY_ITEM ? "itemAmount"
 				: (int)gacha["first10"] != -1 && (int)list["gem10Total"] == 0 ? "first10" : "gem10"];
@@ -86,7 +84,7 @@ namespace Star.GameServer
 			var list = (JObject)p["gachaSteps"].FirstOrDefault(g => (int)g["gachaStep"]["id"] == ((int?)req["gachaId"] ?? -1));
 			if (list == null) return Error(INVALID_PARAMETERS);
 			JToken gacha = list["gachaStep"];
-			if (IsEnded(gacha)) return Error(GACHA_OUT_OF_PERIOD);
+			if (!IsInPeriod(gacha)) return Error(GACHA_OUT_OF_PERIOD);
 			int step = (int)list["step"], max = (int)gacha["steps"];
 			if (step >= max && (int)gacha["reset"] == 0) return Error(GACHA_STEP_DRAW_LIMIT);
 			JToken cost = gacha["gachaSteps"][step % max];

@@ -313,10 +313,13 @@ namespace Star.GameServer
 		{
 			var list = new JArray();
 			foreach (JObject info in (JArray)m_Seed["informations"]) {
-				if ((DateTime)info["startAt"] <= DateTime.UtcNow && DateTime.UtcNow < (DateTime)info["endAt"]) list.Add(info);
+				if (IsInPeriod(info)) list.Add(info);
 			}
 			return Ok(new JObject { ["informations"] = list });
 		}
+
+		// startAt <= now < endAt (a notice's, a gacha's).
+		private static bool IsInPeriod(JToken o) { return (DateTime)o["startAt"] <= DateTime.UtcNow && DateTime.UtcNow < (DateTime)o["endAt"]; }
 
 		// The rooms of the player asked for: the signed-in player's own, or a friend's (the seed's "friendRooms", kept
 		// server-wide); any other id is PLAYER_NOT_FOUND.

@@ -21,5 +21,10 @@ namespace Star
 				m_BlockObjs.Remove(obj);
 			}
 		}
+
+		public bool IsBlockInput()
+		{
+			return m_BlockObjs.Count > 0;
+		}
 	}
 }

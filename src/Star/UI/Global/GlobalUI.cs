@@ -113,15 +113,23 @@ namespace Star.UI.Global
 			return m_BackButtonCallBack;
 		}
 
-		// 戻るボタン.
+		// 戻るボタン. 入力ブロック中は受け付けない.
 		public void OnClickBackButton()
 		{
+			if (SingletonMonoBehaviour<GameSystem>.Inst.InputBlock.IsBlockInput())
+			{
+				return;
+			}
 			m_BackButtonCallBack.Call(false);
 		}
 
-		// ショートカットボタン. 選ばれたものを記録して、戻るボタンのコールバックを呼ぶ.
+		// ショートカットボタン. 選ばれたものを記録して、戻るボタンのコールバックを呼ぶ. 入力ブロック中は受け付けない.
 		public void OnClickShortCutButton(eShortCutButton shortCut)
 		{
+			if (SingletonMonoBehaviour<GameSystem>.Inst.InputBlock.IsBlockInput())
+			{
+				return;
+			}
 			m_SelectedShortCut = shortCut;
 			IsSelectedShortCut = true;
 			m_BackButtonCallBack.Call(true);

@@ -65,7 +65,13 @@ namespace Star
         {
             Transform room = new GameObject("Room").transform;
             room.SetParent(m_Owner.transform, false);
-            foreach (UserRoomData.PlacementData placement in GameSystem.Inst.UserDataMng.UserRoomListData.GetPlayerActiveRoom(playerID).Placements)
+            UserRoomData activeRoom = GameSystem.Inst.UserDataMng.UserRoomListData.GetPlayerActiveRoom(playerID);
+            if (activeRoom == null)
+            {   // 部屋が無い: 何も置かない
+                m_IsPreparing = false;
+                return;
+            }
+            foreach (UserRoomData.PlacementData placement in activeRoom.Placements)
             {
                 if (placement.m_RoomNo != -1)
                 {
