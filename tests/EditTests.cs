@@ -2,8 +2,10 @@ using System.IO;
 using System.Linq;
 using Galvitia;
 using Newtonsoft.Json.Linq;
+using Star.UI;
 using Star.UI.Edit;
 using Star.UI.Global;
+using Star.UI.WeaponList;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -28,13 +30,22 @@ namespace Star.Tests
 			return Server.Handle("player/getall", session, new JObject());
 		}
 
-		private long[] ServerParty(int index) { return ServerState()["managedBattleParties"][index]["managedCharacterIds"].ToObject<long[]>(); }
+		private long[] ServerParty(int index, string key = "managedCharacterIds") { return ServerState()["managedBattleParties"][index][key].ToObject<long[]>(); }
 
 		private static string[] Texts(Component c) { return c.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray(); }
 
-		private static void EditPartySlot(int party, int slot, int chara)
+		private static PartyEditMainGroup Group { get { return Find<PartyEditMainGroup>(); } }
+
+		private static PartyEditUI StartPartyEdit()
 		{
-			Screen<PartyEditUI>().OnClickMemberButton(party, slot);
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.PartyEdit);
+			return Screen<PartyEditUI>();
+		}
+
+		private static void EditPartySlot(int slot, int chara)
+		{
+			Screen<PartyEditUI>();
+			Group.OnClickCharaButton(slot);
 			Screen<CharaListUI>().OnClickChara(chara);
 			Screen<PartyEditUI>();
 		}
@@ -51,31 +62,88 @@ namespace Star.Tests
 		}
 
 		[Fact]
-		public void PartyEdit_PutsTheChosenCharaInTheSlotAndSendsThePartiesOnBack()
+		public void PartyEdit_Weapon_EquipsTheChosenOneSendsItOnBackOrSaysTheClassHasNone()
 		{
 			StartEdit();
-			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.PartyEdit);
-			EditPartySlot(0, 1, 2);
-			Assert.Contains("パーティ1: ランプ / クレア / - / - / -  コスト 20/30", Texts(Find<PartyEditUI>()));
-			Assert.True(Game.GlobalParam.IsDirtyPartyEdit);
+			StartPartyEdit();
+			Group.OnClickWeaponButton(0);
+			WeaponListPlayer.Inst.OnClickWeapon(1);
+			Player.RunFrames(2);
+			Assert.Contains("ランプ Lv.20/40 アイアンソード", Texts(Group));
+			Group.OnClickWeaponButton(1);	// きらら: no weapon of her class
+			Assert.False(WeaponListPlayer.Inst.IsOpen());
+			Assert.Equal("武器がありません", Texts(Game.CmnMsgWindow)[0]);
+			Game.CmnMsgWindow.OnClickButton(0);
+			Game.GlobalUI.OnClickBackButton();
+			Screen<EditTopUI>();
+			Assert.Equal(new long[] { 3, -1, -1, -1, -1 }, ServerParty(0, "managedWeaponIds"));
+		}
+
+		[Fact]
+		public void PartyEdit_Rename_ShowsInThePartyDetailAndIsSentOnBack()
+		{
+			StartEdit();
+			PartyEditUI ui = StartPartyEdit();
+			ui.OnNameChangeButton();
+			Find<PartyEditPartyNameChangeGroup>().SetInputFieldText("Alpha");
+			ui.OnClickDecideNameChangeButton();
+			ui.OnClickOpenPartyDetailButton();
+			Assert.StartsWith("Alpha コスト 18\nランプ", Texts(Find<PartyDetailPanel>())[0]);
+			ui.OnClickClosePartyDetailButton();
+			Assert.Null(Find<PartyDetailPanel>());
+			Game.GlobalUI.OnClickBackButton();
+			Screen<EditTopUI>();
+			Assert.Equal("Alpha", (string)ServerState()["managedBattleParties"][0]["name"]);
+		}
+
+		[Fact]
+		public void PartyEdit_ResetEmptiesMembersAndWeaponsThenAChosenCharaFillsItsSlot()
+		{
+			StartEdit();
+			Game.UserDataMng.UserBattlePartyDatas[0].WeaponMngIDs[0] = 3;
+			PartyEditUI ui = StartPartyEdit();
+			ui.OnClickResetButton();
+			Game.CmnMsgWindow.OnClickButton(0);
+			Player.RunFrame();
+			Assert.Equal(5, Texts(Group).Count(t => t == "-"));
+			Assert.Contains("コスト 0/30", Texts(Group));
+			EditPartySlot(2, 4);
+			Assert.Contains("コルク Lv.10/40", Texts(Group));
+			Assert.Contains("コスト 9/30", Texts(Group));
 			Game.GlobalUI.OnClickBackButton();
 			Screen<EditTopUI>();
 			Assert.False(Game.GlobalParam.IsDirtyPartyEdit);
-			Assert.Equal(new long[] { 1, 3, -1, -1, -1 }, ServerParty(0));
+			Assert.Equal(new long[] { -1, -1, 5, -1, -1 }, ServerParty(0));
+			Assert.All(ServerParty(0, "managedWeaponIds"), id => Assert.Equal(-1, id));
+		}
+
+		[Fact]
+		public void PartyEdit_HoldingAMemberShowsItsDetailAndBackClosesItThenLeaves()
+		{
+			StartEdit();
+			StartPartyEdit();
+			Group.OnHoldCharaButton(0);
+			Assert.Equal("ランプ Lv.20/40", Texts(SingletonMonoBehaviour<CharaDetailPlayer>.Inst)[0]);
+			Game.GlobalUI.OnClickBackButton();
+			Player.RunFrames(2);
+			Assert.False(SingletonMonoBehaviour<CharaDetailPlayer>.Inst.IsOpen());
+			Assert.NotNull(Find<PartyEditUI>());
+			Game.GlobalUI.OnClickBackButton();
+			Screen<EditTopUI>();
 		}
 
 		[Fact]
 		public void PartyEdit_OverTheCost_AsksThenRevertsAndSendsOrSendsNothing()
 		{
 			EditMain edit = StartEdit();
-			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.PartyEdit);
-			EditPartySlot(0, 2, 3);	// 8 + 10 + 15 > 30
+			StartPartyEdit();
+			EditPartySlot(2, 3);	// 8 + 10 + 15 > 30
 			Game.GlobalUI.OnClickShortCutButton(GlobalUI.eShortCutButton.Gacha);
 			Assert.Equal(new[] { "コストオーバー", "コストを超えているパーティがあります。\n元に戻して保存しますか？", "パーティ1" }, Texts(Game.CmnMsgWindow));
 			Game.CmnMsgWindow.OnClickButton(1);	// no: nothing is sent, the screen stays, the shortcut is dropped
 			Player.RunFrames(5);
 			Assert.True(Game.GlobalParam.IsDirtyPartyEdit);
-			EditPartySlot(0, 2, 3);
+			EditPartySlot(2, 3);
 
 			Game.GlobalUI.OnClickBackButton();
 			Assert.Equal("コストオーバー", Texts(Game.CmnMsgWindow)[0]);
@@ -199,7 +267,12 @@ namespace Star.Tests
 		{
 			StartEdit();
 			if (state != EditTopUI.eButton.None) Find<EditTopUI>().OnClickButton(state);
-			if (state == EditTopUI.eButton.PartyEdit) EditPartySlot(1, 1, 4);
+			if (state == EditTopUI.eButton.PartyEdit) {
+				Screen<PartyEditUI>();
+				Find<PartyScroll>().OnClickPageSignal(1);
+				EditPartySlot(1, 4);
+				Assert.Contains("2/2", Texts(Group));	// back on the slot's page
+			}
 			if (state == EditTopUI.eButton.LimitBreak) {
 				CharaListUI list = Screen<CharaListUI>();
 				Game.CmnMsgWindow.OnClickButton(0);

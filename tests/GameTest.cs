@@ -56,7 +56,7 @@ namespace Star.Tests
 		}
 
 		// The screen once it is shown and played in.
-		protected static T Screen<T>() where T : Star.UI.MenuUIBase
+		protected static T Screen<T>() where T : Component
 		{
 			RunUntil(() => Find<T>() != null);
 			Player.RunFrames(2);

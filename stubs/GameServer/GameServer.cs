@@ -188,8 +188,8 @@ namespace Star.GameServer
 			return PartySetAll((JArray)req["managedSupports"], p, "managedSupports", "managedSupportId");
 		}
 
-		// Stores the members and weapons of the parties sent, and their names where sent (the support parties'); a party
-		// or a character the player doesn't have stores nothing.
+		// Stores the members, weapons and names of the parties sent; a party or a character the player doesn't have
+		// stores nothing.
 		private static JObject PartySetAll(JArray sent, JObject p, string listKey, string idKey)
 		{
 			foreach (JObject m in sent) {

@@ -28,6 +28,45 @@ namespace Star
 		{
 			m_PartyNames[ partyIndex ] = partyName;
 		}
+
+		// プレイヤーのパーティのスロット. キャラがいなければ空き.
+		protected void SetupManagedMember( eCharacterDataControllerType controllerType, long charaMngId, int partyIndex, int slotIndex )
+		{
+			UserCharacterData chara = SingletonMonoBehaviour< GameSystem >.Inst.UserDataMng.GetUserCharaData( charaMngId );
+			m_Members[ partyIndex, slotIndex ] = chara != null
+				? new EquipWeaponManagedPartyMemberController( controllerType, new UserCharacterDataWrapperBase( eCharacterDataType.UserCharacterData, chara ), partyIndex, slotIndex )
+				: new EquipWeaponPartyMemberController( eCharacterDataControllerType.Empty, new CharacterDataEmpty(), partyIndex, slotIndex );
+		}
+	}
+
+	/// <summary>
+	/// プレイヤーのバトルパーティ.
+	/// </summary>
+	public class EquipWeaponManagedBattlePartiesController : EquipWeaponPartiesController
+	{
+		public EquipWeaponManagedBattlePartiesController SetupEx()
+		{
+			List< UserBattlePartyData > parties = SingletonMonoBehaviour< GameSystem >.Inst.UserDataMng.UserBattlePartyDatas;
+			SetupParties( parties.Count, parties.Count > 0 ? parties[ 0 ].GetSlotNum() : 0 );
+			for( int i = 0; i < parties.Count; i++ )
+			{
+				m_PartyNames[ i ] = parties[ i ].PartyName;
+				m_PartyMngIds[ i ] = parties[ i ].MngID;
+				for( int j = 0; j < parties[ i ].GetSlotNum(); j++ )
+				{
+					SetupManagedMember( eCharacterDataControllerType.ManagedBattleParty, parties[ i ].GetMemberAt( j ), i, j );
+				}
+			}
+			return this;
+		}
+
+		// パーティのデータにも名前を付ける(未送信の編成になる).
+		public override void SetPartyName( int partyIndex, string partyName )
+		{
+			base.SetPartyName( partyIndex, partyName );
+			EditUtility.GetBattlePartyUserBattlePartyData( partyIndex ).PartyName = partyName;
+			SingletonMonoBehaviour< GameSystem >.Inst.GlobalParam.IsDirtyPartyEdit = true;
+		}
 	}
 
 	/// <summary>
@@ -46,10 +85,7 @@ namespace Star
 				m_PartyMngIds[ i ] = parties[ i ].MngID;
 				for( int j = 0; j < EditDefine.SUPPORTPARTY_MEMBER_MAX; j++ )
 				{
-					UserCharacterData chara = j < parties[ i ].GetSlotNum() ? gameSystem.UserDataMng.GetUserCharaData( parties[ i ].GetMemberAt( j ) ) : null;
-					m_Members[ i, j ] = chara != null
-						? new EquipWeaponManagedPartyMemberController( eCharacterDataControllerType.ManagedSupportParty, new UserCharacterDataWrapperBase( eCharacterDataType.UserCharacterData, chara ), i, j )
-						: new EquipWeaponPartyMemberController( eCharacterDataControllerType.Empty, new CharacterDataEmpty(), i, j );
+					SetupManagedMember( eCharacterDataControllerType.ManagedSupportParty, j < parties[ i ].GetSlotNum() ? parties[ i ].GetMemberAt( j ) : -1, i, j );
 				}
 			}
 			return this;

@@ -104,6 +104,16 @@ namespace Star
 		}
 
 		/// <summary>
+		/// バトルパーティのスロットを空ける(キャラと武器).
+		/// </summary>
+		public static void RemoveBattlePartyMember(int partyIndex, int memberIndex)
+		{
+			UserBattlePartyData party = GetBattlePartyUserBattlePartyData(partyIndex);
+			party.SetMemberAt(memberIndex, -1);
+			party.WeaponMngIDs[memberIndex] = -1;
+		}
+
+		/// <summary>
 		/// プレイヤーの武器のうち、そのクラスが装備できるもの.
 		/// </summary>
 		public static List<UserWeaponData> GetUserWeaponDataRefineClassFromUserData(eClassType classType)

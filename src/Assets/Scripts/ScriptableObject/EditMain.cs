@@ -294,6 +294,7 @@ namespace Star
 
 				param.battlePartyMembers[i] = new WWWTypes.PlayerBattlePartyMember();
 				param.battlePartyMembers[i].managedBattlePartyId = data.MngID;
+				param.battlePartyMembers[i].name = data.PartyName;
 
 				int num = data.GetSlotNum();
 				param.battlePartyMembers[i].managedCharacterIds = new long[num];

@@ -116,7 +116,7 @@ namespace Star.UI.Edit
 		}
 
 		// 選んでいるページを作り直す.
-		public void Resetup()
+		public virtual void Resetup()
 		{
 			ScrollRemoveAll();
 			PartyPanelData data = GetPartyData(SelectPartyIndex);

@@ -3,7 +3,7 @@ using Star.UI.Edit;
 namespace Star
 {
 	/// <summary>
-	/// パーティ編成. スロットを選ぶとキャラリストへ. 戻る時に未送信の編成があれば送る.
+	/// パーティ編成. 編集モードのパーティ編成画面を出す. スロットを選ぶとキャラリストへ. 戻る時に未送信の編成があれば送る.
 	/// </summary>
 	public class EditState_PartyEdit : EditState
 	{
@@ -67,7 +67,8 @@ namespace Star
 					{
 						break;
 					}
-					m_UI.Setup();
+					m_UI.Setup(PartyEditUIBase.eMode.Edit);
+					m_UI.OnClickButton += OnClickCharaButton;
 					m_UI.PlayIn();
 					SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.SetBackButtonCallBack(OnClickBackButton);
 					SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.SetSceneInfo(Star.UI.Global.GlobalSceneInfoWindow.eBackButtonIconType.Back, eSceneInfo.PartyEdit);
@@ -81,16 +82,9 @@ namespace Star
 						{
 							m_NextState = GameStateMain.STATEID_FINAL;
 						}
-						else if (m_UI.SelectButton == PartyEditUI.eButton.Member)
-						{
-							LocalSaveData.Inst.SelectedPartyIndex = m_UI.SelectPartyIndex;
-							LocalSaveData.Inst.Save();
-							SingletonMonoBehaviour<GameSystem>.Inst.GlobalParam.SelectedPartyMemberIndex = m_UI.SelectMemberIndex;
-							m_NextState = EditMain.STATE_CHARALIST_PARTY_EDIT;
-						}
 						else
 						{
-							m_NextState = EditMain.STATE_EDIT_TOP;
+							m_NextState = m_UI.SelectButton == PartyEditUIBase.eButton.Chara ? EditMain.STATE_CHARALIST_PARTY_EDIT : EditMain.STATE_EDIT_TOP;
 						}
 						SingletonMonoBehaviour<SceneLoader>.Inst.UnloadChildSceneAsync(m_ChildSceneID);
 						m_Step = eStep.UnloadChildSceneWait;
@@ -106,6 +100,15 @@ namespace Star
 					break;
 			}
 			return -1;
+		}
+
+		// スロットを選んだ. そのページとスロットを覚えてキャラリストへ.
+		private void OnClickCharaButton()
+		{
+			LocalSaveData.Inst.SelectedPartyIndex = m_UI.SelectPartyChara.GetPartyIndex();
+			LocalSaveData.Inst.Save();
+			SingletonMonoBehaviour<GameSystem>.Inst.GlobalParam.SelectedPartyMemberIndex = m_UI.SelectPartyChara.GetPartySlotIndex();
+			m_UI.PlayOut();
 		}
 
 		protected override void OnClickBackButton(bool isCallFromShortCut)

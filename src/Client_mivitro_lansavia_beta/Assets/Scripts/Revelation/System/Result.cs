@@ -264,6 +264,7 @@ namespace WWWTypes {
 	}
 	public class PlayerBattlePartyMember {
 		public long managedBattlePartyId;
+		public string name;
 		public long[] managedCharacterIds;
 		public long[] managedWeaponIds;
 	}
