@@ -100,7 +100,15 @@ namespace Star.Tests
 			RunUntil(() => { if (Reward.IsOpen()) Reward.OnClickClose(); return IsLoaded(scene); });
 			Assert.Equal(step + 1, Game.TutorialMng.GetTutoarialSeq());
 			Assert.Equal((int)step + 1, (int)ServerPlayer()["tutorialStep"]);
-			if (scene == "BattleMain") Assert.Equal(1100001, (int)ServerPlayer()["currentQuestId"]);
+			if (scene == "BattleMain")
+			{	// the tutorial quest's battle, saved on the server and in QuestMng, is the one fought
+				Assert.Equal(1100001, (int)ServerPlayer()["currentQuestId"]);
+				string save = BattleUtility.BSDToSaveResponse(new BattleSystemData { QuestID = 1100001 });
+				Assert.Equal(save, (string)ServerPlayer()["questSaveResponse"]);
+				Assert.Equal(save, Game.QuestMng.SaveResponse);
+				RunUntil(() => Find<BattleMain>()?.System.Party.Count > 0);
+				Assert.Equal(1100001, Find<BattleMain>().System.QuestParam.m_ID);
+			}
 			if (scene == "MoviePlay") Assert.Equal("mv_op", Game.GlobalParam.MovieFileName);
 		}
 

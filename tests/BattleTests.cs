@@ -136,6 +136,18 @@ namespace Star.Tests
 		}
 
 		[Fact]
+		public void Win_TheTutorialQuestAtItsStepMakesTheNextStepAndGoesToItsADV1000004()
+		{
+			BattleSystem sys = Start(1100001, udm => Game.TutorialMng.SetTutorialSeq(eTutorialSeq.ADVPrologueIntro2Played_NextIsQuestLogSet));
+			ServerPlayer()["tutorialStep"] = (int)eTutorialSeq.ADVPrologueIntro2Played_NextIsQuestLogSet;
+			FightToTheEnd(sys);
+			Assert.Contains(1100001, ServerPlayer()["clearedQuestIds"].Values<int>());
+			Assert.Equal(eTutorialSeq.QuestLogSeted_NextIsADVPrologueEnd, Game.TutorialMng.GetTutoarialSeq());
+			Assert.Equal((int)eTutorialSeq.QuestLogSeted_NextIsADVPrologueEnd, (int)ServerPlayer()["tutorialStep"]);
+			Assert.Equal(1000004, Game.GlobalParam.AdvID);
+		}
+
+		[Fact]
 		public void Win_Quest2WithADVSkipOnBattleAndTheADVSeenGoesToQuest()
 		{
 			BattleSystem sys = Start(1101002);

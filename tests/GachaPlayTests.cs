@@ -57,10 +57,37 @@ namespace Star.Tests
 			Tap();
 			RunUntil(() => IsLoaded("GachaMain"));
 			Assert.Null(GameObject.Find("GachaPlayScene"));
+			Assert.Equal(eTutorialSeq.Finished, Game.TutorialMng.GetTutoarialSeq());	// outside the tutorial: no step, no decision
+			Assert.Equal((int)eTutorialSeq.Finished, (int)ServerPlayer()["tutorialStep"]);
+		}
+
+		// Taps to the end of the list: the tutorial's decision, then ADV 1000001 (first-commit check at step 4).
+		private void TapsDecideAndPlayTheAdv()
+		{
+			Func<bool> decided = () => Game.TutorialMng.GetTutoarialSeq() == eTutorialSeq.GachaDecided_NextIsADVGachaAfterPlay;
+			RunUntil(() => { if (!decided()) Tap(); return decided(); });
+			Assert.Equal((int)eTutorialSeq.GachaDecided_NextIsADVGachaAfterPlay, (int)ServerPlayer()["tutorialStep"]);
+			RunUntil(() => Find<ADVMain>()?.Player.transform.Find("m_TalkWindow/m_Text").GetComponent<UnityEngine.UI.Text>().text == "ようこそ、星の世界へ！");
+			Assert.Equal(1000001, Game.GlobalParam.AdvID);
 		}
 
 		[Fact]
-		public void Tutorial_NoResultsStartsAtTheLatestLog_AfterDecideItsEndPlaysTheAdv()
+		public void Tutorial_TheDrawWithNoGlobalUIMakesStep3_TheListsEndDecidesAndPlaysTheAdv()
+		{
+			Start(p => p["tutorialStep"] = (int)eTutorialSeq.ADVGachaPrevPlayed_NextIsGachaPlay);
+			SceneManager.LoadSceneAsync("GachaMain", LoadSceneMode.Single);
+			Screen<UI.GachaSelect.GachaSelectUI>().OnClickPlayButton(1, GachaDefine.ePlayType.Gem1);
+			Assert.False(Game.GlobalUI.gameObject.activeSelf);
+			Player.RunFrame();
+			Game.CmnMsgWindow.OnClickButton(0);
+			RunUntil(() => IsLoaded("GachaPlayMain"));
+			Assert.Equal(eTutorialSeq.GachaPlayed_NextIsGachaDecide, Game.TutorialMng.GetTutoarialSeq());
+			Assert.Equal((int)eTutorialSeq.GachaPlayed_NextIsGachaDecide, (int)ServerPlayer()["tutorialStep"]);
+			TapsDecideAndPlayTheAdv();
+		}
+
+		[Fact]
+		public void Tutorial_Step3WithNoDrawStartsAtTheLatestLog_ItsEndDecidesTheSame()
 		{
 			Start(p => p["tutorialStep"] = (int)eTutorialSeq.GachaPlayed_NextIsGachaDecide);
 			string session = (string)Server.Handle("player/login", null, new JObject { ["uuid"] = LocalSaveData.Inst.UUID })["sessionId"];
@@ -69,15 +96,7 @@ namespace Star.Tests
 			UnityEngine.UI.Text text = PlayScene();
 			Assert.Equal(1001, Assert.Single(Game.Gacha.GetGachaLog()).m_CharaID);
 			Assert.Equal("ランプ", text.text);	// the list at once
-			Tap();
-			RunUntil(() => IsLoaded("GachaMain"));
-			Player.RunFrames(30);
-
-			Game.TutorialMng.SetTutorialSeq(eTutorialSeq.GachaDecided_NextIsADVGachaAfterPlay);
-			Assert.Equal("", PlayScene().text);	// no draw here: the list, empty
-			Tap();
-			RunUntil(() => IsLoaded("ADVMain"));
-			Assert.Equal(1000001, Game.GlobalParam.AdvID);
+			TapsDecideAndPlayTheAdv();
 		}
 	}
 }

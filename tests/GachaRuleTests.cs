@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Star.UI;
@@ -111,6 +112,35 @@ namespace Star.Tests
 			Game.Gacha.Request_GachaLogGetLatest(() => done = true, true);
 			RunUntil(() => done);
 			Assert.Equal(new[] { 1002 }, Game.Gacha.GetGachaLog().Select(r => r.m_CharaID));
+		}
+
+		// The tutorial's step on both sides (eTutorialSeq 2 draw, 3 decide); a decision with no draw or at another step is refused.
+		[Fact]
+		public void Tutorial_ADrawOnlyAtItsStepMakesTheNext_TheDecisionNeedsADrawAndItsStep()
+		{
+			JObject p = Boot();
+			Action<int> step = n => { p["tutorialStep"] = n; Game.TutorialMng.SetTutorialSeq((eTutorialSeq)n); };
+			Action<int> expect = n => Assert.Equal((n, n), ((int)p["tutorialStep"], (int)Game.TutorialMng.GetTutoarialSeq()));
+			Func<bool> decide = () =>
+			{
+				bool done = false;
+				Game.Gacha.Request_GachaDecide(() => done = true);
+				RunUntil(() => done || Game.CmnMsgWindow.IsActive());
+				if (!done) Game.CmnMsgWindow.OnClickButton(0);
+				return done;
+			};
+			step(3);
+			Assert.False(decide());	// no draw yet
+			expect(3);
+			step(2);
+			Play(1, GachaDefine.ePlayType.Gem1);
+			expect(3);
+			Play(1, GachaDefine.ePlayType.Gem1);
+			expect(3);
+			Assert.True(decide());
+			expect(4);
+			Assert.False(decide());
+			expect(4);
 		}
 
 		[Fact]

@@ -21,6 +21,7 @@ namespace Star.GameServer
 			m_Routes["gacha/draw"] = GachaDraw;
 			m_Routes["gacha/step_draw"] = GachaStepDraw;
 			m_Routes["gacha/log/get_latest"] = (req, p) => Ok(new JObject { ["gachaLog"] = p["gachaLog"] });
+			m_Routes["gacha/decide"] = GachaDecide;
 			m_Routes["store/purchase"] = StorePurchase;
 		}
 
@@ -110,7 +111,7 @@ namespace Star.GameServer
 		}
 
 		// Draws n as table[(plays + k) % length], gives the characters (level 1, the seed's skills for that character) and
-		// keeps the log.
+		// keeps the log; the tutorial's draw makes its next step.
 		private JObject Draw(JObject p, JToken gacha, int type, int plays, int n, JObject res)
 		{
 			var table = (JArray)gacha["table"];
@@ -127,12 +128,21 @@ namespace Star.GameServer
 					["classSkills"] = seed?["classSkills"].DeepClone() ?? new JArray(),
 				});
 			}
+			if ((int)p["tutorialStep"] == TUTORIAL_GACHA_PLAY) p["tutorialStep"] = TUTORIAL_GACHA_DECIDE;
 			p["gachaLog"] = new JObject { ["playerId"] = p["player"]["id"], ["gachaId"] = gacha["id"], ["drawType"] = type, ["drawAt"] = DateTime.UtcNow, ["gachaResults"] = results };
 			res["gachaResults"] = results.DeepClone();
 			res["player"] = p["player"].DeepClone();
 			res["itemSummary"] = p["itemSummary"].DeepClone();
 			res["managedCharacters"] = chars.DeepClone();
 			return Ok(res);
+		}
+
+		// The tutorial's draw (its latest log) decided: the step after the decision; outside that step, or with no draw, INVALID_PARAMETERS.
+		private static JObject GachaDecide(JObject req, JObject p)
+		{
+			if ((int)p["tutorialStep"] != TUTORIAL_GACHA_DECIDE || p["gachaLog"].Type == JTokenType.Null) return Error(INVALID_PARAMETERS);
+			p["tutorialStep"] = TUTORIAL_GACHA_DECIDE + 1;
+			return Ok(new JObject());
 		}
 
 		// productId: the billing stand-in says whether it was paid; paid gives the product's gems (paid gems).

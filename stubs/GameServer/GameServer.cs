@@ -21,6 +21,7 @@ namespace Star.GameServer
 			GOLD_IS_SHORT = 401, ITEM_IS_SHORT = 402, UNKNOWN_ERROR = 999;
 
 		private const int TUTORIAL_FINISHED = 10;	// the game's eTutorialSeq.Finished
+		private const int TUTORIAL_GACHA_PLAY = 2, TUTORIAL_GACHA_DECIDE = 3, TUTORIAL_QUEST_LOG_SET = 7;	// eTutorialSeq's *_NextIsGachaPlay, *_NextIsGachaDecide, *_NextIsQuestLogSet
 		private const int TUTORIAL_QUEST_ID = 1100001;	// the quest the tutorial plays (QuestListDB)
 
 		private readonly HttpListener m_Listener = new HttpListener();
@@ -69,7 +70,7 @@ namespace Star.GameServer
 			m_Routes["room/get"] = RoomGet;
 			m_Routes["quest/deletelog"] = (req, p) => { p["questSaveResponse"] = null; return Ok(new JObject()); };
 			m_Routes["player/tutorial/finish"] = (req, p) => { p["tutorialStep"] = TUTORIAL_FINISHED; return Ok(new JObject()); };
-			m_Routes["player/tutorial/quest"] = (req, p) => { p["currentQuestId"] = TUTORIAL_QUEST_ID; return Ok(new JObject()); };
+			m_Routes["player/tutorial/quest"] = TutorialQuest;
 			m_Routes["player/quest_log/set"] = QuestLogSet;
 			m_Routes["adv/add"] = AdvAdd;
 			AddGachaRoutes();
@@ -266,9 +267,18 @@ namespace Star.GameServer
 			return Ok(new JObject());
 		}
 
+		// The tutorial's quest becomes the current quest, and a saved battle of it, not started, the saved battle.
+		private static JObject TutorialQuest(JObject req, JObject p)
+		{
+			p["currentQuestId"] = TUTORIAL_QUEST_ID;
+			p["questSaveResponse"] = SaveResponse(TUTORIAL_QUEST_ID);
+			return Ok(new JObject { ["questSaveResponse"] = p["questSaveResponse"] });
+		}
+
 		// A battle's end (state: the game's BattleResult.eStatus, 1 Clear, 2 Lose) is that of the saved battle's quest (none
 		// saved: INVALID_PARAMETERS) and ends the save; no state is an ADV-only quest: the player's current quest. A clear adds
-		// the quest to the cleared ones the first time, pays its reward gold and adds the drops to the items.
+		// the quest to the cleared ones the first time, pays its reward gold and adds the drops to the items; in the tutorial
+		// it is the quest log set's step.
 		private static JObject QuestLogSet(JObject req, JObject p)
 		{
 			int state = (int?)req["state"] ?? 0;
@@ -278,6 +288,7 @@ namespace Star.GameServer
 			JToken player = p["player"];
 			var items = new List<JObject>();
 			if (state != 2) {
+				if ((int)p["tutorialStep"] == TUTORIAL_QUEST_LOG_SET) p["tutorialStep"] = TUTORIAL_QUEST_LOG_SET + 1;
 				var cleared = (JArray)p["clearedQuestIds"];
 				if (!cleared.Any(id => (long)id == (long)quest["m_ID"])) cleared.Add(quest["m_ID"]);
 				player["gold"] = (long)player["gold"] + (long)quest["m_RewardMoney"];
@@ -297,6 +308,14 @@ namespace Star.GameServer
 			if (string.IsNullOrEmpty(save)) return -1;
 			using (var zs = new ZLibStream(new MemoryStream(Convert.FromBase64String(save)), CompressionMode.Decompress))
 			using (var reader = new StreamReader(zs)) return (long?)JObject.Parse("{" + reader.ReadToEnd() + "}")["QuestID"] ?? -1;
+		}
+
+		// A saved battle of the quest at its start, as the game's BattleUtility.BSDToSaveResponse makes it.
+		private static string SaveResponse(long questID)
+		{
+			var ms = new MemoryStream();
+			using (var zs = new ZLibStream(ms, CompressionLevel.Optimal)) zs.Write(Encoding.UTF8.GetBytes("\"QuestID\":" + questID + ",\"Phase\":-1"));
+			return Convert.ToBase64String(ms.ToArray());
 		}
 
 		// The orb becomes the only one equipped.

@@ -24,6 +24,10 @@ namespace Star
 		public class LogGetLatest
 		{
 		}
+
+		public class Decide
+		{
+		}
 	}
 
 	public static class GachaResponseTypes
@@ -49,6 +53,10 @@ namespace Star
 		{
 			public WWWTypes.PlayerGachaLog gachaLog;
 		}
+
+		public class Decide : CommonResponse
+		{
+		}
 	}
 
 	public static class GachaRequest
@@ -72,6 +80,12 @@ namespace Star
 		{
 			return new MeigewwwParam("gacha/log/get_latest", JsonUtility.ToJson(param), callback);
 		}
+
+		// チュートリアルのガチャ(最新のガチャ履歴)に決める.
+		public static MeigewwwParam Decide(GachaRequestTypes.Decide param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("gacha/decide", JsonUtility.ToJson(param), callback);
+		}
 	}
 
 	public static class GachaResponse
@@ -89,6 +103,11 @@ namespace Star
 		public static GachaResponseTypes.LogGetLatest LogGetLatest(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
 			return ResponseCommon.Func<GachaResponseTypes.LogGetLatest>(wwwParam, dialogType, onClose);
+		}
+
+		public static GachaResponseTypes.Decide Decide(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<GachaResponseTypes.Decide>(wwwParam, dialogType, onClose);
 		}
 	}
 }

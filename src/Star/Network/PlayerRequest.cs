@@ -122,6 +122,7 @@ namespace Star
 
 		public class Tutorialquest : CommonResponse
 		{
+			public string questSaveResponse;	// チュートリアルのクエストのバトル (BattleUtility.BSDToSaveResponse).
 		}
 
 		// questId: クリアしたクエスト. gold: 報酬を足した所持ゴールド. itemSummary: ドロップを足したアイテム.

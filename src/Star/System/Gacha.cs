@@ -75,6 +75,7 @@ namespace Star
 
 		private Action m_OnResponseGetAll;
 		private Action m_OnResponseLog;
+		private Action m_OnResponseDecide;
 		private Action<GachaDefine.eReturnGachaPlay, string> m_OnResponsePlay;
 
 		// 一覧(ステップガチャも料金 -1 の GachaData として並ぶ).
@@ -144,7 +145,7 @@ namespace Star
 			SingletonMonoBehaviour<GameSystem>.Inst.ConnectingIcon.Open();
 		}
 
-		// 抽選の応答: 所持(石、アイテム、キャラ)、回数、ステップを反映し、結果を持つ.
+		// 抽選の応答: 所持(石、アイテム、キャラ)、回数、ステップを反映し、結果を持つ. チュートリアルのガチャなら次の段階へ.
 		private void OnResponse_GachaPlay(MeigewwwParam wwwParam)
 		{
 			GachaResponseTypes.Draw response = GachaResponse.Draw(wwwParam);
@@ -173,6 +174,10 @@ namespace Star
 				m_StepGachaDatas[m_StepGachaDatas.FindIndex((StepGachaData d) => d.m_ID == data.m_ID)] = data;
 			}
 			m_Results = ToResults(response.gachaResults);
+			if (SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.GetTutoarialSeq() == eTutorialSeq.ADVGachaPrevPlayed_NextIsGachaPlay)
+			{
+				SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.ApplyNextTutorialSeq();
+			}
 			m_OnResponsePlay?.Invoke(GachaDefine.eReturnGachaPlay.Success, code.ToMessageString());
 		}
 
@@ -200,6 +205,30 @@ namespace Star
 			}
 			m_GachaLog = ToResults(response.gachaLog != null ? response.gachaLog.gachaResults : null);
 			m_OnResponseLog.Call();
+		}
+
+		// チュートリアルのガチャの結果に決める. 応答で次の段階へ.
+		public void Request_GachaDecide(Action onResponse)
+		{
+			m_OnResponseDecide = onResponse;
+			NetworkQueueManager.Request(GachaRequest.Decide(new GachaRequestTypes.Decide(), OnResponse_GachaDecide));
+			SingletonMonoBehaviour<GameSystem>.Inst.ConnectingIcon.Open();
+		}
+
+		private void OnResponse_GachaDecide(MeigewwwParam wwwParam)
+		{
+			GachaResponseTypes.Decide response = GachaResponse.Decide(wwwParam);
+			if (response == null)
+			{
+				return;
+			}
+			if (response.GetResult() != WWWTypes.ResultCode.SUCCESS)
+			{
+				APIUtility.ShowErrorWindowOk(response.GetResult().ToMessageString());
+				return;
+			}
+			SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.ApplyNextTutorialSeq();
+			m_OnResponseDecide.Call();
 		}
 
 		private static GachaDefine.eReturnGachaPlay ToReturn(WWWTypes.ResultCode code)

@@ -119,7 +119,7 @@ namespace Star
 		}
 
 		/// <summary>
-		/// チュートリアルのクエストを始めることをサーバーに送る (サーバーのプレイ中のクエストになる).
+		/// チュートリアルのクエストを始めることをサーバーに送る (サーバーのプレイ中のクエストになり、そのバトルが中断データになる).
 		/// </summary>
 		public void Request_TutorialQuest(Action onResponse)
 		{
@@ -140,6 +140,7 @@ namespace Star
 				APIUtility.ShowErrorWindowOk(response.GetResult().ToMessageString());
 				return;
 			}
+			SingletonMonoBehaviour<GameSystem>.Inst.QuestMng.SaveResponse = response.questSaveResponse;
 			m_OnResponseTutorialQuest.Call();
 		}
 	}

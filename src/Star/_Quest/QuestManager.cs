@@ -130,6 +130,11 @@ namespace Star
 					{
 						m_ClearedQuestIDs.Add(response.questId);
 					}
+					TutorialManager tutorial = SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng;
+					if (tutorial.GetTutoarialSeq() == eTutorialSeq.ADVPrologueIntro2Played_NextIsQuestLogSet)
+					{
+						tutorial.ApplyNextTutorialSeq();
+					}
 				}
 				if (m_Result.m_Status != BattleResult.eStatus.None)
 				{

@@ -6,6 +6,7 @@ namespace Star
 {
 	/// <summary>
 	/// ガチャ演出. 結果を1つずつ(キャラ名、カットインの台詞とボイス)タップまで見せ、最後に一覧をタップまで見せる.
+	/// チュートリアルのガチャでは一覧のタップでその結果に決める(決定の画面は無い).
 	/// </summary>
 	public class GachaPlayScene
 	{
@@ -15,6 +16,7 @@ namespace Star
 			Prepared,
 			Result,		// 1つずつ.
 			List,		// 一覧.
+			Decide,		// チュートリアル: 引いた結果に決める(応答待ち).
 			End,
 		}
 
@@ -72,6 +74,12 @@ namespace Star
 			if (m_Step == eStep.List)
 			{
 				m_Step = eStep.End;
+				GameSystem gameSystem = SingletonMonoBehaviour<GameSystem>.Inst;
+				if (gameSystem.TutorialMng.GetTutoarialSeq() == eTutorialSeq.GachaPlayed_NextIsGachaDecide)
+				{
+					m_Step = eStep.Decide;
+					gameSystem.Gacha.Request_GachaDecide(() => m_Step = eStep.End);
+				}
 			}
 			else if (m_Index + 1 < m_Results.Count)
 			{
