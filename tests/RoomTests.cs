@@ -1,4 +1,5 @@
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Star.UI;
 using Star.UI.Menu;
 using Star.UI.Room;
@@ -54,6 +55,39 @@ namespace Star.Tests
 			return list;
 		}
 
+		// The game signs in again: its data from the server (a new run).
+		private static void SignIn()
+		{
+			bool done = false;
+			Game.LoginManager.Request_Login(ok => done = ok);
+			RunUntil(() => done);
+		}
+
+		// A choice of the list (or a tap), then the frames until the select window is in.
+		private static RoomObjSelectWindow Choose(RoomUI ui, System.Action choice)
+		{
+			choice();
+			RunUntil(() => ui.SelectWindow.IsIdle());
+			return ui.SelectWindow;
+		}
+
+		// A button, then the frames until the server has answered.
+		private static void Press(System.Action button)
+		{
+			button();
+			Player.RunFrames(2);
+			RunUntil(() => Galvitia.NetworkQueueManager.IsIdle());
+		}
+
+		// The server's placement of that object in the room, "x,y,dir" (null: not placed).
+		private string Cell(long id)
+		{
+			JToken a = ServerPlayer()["playerRooms"][0]["arrangeData"].FirstOrDefault(o => (long)o["managedRoomObjectId"] == id);
+			return a == null ? null : a["x"] + "," + a["y"] + "," + a["dir"];
+		}
+
+		private static bool CanPlace(RoomObjSelectWindow select) { return select.transform.Find("m_PlacementButton").GetComponent<CustomButton>().Interactable; }
+
 		[Fact]
 		public void OwnRoom_LoadsBothUIsBuildsTheSeedsRoomAndBackGoesToTown()
 		{
@@ -73,10 +107,8 @@ namespace Star.Tests
 		public void OwnRoom_WithNoRoomIsEmptyListsTheStoredObjectsAndBackGoesToTown()
 		{
 			Assert.True(Host.Program.Boot());
-			ServerPlayer()["playerRooms"] = new Newtonsoft.Json.Linq.JArray();
-			bool done = false;
-			Game.LoginManager.Request_Login(ok => done = ok);
-			RunUntil(() => done);
+			ServerPlayer()["playerRooms"] = new JArray();
+			SignIn();
 			SceneManager.LoadSceneAsync("RoomMain", LoadSceneMode.Single);
 			RoomUI ui = Room();
 			Assert.Empty(RoomObjects(Find<RoomMain>()));
@@ -100,6 +132,12 @@ namespace Star.Tests
 			Assert.Equal(2001, room.PlayerID);
 			Assert.Equal(new[] { "ガラスの机", "ふかふかベッド" }, RoomObjects(room));
 			Assert.Equal(new[] { false, false, false, false }, FriendInvalidInteractable(ui));
+			Choose(ui, () => room.TapObject(20010102));	// info only: move and put away do nothing
+			Assert.Contains("ガラスの机", Texts(ui.SelectWindow));
+			Press(ui.SelectWindow.OnClickMoveButton);
+			Press(ui.SelectWindow.OnClickPutAwayButton);
+			Assert.Equal(new[] { "WindowAnim", "m_TextAnim", "m_InfoButtonsAnim" }, Shown(ui.SelectWindow));
+			Assert.Equal(new[] { "ガラスの机", "ふかふかベッド" }, RoomObjects(room));
 			ui.OnClickObjListButton(RoomObjListWindow.eMode.Have);
 			Player.RunFrames(2);
 			Assert.False(ui.ObjListWindow.gameObject.activeSelf);
@@ -178,7 +216,7 @@ namespace Star.Tests
 		}
 
 		[Fact]
-		public void Shop_ListsThePricedObjectsWithTheVoiceAndBuyGoesToTheRoom()
+		public void Shop_ListsThePricedObjectsWithTheVoiceAndBuyOpensTheRoomInBuyMode()
 		{
 			Load("ShopMain");
 			RoomShopListUI ui = Screen<RoomShopListUI>();
@@ -193,6 +231,11 @@ namespace Star.Tests
 			list.OnBuyButtonCallBack(eRoomObjectCategory.Bedding, 2);
 			RunUntil(() => IsLoaded("RoomMain"));
 			Assert.False(IsLoaded("RoomShopListUI"));
+			RoomObjSelectWindow select = Screen<RoomUI>().SelectWindow;		// the room opens in Buy mode on it
+			RunUntil(() => select.IsIdle());
+			Assert.Equal(new[] { "WindowAnim", "m_TextAnim", "m_BuyButtonsAnim" }, Shown(select));
+			Assert.Contains("ふかふかベッド", Texts(select));
+			Assert.Contains("ふかふかベッド", RoomObjects(Find<RoomMain>()));
 		}
 
 		[Fact]
@@ -204,6 +247,108 @@ namespace Star.Tests
 			Game.GlobalUI.OnClickBackButton();
 			RunUntil(() => IsLoaded("TownMain"));
 			Assert.Equal((int)ShopState.eStateID.BackToTop, shop.PrevStateID);
+		}
+
+		[Fact]
+		public void Placement_HoldsAStoredObjectAtTheFirstFreeCellFlipsItAndTheServerKeepsItForTheNextRun()
+		{
+			RoomUI ui = StartRoom();
+			RoomObjSelectWindow select = Choose(ui, () => OpenList(ui.ObjListWindow, RoomObjListWindow.eMode.Have).OnPlacementButtonCallBack(eRoomObjectCategory.Desk, 2));
+			Assert.Equal(new[] { "WindowAnim", "m_TextAnim", "m_EditButtonsAnim" }, Shown(select));
+			Assert.Contains("ガラスの机", RoomObjects(Find<RoomMain>()));
+			Press(select.OnClickFlipButton);
+			Press(select.OnClickPlacementButton);
+			Assert.Equal("0,0,1", Cell(8));
+			Assert.Equal(new[] { "シンプルベッド" }, Rows(OpenList(ui.ObjListWindow, RoomObjListWindow.eMode.Have)));
+
+			Game.GlobalUI.OnClickBackButton();
+			RunUntil(() => IsLoaded("TownMain"));
+			SignIn();
+			SceneManager.LoadSceneAsync("RoomMain", LoadSceneMode.Single);
+			Room();
+			Assert.Contains("ガラスの机", RoomObjects(Find<RoomMain>()));
+		}
+
+		[Fact]
+		public void Buy_SpendsTheGoldUnderANewIdAndPlacesItShortOfGoldOrPastTheLimitChangesNothing()
+		{
+			RoomUI ui = StartRoom();
+			ServerPlayer()["player"]["gold"] = 1000;
+			RoomObjSelectWindow select = Choose(ui, () => OpenList(ui.ObjListWindow, RoomObjListWindow.eMode.Shop).OnBuyButtonCallBack(eRoomObjectCategory.Desk, 2));
+			Assert.Equal(new[] { "WindowAnim", "m_TextAnim", "m_BuyButtonsAnim" }, Shown(select));
+			Press(select.OnClickBuyButton);
+			Assert.Contains("コインが不足しています。", Texts(Game.CmnMsgWindow));
+			Game.CmnMsgWindow.OnClickButton(0);
+			ServerPlayer()["player"]["gold"] = 50000;
+			ServerPlayer()["player"]["roomObjectLimit"] = 2;	// the seed stores 2
+			Press(select.OnClickBuyButton);
+			Assert.Contains("ルームオブジェクトの所持上限に達しています。", Texts(Game.CmnMsgWindow));
+			Game.CmnMsgWindow.OnClickButton(0);
+			Assert.Equal(8, ServerPlayer()["playerRoomObjects"].Count());
+
+			ServerPlayer()["player"]["roomObjectLimit"] = 100;
+			Press(select.OnClickBuyButton);
+			Assert.Equal(48500L, (long)ServerPlayer()["player"]["gold"]);
+			Assert.Equal(48500L, Game.UserDataMng.UserData.Gold);
+			Assert.Equal(2, (int)ServerPlayer()["playerRoomObjects"].Last(o => (long)o["managedRoomObjectId"] == 9)["roomObjectId"]);
+			Assert.Equal("0,0,0", Cell(9));
+
+			// put away, it is one row with the seed's stored one
+			Press(() => Choose(ui, () => Find<RoomMain>().TapObject(9)).OnClickPutAwayButton());
+			Assert.Null(Cell(9));
+			Assert.Equal(new[] { "シンプルベッド", "ガラスの机" }, Rows(OpenList(ui.ObjListWindow, RoomObjListWindow.eMode.Have)));
+		}
+
+		[Fact]
+		public void PlacedObject_TapShowsInfoMovesToAFreeCellOnlyCancelPutsItBackAndPutAwayStoresIt()
+		{
+			RoomUI ui = StartRoom();
+			RoomMain room = Find<RoomMain>();
+			RoomObjSelectWindow select = Choose(ui, () => room.TapObject(5));
+			Assert.Equal(new[] { "WindowAnim", "m_TextAnim", "m_InfoButtonsAnim" }, Shown(select));
+			Press(select.OnClickInfoButton);
+			Assert.Equal(new[] { "木のイス", "イス" }, Texts(Game.CmnMsgWindow).Take(2));
+			Game.CmnMsgWindow.OnClickButton(0);
+
+			Press(select.OnClickMoveButton);
+			room.MoveHeldObject(2, 3);		// 木の机's cell
+			Press(select.OnClickPlacementButton);
+			Assert.False(CanPlace(select));
+			Assert.Equal("3,3,1", Cell(5));
+			room.MoveHeldObject(4, 4);
+			Press(select.OnClickCancelButton);
+			Assert.Equal(new[] { 3, 3 }, new[] { room.Builder.GetPlacement(5).m_X, room.Builder.GetPlacement(5).m_Y });
+
+			Choose(ui, () => room.TapObject(5));
+			Press(select.OnClickMoveButton);
+			room.MoveHeldObject(4, 4);
+			Press(select.OnClickPlacementButton);
+			Assert.Equal("4,4,1", Cell(5));
+
+			Press(() => Choose(ui, () => room.TapObject(5)).OnClickPutAwayButton());
+			Assert.Null(Cell(5));
+			Assert.DoesNotContain("木のイス", RoomObjects(room));
+			Assert.Contains("木のイス", Rows(OpenList(ui.ObjListWindow, RoomObjListWindow.eMode.Have)));
+		}
+
+		[Fact]
+		public void Sell_AsksThenTheServerTakesOneStoredObjectForItsPriceButNoPlacedOne()
+		{
+			RoomUI ui = StartRoom();
+			OpenList(ui.ObjListWindow, RoomObjListWindow.eMode.Have).OnSellButtonCallBack(eRoomObjectCategory.Bedding, 1);
+			RunUntil(() => Game.CmnMsgWindow.IsActive());
+			Assert.Contains("シンプルベッドを1つ300コインで売却します。\nよろしいですか？", Texts(Game.CmnMsgWindow));
+			Press(() => Game.CmnMsgWindow.OnClickButton(0));
+			Assert.Equal(new long[] { 1, 2, 3, 4, 5, 6, 8 }, ServerPlayer()["playerRoomObjects"].Select(o => (long)o["managedRoomObjectId"]));
+			Assert.Equal(50300L, (long)ServerPlayer()["player"]["gold"]);
+			Assert.Equal(50300L, Game.UserDataMng.UserData.Gold);
+			Assert.Equal(new[] { "ガラスの机" }, Rows(OpenList(ui.ObjListWindow, RoomObjListWindow.eMode.Have)));
+
+			ui.ObjListWindow.OnSellButtonCallBack(eRoomObjectCategory.Desk, 1);	// 木の机: placed only
+			RunUntil(() => Game.CmnMsgWindow.IsActive());
+			Press(() => Game.CmnMsgWindow.OnClickButton(0));
+			Assert.True(Game.CmnMsgWindow.IsActive());
+			Assert.Equal(7, ServerPlayer()["playerRoomObjects"].Count());
 		}
 	}
 }

@@ -74,6 +74,7 @@ namespace Star.GameServer
 			m_Routes["player/quest_log/set"] = QuestLogSet;
 			m_Routes["adv/add"] = AdvAdd;
 			AddGachaRoutes();
+			AddRoomRoutes();
 		}
 
 		public void Start()

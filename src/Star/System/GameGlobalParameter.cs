@@ -17,6 +17,8 @@ namespace Star
 		public bool IsMenuLibraryStart { get; set; }		// メニューをライブラリから開始.
 		public MenuLibADVParameter MenuLibADVParam { get; set; }
 		public long RoomPlayerID { get; set; } = -1;		// 訪問するルームのプレイヤー(-1:自分).
+		public eRoomObjectCategory RoomBuyObjCategory { get; set; }	// ショップで購入を選んだ部屋オブジェクト (ルームを購入で開く).
+		public int RoomBuyObjID { get; set; } = -1;			// その ID (-1:なし).
 
 		// 編成.
 		public System.Collections.Generic.List<UserBattlePartyData> SavedPartyData { get; set; }	// 編成に入った時のパーティ(戻す用).

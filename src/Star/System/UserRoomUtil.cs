@@ -30,6 +30,18 @@ namespace Star
 			return GameSystem.Inst.UserDataMng.UserRoomObjDatas.Find((UserRoomObjectData d) => d.AccessID == faccessid);
 		}
 
+		// その家具でしまってあるもの 1個の管理ID (無ければ -1)
+		public static long GetRemainMngID(eRoomObjectCategory fcategory, int fresourceid)
+		{
+			foreach(UserRoomObjectData pdata in GameSystem.Inst.UserDataMng.UserRoomObjDatas){
+				UserRoomObjectData.ManageLink plink = pdata.m_Links.Find((UserRoomObjectData.ManageLink l) => !l.m_Lock);
+				if(pdata.ObjCategory == fcategory && pdata.ResourceID == fresourceid && plink != null){
+					return plink.m_ManageID;
+				}
+			}
+			return -1;
+		}
+
 		// 部屋に配置中の家具の数
 		public static int GetUserRoomObjPlacementNum()
 		{

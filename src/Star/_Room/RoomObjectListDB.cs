@@ -29,6 +29,7 @@ namespace Star
 		public int m_Category;		// eRoomObjectCategory
 		public string m_Name;
 		public int m_BuyAmount;		// ショップの値段 (0 は売っていない).
+		public int m_SellAmount;	// 売却の値段.
 		public int m_IsSale;		// セール中.
 		public int m_IsPickup;		// ピックアップ.
 	}

@@ -22,6 +22,8 @@ namespace Star
 		GachaPlayGemIsShort = 16,
 		GachaPlayItemIsShortTitle = 17,
 		GachaPlayItemIsShort = 18,	// {0}: アイテム名.
+		RoomObjSellConfirmTitle = 19,
+		RoomObjSellConfirm = 20,	// {0}: 家具の名前, {1}: 売却の値段.
 	}
 
 	public class Text_MessageDB : ScriptableObject

@@ -275,6 +275,10 @@ namespace Star
 					dpp = UserRoomUtil.GetManageIDToUserRoomObjData(
 						psetuplist[i].managedRoomObjectId
 						);
+					// 同じ家具があればそこに登録する
+					if(dpp == null && (dpp = UserRoomUtil.GetAccessIDToUserRoomObjData(psetuplist[i].roomObjectId)) != null){
+						dpp.SetServerData(psetuplist[i].managedRoomObjectId, psetuplist[i].roomObjectId);
+					}
 					// 未登録のものは新しく作成して登録する
 					if(dpp == null){
 						data = RoomObjectListUtil.GetAccessKeyToObjectParam(psetuplist[i].roomObjectId);

@@ -19,6 +19,7 @@ namespace Star.UI.Room
 		private RoomObjListWindow.eMode m_Mode;
 
 		public eTransit Transit { get; private set; }
+		public RoomObjListWindow ObjListWindow { get { return m_ObjListWindow; } }
 
 		public void Setup(RoomObjShopList shopList)
 		{

@@ -16,6 +16,10 @@ namespace Star
         public long PlayerID { get; set; } = -1;
         public RoomBuilder Builder { get; private set; }
         public RoomUI RoomUI { get; private set; }
+        /// <summary>
+        /// タップされた配置物の管理ID (-1:なし). ステートが受け取る
+        /// </summary>
+        public long TappedObjMngID { get; set; } = -1;
 
         private void Start()
         {
@@ -55,6 +59,22 @@ namespace Star
             RoomUI.Setup(m_ShopList);
             m_ShopUI.Setup(m_ShopList);
             return true;
+        }
+
+        /// <summary>
+        /// 置いてある配置物のタップ
+        /// </summary>
+        public void TapObject(long managedRoomObjectId)
+        {
+            TappedObjMngID = managedRoomObjectId;
+        }
+
+        /// <summary>
+        /// 持っている配置物のドラッグ: そのマスへ
+        /// </summary>
+        public void MoveHeldObject(int x, int y)
+        {
+            Builder.MoveHeld(x, y);
         }
 
         public void SetupUIOnRoomStart()

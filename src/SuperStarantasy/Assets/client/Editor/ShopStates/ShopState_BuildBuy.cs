@@ -89,6 +89,8 @@ namespace Star
                             {
                                 case RoomShopListUI.eTransit.Room:
                                     m_Owner.NextTransitSceneID = SceneDefine.eSceneID.Room;
+                                    GameSystem.Inst.GlobalParam.RoomBuyObjCategory = m_UI.ObjListWindow.SelectObjCategory;
+                                    GameSystem.Inst.GlobalParam.RoomBuyObjID = m_UI.ObjListWindow.SelectObjID;
                                     m_NextState = int.MaxValue - 1;
                                     break;
                                 default:
