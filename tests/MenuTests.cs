@@ -132,6 +132,17 @@ namespace Star.Tests
 			RunUntil(() => IsLoaded("RoomMain"));
 		}
 
+		[Theory]
+		[InlineData(MenuTopUI.eButton.OfficialSite)]
+		[InlineData(MenuTopUI.eButton.Twitter)]
+		public void Top_OfficialSiteAndTwitterReloadTheMenuAtItsTop(MenuTopUI.eButton button)
+		{
+			MenuMain menu = StartMenu();
+			Screen<MenuTopUI>().OnClickButton(button);
+			RunUntil(() => Find<MenuMain>() != menu && Find<MenuTopUI>() != null);
+			Screen<MenuTopUI>();
+		}
+
 		[Fact]
 		public void Top_TitleEndsTheSceneAndReturnsToTitle()
 		{

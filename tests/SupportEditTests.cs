@@ -1,8 +1,8 @@
-using System.Collections.Generic;
 using System.Linq;
 using Star.UI;
 using Star.UI.Edit;
 using Star.UI.Global;
+using Star.UI.Menu;
 using Star.UI.WeaponList;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -176,34 +176,41 @@ namespace Star.Tests
 		}
 
 		[Fact]
-		public void SupportView_ShowsAFriendsSupportClosesOnBackAndHandsAShortCutOn()
+		public void FriendSupport_TheFriendListShowsTheirLentPartyADetailAndBackStepsOut()
 		{
 			Assert.True(Host.Program.Boot());
-			SceneManager.LoadSceneAsync("EditMain", LoadSceneMode.Single);
+			SceneManager.LoadSceneAsync("MenuMain", LoadSceneMode.Single);
 			Player.RunFrame();
-			Screen<EditTopUI>();
+			Screen<MenuTopUI>().OnClickButton(MenuTopUI.eButton.Friend);
+			MenuFriendUI friends = Screen<MenuFriendUI>();
+			RunUntil(() => Texts(friends).Length == 3);
 			var saved = Game.GlobalUI.GetBackButtonCallBack();
-			var datas = new List<UserSupportData> {
-				new UserSupportData { MngID = 501, CharaID = 1003, Lv = 60, MaxLv = 80, LimitBreak = 4, ClassSkillLvs = new[] { 1, 1 }, WeaponID = -1 },
-			};
-			SupportEditPlayer player = SingletonMonoBehaviour<SupportEditPlayer>.Inst;
-			player.Open(datas, "フレンドのサポート", 3);
+			friends.OnClickSupportButton(0);
 			Shown<SupportEditUI>();
-			Assert.False(Group.transform.Find("m_ResetButton").gameObject.activeSelf);
-			string[] texts = Texts(Group);
-			Assert.Contains("クレア Lv.60/80", texts);
-			Assert.Equal(5, texts.Count(t => t == "ロック"));
+			Assert.False(ResetButton.gameObject.activeSelf);
+			string[] texts = Texts(Group).Where(t => t != "").ToArray();
+			Assert.Equal(Game.DbMng.GetTextCommon(eText_CommonDB.SupportEditFriendSupportMessage), texts[0]);
+			Assert.Equal(new[] { "アリスのサポート", "クレア Lv.60/80 祈りのロッド", "ランプ Lv.35/40 アイアンソード", "-" }, texts.Skip(1).Take(4));
+			Assert.Equal(5, texts.Count(t => t == "ロック"));	// past her 3 lent slots
 			Group.OnClickCharaButton(0);	// in View mode a chara opens its detail
 			Assert.True(SingletonMonoBehaviour<CharaDetailPlayer>.Inst.IsOpen());
+			Assert.Contains("クレア Lv.60/80", Texts(SingletonMonoBehaviour<CharaDetailPlayer>.Inst));
 			Game.GlobalUI.OnClickBackButton();
 			Player.RunFrames(2);
+			Assert.False(SingletonMonoBehaviour<CharaDetailPlayer>.Inst.IsOpen());
 			Game.GlobalUI.OnClickBackButton();
-			RunUntil(() => !player.IsOpen());
+			RunUntil(() => !SingletonMonoBehaviour<SupportEditPlayer>.Inst.IsOpen());
 			Assert.Same(saved, Game.GlobalUI.GetBackButtonCallBack());
+			Assert.False(friends.IsMenuEnd());
+			Game.GlobalUI.OnClickBackButton();
+			Screen<MenuTopUI>().OnClickButton(MenuTopUI.eButton.Friend);
 
-			player.Open(datas, "フレンドのサポート", 3);
+			friends = Screen<MenuFriendUI>();
+			RunUntil(() => Texts(friends).Length == 3);
+			friends.OnClickSupportButton(1);
 			Shown<SupportEditUI>();
-			Game.GlobalUI.OnClickShortCutButton(GlobalUI.eShortCutButton.Gacha);
+			Assert.Equal(new[] { "ボブのサポート", "きらら Lv.8/40", "-" }, Texts(Group).Where(t => t != "").Skip(1).Take(3));
+			Game.GlobalUI.OnClickShortCutButton(GlobalUI.eShortCutButton.Gacha);	// handed on to the friend list: the menu ends
 			RunUntil(() => IsLoaded("GachaMain"));
 		}
 

@@ -84,6 +84,19 @@ namespace Star
 			dest.Param = param;
 		}
 
+		public static void wwwToUserData(WWWTypes.SupportCharacter[] src, List<UserSupportData> dest)
+		{
+			dest.Clear();
+			for (int i = 0; i < src.Length; i++)
+			{
+				dest.Add(new UserSupportData {
+					MngID = src[i].managedCharacterId, CharaID = src[i].characterId, Lv = src[i].level, MaxLv = src[i].levelLimit,
+					LimitBreak = src[i].levelBreak, UniqueSkillLv = src[i].uniqueSkillLevel, ClassSkillLvs = src[i].classSkillLevels,
+					WeaponID = src[i].weaponId, WeaponLv = src[i].weaponLevel, WeaponSkillLv = src[i].weaponSkillLevel, FriendShip = src[i].namedLevel,
+				});
+			}
+		}
+
 		private static SkillLearnData wwwToSkillLearnData(WWWTypes.PlayerSkill src)
 		{
 			return new SkillLearnData { SkillID = src.skillId, SkillLv = src.level, SkillMaxLv = src.maxLevel };

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using Galvitia;
+using Star.UI.Edit;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,6 +9,7 @@ namespace Star.UI.Menu
 {
 	/// <summary>
 	/// フレンド画面. サーバーからフレンド一覧を取得して並べる. ルームボタンでそのフレンドのルームへ.
+	/// サポートボタンでそのフレンドのサポートパーティを見る.
 	/// </summary>
 	public class MenuFriendUI : MenuUIBase
 	{
@@ -53,6 +56,14 @@ namespace Star.UI.Menu
 		{
 			SingletonMonoBehaviour<GameSystem>.Inst.GlobalParam.RoomPlayerID = m_Friends[index].playerId;
 			OnFriendRoom.Call();
+		}
+
+		// フレンドのサポートパーティを見る. 戻るとこの画面へ.
+		public void OnClickSupportButton(int index)
+		{
+			List<UserSupportData> datas = new List<UserSupportData>();
+			APIUtility.wwwToUserData(m_Friends[index].supportCharacters, datas);
+			SingletonMonoBehaviour<SupportEditPlayer>.Inst.Open(datas, m_Friends[index].supportName, m_Friends[index].supportLimit, PartyEditUIBase.eMode.View);
 		}
 	}
 }

@@ -119,6 +119,23 @@ namespace WWWTypes {
 		public int level;
 		public string comment;
 		public int state;
+		public string supportName;
+		public int supportLimit;
+		public SupportCharacter[] supportCharacters;
+	}
+	// フレンドが貸しているサポートキャラ (UserSupportData). weaponId -1: 無し.
+	public class SupportCharacter {
+		public long managedCharacterId;
+		public int characterId;
+		public int level;
+		public int levelLimit;
+		public int levelBreak;
+		public int uniqueSkillLevel;
+		public int[] classSkillLevels;
+		public int weaponId;
+		public int weaponLevel;
+		public int weaponSkillLevel;
+		public int namedLevel;
 	}
 	public class PlayerTownFacility {
 		public long managedTownFacilityId;

@@ -101,8 +101,13 @@ namespace Star
 				case MenuTopUI.eButton.Notification: return MenuMain.STATE_MENU_NOTIFICATION;
 				case MenuTopUI.eButton.PlayerMoveConfiguration: return MenuMain.STATE_MENU_PLAYER_MOVE_CONFIGURATION;
 				case MenuTopUI.eButton.PurchaseHistory: return MenuMain.STATE_MENU_PURCHASE_HISTORY;
-				case MenuTopUI.eButton.OfficialSite: return MenuMain.STATE_MENU_OFFICIALSITE;
-				case MenuTopUI.eButton.Twitter: return MenuMain.STATE_MENU_TWITTER;
+				// 公式サイト・Twitter: 開くページもブラウザも無いので、メニューを開き直す.
+				case MenuTopUI.eButton.OfficialSite:
+					this.m_Owner.NextTransitSceneID = SceneDefine.eSceneID.Menu;
+					return MenuMain.STATE_MENU_OFFICIALSITE;
+				case MenuTopUI.eButton.Twitter:
+					this.m_Owner.NextTransitSceneID = SceneDefine.eSceneID.Menu;
+					return MenuMain.STATE_MENU_TWITTER;
 				case MenuTopUI.eButton.Title:
 					this.m_Owner.NextTransitSceneID = SceneDefine.eSceneID.Title;
 					return MenuMain.STATE_MENU_TITLE;
