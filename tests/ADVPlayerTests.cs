@@ -64,18 +64,15 @@ namespace Star.Tests
 			Assert.False(ruby.gameObject.activeSelf);
 			Assert.True(adv.SoundManager.IsPlaying("ADV_SE", "se_adv_chime"));
 
-			Tap();	// <wait=0.5>: 15 frames, taps or not
-			for (int i = 0; i < 15; i++) {
-				Assert.Equal("ちょっと待ってね", Shown(adv));
-				Tap();
-			}
-			Assert.Equal("ちょっと待ってね……はい、どうぞ！", Shown(adv));
-			Player.RunFrames(3);
+			Tap();	// <wait=0.5>: 15 frames, or until a tap shows the rest
+			Player.RunFrames(5);
+			Assert.Equal("ちょっと待ってね", Shown(adv));
+			Tap();
 			Assert.Equal("ちょっと待ってね……はい、どうぞ！", Shown(adv));
 
-			Tap();	// <move> then <waitmove>: the text once she is at the left
+			Tap();	// <move> then <waitmove>: a tap ends the hold, puts her at the left and shows the page at once
 			Assert.Equal("", Shown(adv));
-			RunUntil(() => Shown(adv) != "", 20);
+			Tap();
 			Assert.Equal("ランプ、こっちこっち！", Shown(adv));
 			Assert.Equal(ADVUtility.GetStandPosition(eADVStandPosition.left), kirara.transform.localPosition);
 

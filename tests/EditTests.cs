@@ -163,7 +163,7 @@ namespace Star.Tests
 		}
 
 		[Fact]
-		public void LimitBreak_SpendsRaisesTheMaxLevelPlaysTheEffectAndShowsTheResult()
+		public void LimitBreak_SpendsRaisesTheMaxLevelsPlaysTheEffectAndShowsTheResult()
 		{
 			EditMain edit = StartEdit();
 			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.LimitBreak);
@@ -182,9 +182,11 @@ namespace Star.Tests
 			RunUntil(() => Find<LimitBreakResultUI>() != null, 20);
 			LimitBreakResultUI result = Screen<LimitBreakResultUI>();
 			Assert.Equal(new[] { " 20 /  40", " 20/ 50" }, Texts(result).Where(t => t.Contains('/')));
+			Assert.Equal(new[] { "ユニークスキル 最大Lv.  5 →  6", "クラススキル1 最大Lv.  5 →  6" }, Texts(result).Where(t => t.Contains('→')));
 			Assert.Equal(40000, Game.UserDataMng.UserData.Gold);
 			Assert.Equal(2, Game.UserDataMng.GetItemNum(2001));
-			Assert.Equal(50, (int)ServerState()["managedCharacters"][0]["levelLimit"]);
+			JToken lamp = ServerState()["managedCharacters"][0];	// the unlearned class skill (-1) stays
+			Assert.Equal(new[] { 50, 6, 6, 0 }, new[] { lamp["levelLimit"], lamp["uniqueSkill"]["maxLevel"], lamp["classSkills"][0]["maxLevel"], lamp["classSkills"][1]["maxLevel"] }.Select(t => (int)t));
 
 			result.OnClickCloseButton();
 			Assert.Contains("ランプ Lv.20/50 限界突破1", Texts(Screen<CharaListUI>()));

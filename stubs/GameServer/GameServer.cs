@@ -23,6 +23,7 @@ namespace Star.GameServer
 		private const int TUTORIAL_FINISHED = 10;	// the game's eTutorialSeq.Finished
 		private const int TUTORIAL_GACHA_PLAY = 2, TUTORIAL_GACHA_DECIDE = 3, TUTORIAL_QUEST_LOG_SET = 7;	// eTutorialSeq's *_NextIsGachaPlay, *_NextIsGachaDecide, *_NextIsQuestLogSet
 		private const int TUTORIAL_QUEST_ID = 1100001;	// the quest the tutorial plays (QuestListDB)
+		private const int SKILL_MAX_LV_DEFAULT = 5;	// a skill's max level before any limit break (the game's EditUtility)
 
 		private readonly HttpListener m_Listener = new HttpListener();
 		private readonly JObject m_Seed;
@@ -207,8 +208,8 @@ namespace Star.GameServer
 			return Ok(new JObject());
 		}
 
-		// The character's limit break recipe: spends its gold and the chosen item (itemIndex), raises levelBreak
-		// and the max level.
+		// The character's limit break recipe: spends its gold and the chosen item (itemIndex), raises levelBreak,
+		// the max level and each learned skill's max level (one per limit break, up to its exp table's last level).
 		private static JObject CharacterLimitBreak(JObject req, JObject p)
 		{
 			JObject chara = Find(p["managedCharacters"], "managedCharacterId", (long?)req["managedCharacterId"]);
@@ -226,6 +227,8 @@ namespace Star.GameServer
 			item["amount"] = (int)item["amount"] - num;
 			chara["levelBreak"] = (int)chara["levelBreak"] + 1;
 			chara["levelLimit"] = (int)chara["levelLimit"] + (int)recipe["m_AddMaxLv"];
+			int skillMaxLv = Math.Min(SKILL_MAX_LV_DEFAULT + (int)chara["levelBreak"], Db("SkillExpDB").Where(e => (int)e["m_ID"] == (int)row["m_CharaSkillExpTableID"]).Max(e => (int)e["m_Lv"]));
+			foreach (JToken skill in chara["classSkills"].Prepend(chara["uniqueSkill"])) if ((int)skill["skillId"] != -1) skill["maxLevel"] = skillMaxLv;
 			return Ok(new JObject { ["managedCharacter"] = chara, ["itemSummary"] = new JArray(item), ["gold"] = player["gold"] });
 		}
 

@@ -6,7 +6,7 @@ namespace Star.ADV
 {
 	/// <summary>
 	/// ADVの再生. スクリプト(Resources/ADV/Script/[ADVID].json: 最初の立ち絵とページ)を1ページずつパーサーに通す.
-	/// ウェイト・移動待ち・モーション待ちの間はページを止め、ページの最後まで出たらタップで次のページへ.
+	/// ウェイト・移動待ち・モーション待ちの間はページを止め、途中のタップで残りを一度に出し、ページの最後まで出たらタップで次のページへ.
 	/// </summary>
 	public class ADVPlayer : MonoBehaviour
 	{
@@ -96,17 +96,25 @@ namespace Star.ADV
 
 		private void Update()
 		{
-			if (m_Script == null || IsEnd || IsHold())
+			if (m_Script == null || IsEnd)
 			{
-				return;
-			}
-			if (m_TextIdx < m_Text.Length)
-			{
-				PlayPage();
 				return;
 			}
 			Vector2 pos;
-			if (InputTouch.Inst.DetectTriggerOfSingleTouch(out pos))
+			bool isTap = InputTouch.Inst.DetectTriggerOfSingleTouch(out pos);
+			if (m_TextIdx < m_Text.Length || IsHold())
+			{
+				if (isTap)
+				{
+					SkipPage();
+				}
+				else if (!IsHold())
+				{
+					PlayPage();
+				}
+				return;
+			}
+			if (isTap)
 			{
 				NextPage();
 			}
@@ -153,6 +161,19 @@ namespace Star.ADV
 				m_Parser.Parse(ref m_Text, ref m_TextIdx, true, false, m_CalcText, ref m_RubyList);
 			}
 			m_TalkWindow.SetText(m_Text.Substring(0, m_TextIdx), m_RubyList);
+		}
+
+		// タップ: 待ちを終え、タップ待ちをとばしてページの残りを一度に出す. 移動は終点へ (ページ頭からの移動タグで).
+		private void SkipPage()
+		{
+			List<ADVParser.RubyData> rubyList = null;
+			m_Parser.ParseAll(m_Script.m_Pages[m_PageIdx], false, true, null, ref rubyList);
+			m_Text = m_Parser.ParseAll(m_Text, true, true, m_CalcText, ref m_RubyList);
+			m_TextIdx = m_Text.Length;
+			m_WaitMoveChara = null;
+			m_IsWaitMotion = false;
+			m_TalkWindow.SetWait(0f);
+			m_TalkWindow.SetText(m_Text, m_RubyList);
 		}
 
 		private bool IsHold()
