@@ -225,18 +225,112 @@ namespace Star.Tests
 			RunUntil(() => IsLoaded("Title"));
 		}
 
+		// Through the effect (a tap skips it) to the result screen of type T.
+		private static T SkipEffectToResult<T>(MixEffectScene effect, string model) where T : Star.UI.MenuUIBase
+		{
+			RunUntil(() => !effect.IsCompletePlay());
+			Assert.True(effect.transform.Find(model + "(Clone)").gameObject.activeSelf);
+			Player.QueueTap(100, 100);
+			return Screen<T>();
+		}
+
+		private JToken ServerChara() { return ServerState()["managedCharacters"][0]; }
+
 		[Fact]
-		public void EvolutionList_ShowsItsTipOnceAndAChoiceComesBackToTheList()
+		public void Upgrade_SpendsGoldAndSeedsRaisesTheLevelByTheTableAndShowsTheResult()
+		{
+			EditMain edit = StartEdit();
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.Upgrade);
+			Screen<CharaListUI>().OnClickChara(0);
+			UpgradeUI ui = Screen<UpgradeUI>();
+			for (int i = 0; i < 3; i++) ui.OnClickItem(0);
+			Player.RunFrame();	// the old rows go at the frame's end
+			Assert.Equal(new[] { " 20 /  40", " 22/ 40", "ゴールド 6000 (所持 50000)", "ちいさな種 経験値300 ×3 (所持 3)", "しずくの種 経験値1000 ×0 (所持 5)" }, Texts(ui).Where(t => t != ""));
+			ui.OnClickDecideButton();
+			UpgradeResultUI result = SkipEffectToResult<UpgradeResultUI>(edit.MixEffectScenes[0], "Mix_Upgrade");
+			Assert.Equal(new[] { "Lv 20 → 22", "経験値 3800 → 4700" }, Texts(result));
+			JObject state = ServerState();
+			Assert.Equal(new object[] { 44000L, 0, 22, 4700L }, new object[] { (long)state["player"]["gold"], (int)state["itemSummary"][0]["amount"], (int)state["managedCharacters"][0]["level"], (long)state["managedCharacters"][0]["exp"] });
+			result.OnClickCloseButton();
+			Assert.Contains("ランプ Lv.22/40 経験値4700", Texts(Screen<CharaListUI>()));
+		}
+
+		[Fact]
+		public void Upgrade_GoldShortSpendsNothingTheLevelStopsAtTheCapAndAtTheCapIsRefused()
 		{
 			StartEdit();
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.Upgrade);
+			Screen<CharaListUI>().OnClickChara(0);
+			UpgradeUI ui = Screen<UpgradeUI>();
+			ui.OnClickDecideButton();	// nothing chosen: nothing sent
+			Assert.True(NetworkQueueManager.IsIdle());
+			ServerPlayer()["player"]["gold"] = 100;
+			ui.OnClickItem(0);
+			ui.OnClickDecideButton();
+			RunUntil(() => Game.CmnMsgWindow.IsActive());
+			Assert.Contains(WWWTypes.ResultCode.GOLD_IS_SHORT.ToMessageString(), Texts(Game.CmnMsgWindow));
+			Game.CmnMsgWindow.OnClickButton(0);
+			Assert.Equal(new[] { 100, 3, 20 }, new[] { (int)ServerState()["player"]["gold"], (int)ServerState()["itemSummary"][0]["amount"], (int)ServerChara()["level"] });
+
+			ServerPlayer()["player"]["gold"] = 50000;
+			JToken lamp = ServerPlayer()["managedCharacters"][0];
+			lamp["level"] = 38;
+			lamp["exp"] = 14060;	// Lv 38's start
+			Game.UserDataMng.GetUserCharaData(1).Param.Lv = 38;
+			Game.UserDataMng.GetUserCharaData(1).Param.Exp = 14060;
+			for (int i = 0; i < 5; i++) ui.OnClickItem(1);	// +5300: past Lv 40 (15600)
+			ui.OnClickDecideButton();
+			UpgradeResultUI result = SkipEffectToResult<UpgradeResultUI>(Find<EditMain>().MixEffectScenes[0], "Mix_Upgrade");
+			Assert.Equal(new[] { "Lv 38 → 40", "経験値 14060 → 15600" }, Texts(result));
+			result.OnClickCloseButton();
+
+			Screen<CharaListUI>().OnClickChara(0);
+			Screen<UpgradeUI>().OnClickItem(0);
+			Find<UpgradeUI>().OnClickDecideButton();
+			RunUntil(() => Game.CmnMsgWindow.IsActive());
+			Assert.Contains(WWWTypes.ResultCode.CHARACTER_UPGRADE_LIMIT.ToMessageString(), Texts(Game.CmnMsgWindow));
+			Assert.Equal(2, (int)ServerState()["itemSummary"][0]["amount"]);
+		}
+
+		[Fact]
+		public void Evolution_ShowsTheDestinationAndRecipeSpendsItAndTheCharaBecomesTheDestination()
+		{
+			EditMain edit = StartEdit();
 			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.Evolution);
 			CharaListUI list = Screen<CharaListUI>();
-			Assert.Equal("進化", Texts(Game.CmnMsgWindow)[0]);
+			Assert.Equal("進化", Texts(Game.CmnMsgWindow)[0]);	// the tip, the first time
 			Game.CmnMsgWindow.OnClickButton(0);
-			list.OnClickChara(1);
-			RunUntil(() => Game.GlobalParam.SelectedCharaMngID == 2);
-			Screen<CharaListUI>();	// through EditState_Evolution
-			Assert.False(Game.CmnMsgWindow.IsActive());
+			list.OnClickChara(1);	// きらら: no recipe
+			RunUntil(() => Game.CmnMsgWindow.IsActive());
+			Assert.Equal(new[] { "進化", "このキャラクターは進化できません。" }, Texts(Game.CmnMsgWindow).Take(2));
+			Game.CmnMsgWindow.OnClickButton(0);
+			Assert.Null(Find<EvolutionUI>());
+
+			Screen<CharaListUI>().OnClickChara(0);
+			EvolutionUI ui = Screen<EvolutionUI>();
+			Assert.Equal(new[] { "ランプ → ランプ(進化)", " 20 /  40", " 20/ 60", "ゴールド 20000 (所持 50000)", "ちいさな種 ×1 (所持 3)", "しずくの種 ×2 (所持 5)" }, Texts(ui).Where(t => !t.StartsWith("限界突破") && t != ""));
+			ui.OnClickDecideButton();
+			EvolutionResultUI result = SkipEffectToResult<EvolutionResultUI>(edit.MixEffectScenes[2], "Mix_Evolution");
+			Assert.Equal(new[] { "ランプ → ランプ(進化)" }, Texts(result));
+			JObject state = ServerState();
+			Assert.Equal(new[] { 1011, 60, 30000, 2, 3 }, new[] { (int)state["managedCharacters"][0]["characterId"], (int)state["managedCharacters"][0]["levelLimit"], (int)state["player"]["gold"], (int)state["itemSummary"][0]["amount"], (int)state["itemSummary"][1]["amount"] });
+			result.OnClickCloseButton();
+			Assert.Contains("ランプ(進化) Lv.20/60 ★3", Texts(Screen<CharaListUI>()));
+			Assert.False(Game.CmnMsgWindow.IsActive());	// no tip the second time
+		}
+
+		[Fact]
+		public void CharaListView_OpensTheCharasDetailBackClosesItThenGoesToTheTop()
+		{
+			StartEdit();
+			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.CharaListView);
+			Screen<CharaListUI>().OnClickChara(1);
+			CharaDetailPlayer detail = SingletonMonoBehaviour<CharaDetailPlayer>.Inst;
+			Assert.True(detail.IsOpen());
+			Assert.Contains("絆 2/5 (250)", Texts(detail));
+			Game.GlobalUI.OnClickBackButton();
+			Assert.False(detail.IsOpen());
+			Assert.NotNull(Find<CharaListUI>());
 			Game.GlobalUI.OnClickBackButton();
 			Screen<EditTopUI>();
 		}

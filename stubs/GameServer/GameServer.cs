@@ -76,6 +76,7 @@ namespace Star.GameServer
 			m_Routes["adv/add"] = AdvAdd;
 			AddGachaRoutes();
 			AddRoomRoutes();
+			AddEditRoutes();
 		}
 
 		public void Start()

@@ -37,6 +37,20 @@ namespace Star
 			public int itemIndex;
 		}
 
+		// itemIds の素材を amounts 個ずつ使う.
+		public class Characterupgrade
+		{
+			public long managedCharacterId;
+			public int[] itemIds;
+			public int[] amounts;
+		}
+
+		public class Characterevolution
+		{
+			public long managedCharacterId;
+			public int recipeId;
+		}
+
 		public class Masterorbset
 		{
 			public long managedMasterOrbId;
@@ -106,6 +120,22 @@ namespace Star
 		}
 
 		public class Characterlimitbreak : CommonResponse
+		{
+			public WWWTypes.PlayerCharacter managedCharacter;
+			public WWWTypes.PlayerItemSummary[] itemSummary;
+			public long gold;
+		}
+
+		// successType: 強化の成功の種類 (0:通常).
+		public class Characterupgrade : CommonResponse
+		{
+			public WWWTypes.PlayerCharacter managedCharacter;
+			public WWWTypes.PlayerItemSummary[] itemSummary;
+			public long gold;
+			public int successType;
+		}
+
+		public class Characterevolution : CommonResponse
 		{
 			public WWWTypes.PlayerCharacter managedCharacter;
 			public WWWTypes.PlayerItemSummary[] itemSummary;
@@ -189,6 +219,16 @@ namespace Star
 			return new MeigewwwParam("player/characterlimitbreak", JsonUtility.ToJson(param), callback);
 		}
 
+		public static MeigewwwParam Characterupgrade(PlayerRequestTypes.Characterupgrade param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/characterupgrade", JsonUtility.ToJson(param), callback);
+		}
+
+		public static MeigewwwParam Characterevolution(PlayerRequestTypes.Characterevolution param, MeigewwwParam.Callback callback)
+		{
+			return new MeigewwwParam("player/characterevolution", JsonUtility.ToJson(param), callback);
+		}
+
 		public static MeigewwwParam Masterorbset(PlayerRequestTypes.Masterorbset param, MeigewwwParam.Callback callback)
 		{
 			return new MeigewwwParam("player/masterorbset", JsonUtility.ToJson(param), callback);
@@ -245,6 +285,16 @@ namespace Star
 		public static PlayerResponseTypes.Characterlimitbreak Characterlimitbreak(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
 			return ResponseCommon.Func<PlayerResponseTypes.Characterlimitbreak>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Characterupgrade Characterupgrade(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Characterupgrade>(wwwParam, dialogType, onClose);
+		}
+
+		public static PlayerResponseTypes.Characterevolution Characterevolution(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
+		{
+			return ResponseCommon.Func<PlayerResponseTypes.Characterevolution>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Masterorbset Masterorbset(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)

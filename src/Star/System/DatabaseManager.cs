@@ -16,6 +16,8 @@ namespace Star
 		public SoundSeListDB SoundSeListDB { get; private set; }
 		public CharacterListDB CharaListDB { get; private set; }
 		public CharacterLimitBreakListDB CharaLimitBreakListDB { get; private set; }
+		public CharacterExpDB CharaExpDB { get; private set; }
+		public CharacterEvolutionListDB CharaEvolutionListDB { get; private set; }
 		public TutorialTipsListDB TutorialTipsListDB { get; private set; }
 		public Text_MessageDB TextMessageDB { get; private set; }
 		public Text_CommonDB TextCommonDB { get; private set; }
@@ -51,6 +53,8 @@ namespace Star
 			SoundSeListDB = Resources.Load<SoundSeListDB>(PATH + "SoundSeListDB");
 			CharaListDB = Resources.Load<CharacterListDB>(PATH + "CharacterListDB");
 			CharaLimitBreakListDB = Resources.Load<CharacterLimitBreakListDB>(PATH + "CharacterLimitBreakListDB");
+			CharaExpDB = Resources.Load<CharacterExpDB>(PATH + "CharacterExpDB");
+			CharaEvolutionListDB = Resources.Load<CharacterEvolutionListDB>(PATH + "CharacterEvolutionListDB");
 			TutorialTipsListDB = Resources.Load<TutorialTipsListDB>(PATH + "TutorialTipsListDB");
 			TextMessageDB = Resources.Load<Text_MessageDB>(PATH + "Text_MessageDB");
 			TextCommonDB = Resources.Load<Text_CommonDB>(PATH + "Text_CommonDB");

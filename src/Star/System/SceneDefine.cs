@@ -66,6 +66,10 @@ namespace Star
 			RoomUI,
 			RoomShopListUI,
 			GachaSelectUI,
+			UpgradeUI,
+			UpgradeResultUI,
+			EvolutionUI,
+			EvolutionResultUI,
 		}
 
 		public class ChildSceneInfo
@@ -95,6 +99,10 @@ namespace Star
 			{ eChildSceneID.RoomUI, new ChildSceneInfo("RoomUI") },
 			{ eChildSceneID.RoomShopListUI, new ChildSceneInfo("RoomShopListUI") },
 			{ eChildSceneID.GachaSelectUI, new ChildSceneInfo("GachaSelectUI") },
+			{ eChildSceneID.UpgradeUI, new ChildSceneInfo("UpgradeUI") },
+			{ eChildSceneID.UpgradeResultUI, new ChildSceneInfo("UpgradeResultUI") },
+			{ eChildSceneID.EvolutionUI, new ChildSceneInfo("EvolutionUI") },
+			{ eChildSceneID.EvolutionResultUI, new ChildSceneInfo("EvolutionResultUI") },
 		};
 	}
 }

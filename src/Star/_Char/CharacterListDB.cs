@@ -43,6 +43,7 @@ namespace Star
 		public int[] m_ClassSkillIDs;	// クラススキル(-1:無し).
 		public int m_BodyID;			// 体型(1:短いスカート).
 		public int m_Hp, m_Atk, m_Def, m_Spd;	// バトルのステータス.
+		public int m_InitLimitLv;		// 初めの最大レベル(進化先になった時).
 	}
 
 	public class CharacterListDB : ScriptableObject

@@ -9,6 +9,7 @@ namespace Star
 		public int m_ID;
 		public string m_Name;
 		public int m_Rare;	// eRare.
+		public int m_Exp;	// 強化でキャラに入る経験値(0:強化素材でない).
 	}
 
 	public class ItemListDB : ScriptableObject

@@ -13,6 +13,8 @@ namespace Star
 		MasterEquip,
 		SupportEdit,
 		Gacha,
+		Upgrade,
+		Evolution,
 	}
 
 	public class SceneInfoListDB : ScriptableObject

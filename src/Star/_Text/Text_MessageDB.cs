@@ -24,6 +24,8 @@ namespace Star
 		GachaPlayItemIsShort = 18,	// {0}: アイテム名.
 		RoomObjSellConfirmTitle = 19,
 		RoomObjSellConfirm = 20,	// {0}: 家具の名前, {1}: 売却の値段.
+		EvolutionNoRecipeTitle = 21,
+		EvolutionNoRecipe = 22,
 	}
 
 	public class Text_MessageDB : ScriptableObject

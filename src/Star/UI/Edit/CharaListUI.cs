@@ -4,7 +4,8 @@ using UnityEngine;
 namespace Star.UI.Edit
 {
 	/// <summary>
-	/// キャラ一覧. モード(編成/限界突破/進化)に合わせた情報を並べる. キャラを選ぶと記録してアウトする.
+	/// キャラ一覧. モード(編成/強化/限界突破/進化/閲覧)に合わせた情報を並べる. キャラを選ぶと記録してアウトする
+	/// (閲覧モードはそのキャラの詳細を開く).
 	/// </summary>
 	public class CharaListUI : MenuUIBase
 	{
@@ -19,6 +20,8 @@ namespace Star.UI.Edit
 			PartyEdit,
 			LimitBreak,
 			Evolution,
+			Upgrade,
+			View,
 		}
 
 		[SerializeField]
@@ -54,6 +57,16 @@ namespace Star.UI.Edit
 			m_Mode = eMode.Evolution;
 		}
 
+		public void SetUpgradeMode()
+		{
+			m_Mode = eMode.Upgrade;
+		}
+
+		public void SetViewMode()
+		{
+			m_Mode = eMode.View;
+		}
+
 		public override void Setup()
 		{
 			base.Setup();
@@ -80,6 +93,9 @@ namespace Star.UI.Edit
 					case eMode.Evolution:
 						text += " ★" + param.m_Rare;
 						break;
+					case eMode.Upgrade:
+						text += " 経験値" + chara.Param.Exp;
+						break;
 				}
 				texts.Add(text);
 			}
@@ -88,8 +104,14 @@ namespace Star.UI.Edit
 
 		public void OnClickChara(int index)
 		{
+			UserCharacterData chara = SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng.UserCharaDatas[index];
+			if (m_Mode == eMode.View)
+			{
+				SingletonMonoBehaviour<CharaDetailPlayer>.Inst.Open(new EquipWeaponCharacterDataController(eCharacterDataControllerType.UnmanagedUserCharacterData, new UserCharacterDataWrapperBase(eCharacterDataType.UserCharacterData, chara)));
+				return;
+			}
 			SelectButton = eButton.SELECT;
-			SelectCharaMngID = SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng.UserCharaDatas[index].MngID;
+			SelectCharaMngID = chara.MngID;
 			PlayOut();
 		}
 	}
