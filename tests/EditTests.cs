@@ -243,7 +243,7 @@ namespace Star.Tests
 			Find<EditTopUI>().OnClickButton(EditTopUI.eButton.Upgrade);
 			Screen<CharaListUI>().OnClickChara(0);
 			UpgradeUI ui = Screen<UpgradeUI>();
-			for (int i = 0; i < 3; i++) ui.OnClickItem(0);
+			for (int i = 0; i < 4; i++) ui.OnClickItem(0);	// one more than held: not added
 			Player.RunFrame();	// the old rows go at the frame's end
 			Assert.Equal(new[] { " 20 /  40", " 22/ 40", "ゴールド 6000 (所持 50000)", "ちいさな種 経験値300 ×3 (所持 3)", "しずくの種 経験値1000 ×0 (所持 5)" }, Texts(ui).Where(t => t != ""));
 			ui.OnClickDecideButton();

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace Star.UI.Edit
 {
 	/// <summary>
-	/// 強化画面. 持っている強化素材(経験値のあるアイテム)を並べ、押すたびに使う数を1つ足す.
+	/// 強化画面. 持っている強化素材(経験値のあるアイテム)を並べ、押すたびに使う数を1つ足す(所持数まで).
 	/// 使うゴールド(素材1つごとに今のレベルの強化費)と、その経験値で届くレベルを出す. 決定ボタンを OnClickButton で知らせる.
 	/// </summary>
 	public class UpgradeUI : MenuUIBase
@@ -63,10 +63,13 @@ namespace Star.UI.Edit
 			m_LevelData.SetAfterLevel(gameSystem.DbMng.CharaExpDB.GetLv(exp, m_Chara.Param.MaxLv), m_Chara.Param.MaxLv);
 		}
 
-		// 素材を1つ足す.
+		// 素材を1つ足す(所持数まで).
 		public void OnClickItem(int index)
 		{
-			UseNums[index]++;
+			if (UseNums[index] < SingletonMonoBehaviour<GameSystem>.Inst.UserDataMng.GetItemNum(ItemIDs[index]))
+			{
+				UseNums[index]++;
+			}
 			Apply();
 		}
 
