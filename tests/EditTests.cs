@@ -107,7 +107,10 @@ namespace Star.Tests
 			Player.RunFrame();
 			Assert.Equal(5, Texts(Group).Count(t => t == "-"));
 			Assert.Contains("コスト 0/30", Texts(Group));
+			int clicks = 0;
+			ui.OnClickButton += () => clicks++;
 			EditPartySlot(2, 4);
+			Assert.Equal(1, clicks);	// the reset's Setup does not add the slot's handlers again
 			Assert.Contains("コルク Lv.10/40", Texts(Group));
 			Assert.Contains("コスト 9/30", Texts(Group));
 			Game.GlobalUI.OnClickBackButton();

@@ -59,6 +59,7 @@ namespace Star.Tests
 			Assert.True(Game.GlobalParam.IsDirtyPartyEdit);
 			Assert.False(ResetButton.Interactable);
 
+			typeof(SupportEditUI).BaseType.GetField("m_PartyDetailGroupEx", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(ui, null);	// none, as the support screen may have
 			Game.GlobalUI.OnClickBackButton();
 			Screen<EditTopUI>();
 			Assert.All(ServerMembers(0), id => Assert.Equal(-1, id));

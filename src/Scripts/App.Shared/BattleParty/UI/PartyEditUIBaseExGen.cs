@@ -32,6 +32,9 @@ namespace Star
 
 				public override void Setup(eMode mode = eMode.Edit, int startPartyIndex = -1, EquipWeaponPartiesController parties = null)
 				{
+					m_MainGroupEx.OnClickChara	-= OnClickCharaCallBack;
+					m_MainGroupEx.OnHoldChara  -= OnHoldCharaCallBack;
+					m_MainGroupEx.OnClickWeapon -= OnClickWeaponCallBack;
 					m_MainGroupEx.OnClickChara	+= OnClickCharaCallBack;
 					m_MainGroupEx.OnHoldChara  += OnHoldCharaCallBack;
 					m_MainGroupEx.OnClickWeapon += OnClickWeaponCallBack;
@@ -122,7 +125,10 @@ namespace Star
 								if(isDone == true)
 								{
 									m_MainGroupEx.Destroy();
-									m_PartyDetailGroupEx.GetPanel().Destroy();
+									if(GetPartyDetailPanel() != null)
+									{
+										GetPartyDetailPanel().Destroy();
+									}
 									ChangeStep(eStep.End);
 								}
 							}
