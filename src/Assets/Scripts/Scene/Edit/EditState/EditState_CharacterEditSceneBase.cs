@@ -38,6 +38,7 @@ namespace Star
 		public override void OnStateEnter()
 		{
 			m_Step = eStep.First;
+			m_BackButton = false;
 		}
 
 		public override void OnDispose()
