@@ -52,6 +52,7 @@ namespace Star.Tests
 			var support = new UserSupportDataWrapper(new UserSupportData { MngID = 7, CharaID = 1004, Lv = 30, MaxLv = 50, LimitBreak = 1, UniqueSkillLv = 3, ClassSkillLvs = new[] { 2 }, WeaponID = -1, FriendShip = 2 });
 			Assert.Equal(new object[] { eClassType.Knight, eCharaNamedType.Named_0003, eRare.Star5, 15, 5, 6, 2 },
 				new object[] { support.GetClassType(), support.GetCharaNamedType(), support.GetRarity(), support.GetCost(), support.GetFriendshipMax(), support.GetUniqueSkillMaxLv(), support.GetClassSkillLevel(0) });
+			Assert.Equal(0, support.GetClassSkillLearnDatas()[0].ExpTableID);	// the chara's skill exp table
 			Assert.Equal(4, support.GetWeaponId());			// 武器無しはクラスの初期装備.
 			Assert.Equal(-1, support.GetWeaponLv());
 			Assert.Equal(17, EditUtility.CalcCharaCostFromUserSupportData(new UserSupportData { CharaID = 1004, WeaponID = 4 }, true));

@@ -46,7 +46,7 @@ namespace Star
 							data.ClassSkillLvs[ i ],
 							EditUtility.GetSkillMaxLv( cldbp.m_CharaID, in_data.LimitBreak ),
 							-1, 
-							(sbyte)cldbp.m_ClassSkillIDs[ i ],
+							cldbp.m_CharaSkillExpTableID,
 							true ) );
 					}
 				}
