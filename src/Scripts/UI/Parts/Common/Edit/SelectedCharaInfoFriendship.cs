@@ -113,7 +113,10 @@ namespace Star.UI.Edit
             }
 
             m_NextTextGameObject.SetActive(active);
-            m_NextExpValue.gameObject.SetActive(active);
+            if (m_NextExpValue != null)
+            {
+                m_NextExpValue.gameObject.SetActive(active);
+            }
             m_frame = 30;
         }
 
