@@ -69,7 +69,7 @@ namespace Star.Tests
 		}
 
 		[Fact]
-		public void AdvOnlyQuest_ClearsTheCurrentQuestAndShowsItsRewardThenQuest()
+		public void AdvOnlyQuest_ClearsTheCurrentQuestAndShowsItsRewardThenQuest_AnErrorGoesOnWithout()
 		{
 			Start(p => p["currentQuestId"] = 1101002);
 			long gold = (long)ServerPlayer()["player"]["gold"];
@@ -86,6 +86,12 @@ namespace Star.Tests
 			Assert.False(Game.UserDataMng.UserAdvData.IsOccurredAdv(1000001));	// a quest's ADV is not an ADV add
 			Reward.OnClickClose();
 			RunUntil(() => IsLoaded("Quest"));
+
+			PlayADV(1000001, SceneDefine.eSceneID.Quest, true);	// no current quest: the error, then on to Quest with no reward
+			RunUntil(() => Game.CmnMsgWindow.IsActive());
+			Game.CmnMsgWindow.OnClickButton(0);
+			RunUntil(() => IsLoaded("ADVMain") == false && IsLoaded("Quest"));
+			Assert.False(Reward.IsOpen());
 		}
 
 		[Theory]

@@ -114,7 +114,7 @@ namespace Star.Tests
 		}
 
 		[Fact]
-		public void Error_TheServerLostTheSave_TheErrorWindowShowsAndTheSceneStays()
+		public void Error_TheServerLostTheSave_TheErrorWindowShowsAndTheSceneStaysThenOkGoesToTheTown()
 		{
 			BattleSystem sys = Start(1101002);
 			ServerPlayer()["questSaveResponse"] = null;
@@ -123,6 +123,8 @@ namespace Star.Tests
 			Player.RunFrames(30);
 			Assert.True(IsLoaded("BattleMain"));
 			Assert.False(IsLoaded("Quest"));
+			Game.CmnMsgWindow.OnClickButton(0);
+			RunUntil(() => IsLoaded("TownMain"));
 		}
 
 		[Fact]

@@ -250,7 +250,7 @@ namespace Star
 			WWWTypes.ResultCode res = param.GetResult();
 			if (res != WWWTypes.ResultCode.SUCCESS)
 			{
-				APIUtility.ShowErrorWindowOk(res.ToMessageString());
+				APIUtility.ShowErrorWindowOk(res.ToMessageString(), () => { SingletonMonoBehaviour<UI.RewardPlayer>.Inst.SetReserveOpen(false); m_Step = eStep.End; });
 				return;
 			}
 

@@ -1,7 +1,7 @@
 namespace Star
 {
 	/// <summary>
-	/// リザルト. 結果をサーバーに送り、成功なら終了へ.
+	/// リザルト. 結果をサーバーに送り、成功なら終了へ. 失敗はエラーを出して街へ.
 	/// </summary>
 	public class BattleState_Result : BattleState
 	{
@@ -36,7 +36,7 @@ namespace Star
 			WWWTypes.ResultCode res = param.GetResult();
 			if (res != WWWTypes.ResultCode.SUCCESS)
 			{
-				APIUtility.ShowErrorWindowOk(res.ToMessageString());
+				APIUtility.ShowErrorWindowOk(res.ToMessageString(), () => SingletonMonoBehaviour<SceneLoader>.Inst.TransitSceneAsync(SceneDefine.eSceneID.Town));
 				return;
 			}
 			m_Next = BattleMain.STATE_FINAL;
