@@ -120,7 +120,7 @@ namespace Star.Tests
 		}
 
 		[Fact]
-		public void QuestResume_NoAsksToDeleteAndAnUnknownQuestCannotRestart()
+		public void QuestResume_NoAsksToDeleteAndAnUnknownQuestCannotRestartThenTheHomeGoesOn()
 		{
 			StartHome(p => p["questSaveResponse"] = BattleUtility.BSDToSaveResponse(new BattleSystemData { QuestID = 1101001 }));
 			Game.CmnMsgWindow.OnClickButton(1);
@@ -136,9 +136,12 @@ namespace Star.Tests
 			Overlay.OnClickCloseButton();
 			Relogin(p => p["questSaveResponse"] = BattleUtility.BSDToSaveResponse(new BattleSystemData { QuestID = 999 }));
 			StartTown();
-			Screen<HomeUI>();
+			HomeUI home = Screen<HomeUI>();
 			Game.CmnMsgWindow.OnClickButton(0);
 			Assert.Equal(Game.DbMng.GetTextMessage(eText_MessageDB.QuestRestartFailedTitle), Texts(Game.CmnMsgWindow)[0]);
+			Game.CmnMsgWindow.OnClickButton(0);	// ok: the home goes on
+			home.OnClickTransitButton(TownMain.eTransit.Room);
+			RunUntil(() => IsLoaded("RoomMain"));
 		}
 
 		[Fact]

@@ -438,7 +438,8 @@ namespace Star
                 {
                     GameSystem.Inst.CmnMsgWindow.Open(CommonMessageWindow.eType.OK,
                         eText_MessageDB.QuestRestartFailedTitle,
-                        eText_MessageDB.QuestRestartFailedMessage);
+                        eText_MessageDB.QuestRestartFailedMessage,
+                        (int result) => this.OpenInfo());
                 }
             }
             else
