@@ -47,7 +47,7 @@ namespace Star.Tests
 		}
 
 		[Fact]
-		public void Tags_EachPageShowsItsEffect_APoseOffStageLogsAndTheTextGoesOn()
+		public void Tags_EachPageShowsItsEffect_APoseOrMotionOffStageLogsAndTheTextGoesOn()
 		{
 			ADVPlayer adv = Load();
 			ADVStandPic kirara = adv.StandPicManager.GetStandPic("kirara"), lamp = adv.StandPicManager.GetStandPic("lamp");
@@ -99,8 +99,8 @@ namespace Star.Tests
 
 			var rubyList = new List<ADVParser.RubyData>();
 			string text = null;
-			Assert.Equal(new[] { "指定されたキャラクタが存在しません. キャラクタ：sora" }, Errors(() =>
-				text = new ADVParser(adv, null).ParseAll("<pose=sora,normal>あれ？<face=lamp,angry>", true, false, null, ref rubyList)));
+			Assert.Equal(new[] { "指定されたキャラクタが存在しません. キャラクタ：sora", "指定されたキャラクタが存在しません. キャラクタ：sora" }, Errors(() =>
+				text = new ADVParser(adv, null).ParseAll("<pose=sora,normal>あれ？<motion=sora,jump><face=lamp,angry>", true, false, null, ref rubyList)));
 			Assert.Equal("あれ？", text);
 			Assert.Equal(eADVFace.Angry, lamp.Face);
 		}

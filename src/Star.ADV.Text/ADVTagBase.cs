@@ -394,7 +394,7 @@ namespace Star.ADV
                     int paramstart = tag.IndexOf("=") + 1;
                     int paramEnd = tag.IndexOf(">") - paramstart;
                     string time = tag.Substring(paramstart, paramEnd);
-                    float waitTime = System.Convert.ToSingle(time);
+                    float waitTime = System.Convert.ToSingle(time, System.Globalization.CultureInfo.InvariantCulture);
 
                     m_ParentParser.GetTalkWindow().SetWait(waitTime);
 
@@ -442,7 +442,7 @@ namespace Star.ADV
                 {
                     if (!m_IsEndTag)
                     {
-                        sp.MoveTo(ADVUtility.GetStandPosition((eADVStandPosition)m_Player.GetADVTextTagParam(parameters[1]).m_EnumID), float.Parse(parameters[2]), (eADVCurveType)m_Player.GetADVTextTagParam(parameters[3]).m_EnumID, false);
+                        sp.MoveTo(ADVUtility.GetStandPosition((eADVStandPosition)m_Player.GetADVTextTagParam(parameters[1]).m_EnumID), float.Parse(parameters[2], System.Globalization.CultureInfo.InvariantCulture), (eADVCurveType)m_Player.GetADVTextTagParam(parameters[3]).m_EnumID, false);
 
                         flag = true;
                     }
@@ -453,9 +453,8 @@ namespace Star.ADV
                         flag = false;
                     }
                 }
-
-                DeleteTag(ref text, ref idx, tag.Length);
             }
+            DeleteTag(ref text, ref idx, tag.Length);
             return flag;
         }
     }
@@ -520,7 +519,16 @@ namespace Star.ADV
                     paramEnd = work.IndexOf(">") - paramstart;
                     string motion = work.Substring(paramstart, paramEnd);
 
-                    m_Player.StandPicManager.GetStandPic(chara).PlayMotion(motion);
+                    ADVStandPic stndPic = m_Player.StandPicManager.GetStandPic(chara);
+
+                    if (stndPic == null)
+                    {
+                        Debug.LogError("指定されたキャラクタが存在しません. キャラクタ：" + chara);
+                    }
+                    else
+                    {
+                        stndPic.PlayMotion(motion);
+                    }
 
                     flag = true;
                 }
@@ -725,7 +733,7 @@ namespace Star.ADV
                         paramEnd = work.IndexOf(">") - paramstart;
                         string power = work.Substring(paramstart, paramEnd);
 
-                        m_Player.ShakeAll((eADVShakeType)m_Player.GetADVTextTagParam(shakeDir).m_EnumID, System.Convert.ToSingle(power));
+                        m_Player.ShakeAll((eADVShakeType)m_Player.GetADVTextTagParam(shakeDir).m_EnumID, System.Convert.ToSingle(power, System.Globalization.CultureInfo.InvariantCulture));
 
                         flag = true;
                     }
