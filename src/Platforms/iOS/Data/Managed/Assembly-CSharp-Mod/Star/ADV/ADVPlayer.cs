@@ -84,6 +84,7 @@ namespace Star.ADV
 			if (SoundManager != null)
 			{
 				SoundManager.StopAll();
+				SoundManager.Dispose();
 				StandPicManager.Destroy();
 			}
 		}

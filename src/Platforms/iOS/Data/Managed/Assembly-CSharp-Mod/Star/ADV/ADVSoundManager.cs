@@ -41,6 +41,13 @@ namespace Star.ADV
 			m_VoicePlayer.Stop();
 		}
 
+		// 再生の後片付け: CRIのプレイヤーを破棄する.
+		public void Dispose()
+		{
+			m_SePlayer.Dispose();
+			m_VoicePlayer.Dispose();
+		}
+
 		private static string Play(CriAtomExPlayer player, string cueSheet, string cueName)
 		{
 			CriAtom.AddCueSheet(cueSheet, cueSheet + ".acb", cueSheet + ".awb");
