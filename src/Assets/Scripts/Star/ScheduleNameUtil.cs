@@ -77,7 +77,7 @@ namespace Star
 					//ドロップ品種類抽選
 					pdrop = UnityEngine.Random.Range(0,100);
 					k = ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropResultNo.Length;
-					if(k < ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropWakeUp.Length){
+					if(k > ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropWakeUp.Length){
 						k = ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropWakeUp.Length;
 					}
 					for(j=0;j<k; j++){
