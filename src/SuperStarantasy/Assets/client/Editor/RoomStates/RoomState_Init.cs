@@ -51,7 +51,7 @@ namespace Star
 
         public override int OnStateUpdate()
         {
-            UserDataManager userDataMng = GameSystem.Inst.UserDataMng;
+            UserDataManager userDataMng = (GameSystem.Inst != null) ? GameSystem.Inst.UserDataMng : null;
             switch(m_Step)
             {
                 case eStep.First:
