@@ -24,7 +24,7 @@ namespace Star
 
 		public override int GetStateID()
 		{
-			return MenuMain.STATE_MENU_TOP;
+			return MenuMain.STATE_MENU_FRIEND;
 		}
 
 		public override void OnStateEnter()
