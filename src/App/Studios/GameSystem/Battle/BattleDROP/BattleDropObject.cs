@@ -123,7 +123,7 @@ namespace Star
 				if (handler != null)
 				{
 					handler.SetParameters(dropItem, startPos, targetPos, OnCompleteFunc);
-					handler.Play(m_Root, sortingOrder);
+					handler.Play(parent, sortingOrder);
 					m_ActiveHndls.Add(handler);
 				}
 			}
