@@ -89,6 +89,19 @@ namespace Star.Tests
 		}
 
 		[Fact]
+		public void SceneViewer_KeepsTheSlotsItsSceneSetsAndInstantiatesOnceWithoutANotifierOrAClipPartInTheName()
+		{
+			var clip = new GameObject("Clip");	// no "@" part
+			clip.AddComponent<GalvitiaAnimClipHolder>();
+			SceneViewer viewer = new GameObject("Viewer").AddComponent<SceneViewer>();
+			viewer.m_ScenePrefabArray = new[] { new SceneViewer.ScenePrefab { m_TargetPrefab = new GameObject("Plain"), m_AnimClipPrefab = clip } };	// as the scene sets them
+			viewer.m_bInstantiate = true;
+			Player.RunFrames(5);
+			Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Plain(Clone)");
+			Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Clip(Clone)");
+		}
+
+		[Fact]
 		public void SpriteHandler_GivesTheLoadedSpriteOrABlankOneAndClearsTheError()
 		{
 			var good = new SpriteHandler(GalvitiaResourceManager.LoadAsync("Test/illust.muast"), "Test/illust.muast") { DummyWidth = 4, DummyHeight = 4 };

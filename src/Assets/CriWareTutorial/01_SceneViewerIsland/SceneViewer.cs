@@ -65,7 +65,7 @@ public class SceneViewer : MonoBehaviour
     void Start ()
     {
 
-        m_ScenePrefabArray = new ScenePrefab[10];
+        if (m_ScenePrefabArray == null || m_ScenePrefabArray.Length == 0) m_ScenePrefabArray = new ScenePrefab[10];
         m_SceneInstanceArray = null;
 
         // MEIGE用
@@ -111,7 +111,7 @@ public class SceneViewer : MonoBehaviour
 
                         // msbのInstantiate処理ここから
                         GameObject goTarget = (GameObject)Instantiate(scene.m_TargetPrefab);
-                        goTarget.GetComponentInChildren<GalvitiaAnimEventNotifier>().AddNotify(OnGalvitiaAnimEvent);
+                        goTarget.GetComponentInChildren<GalvitiaAnimEventNotifier>()?.AddNotify(OnGalvitiaAnimEvent);
 
                         m_SceneInstanceArray[sceneIdx].m_TargetGO = goTarget;
 
@@ -131,8 +131,7 @@ public class SceneViewer : MonoBehaviour
 
                             if (m_ClipName == null && m_SceneInstanceArray[sceneIdx].m_ClipHolder != null) {
                                 var names = scene.m_AnimClipPrefab.name.Split("@".ToCharArray());
-                                if (names.Length < 2) return;
-                                m_ClipName = names[1];
+                                if (names.Length >= 2) m_ClipName = names[1];
                             }
                         }
                         // animのInstantiate処理ここまで
