@@ -92,6 +92,22 @@ namespace Star.Tests
 		}
 
 		[Fact]
+		public void SceneInfoSetter_WithOnlyABackActionTakesAShortCutWithoutIt()
+		{
+			StartMenu();
+			Screen<MenuTopUI>();
+			var setter = new GameObject("Setter").AddComponent<SceneInfoSetter>();
+			int backs = 0;
+			SetField(setter, "OnClickBackButton", (UnityEngine.Events.UnityAction)(() => backs++));
+			SetField(setter, "m_SceneDefineName", "Friend");
+			setter.Open();
+			Game.GlobalUI.OnClickShortCutButton(GlobalUI.eShortCutButton.Gacha);
+			Game.GlobalUI.OnClickBackButton();
+			Assert.Equal(1, backs);
+			setter.Close();
+		}
+
+		[Fact]
 		public void Friend_ListsTheFriendsFromTheServerAndGoesBackToTop()
 		{
 			StartMenu();

@@ -25,7 +25,7 @@ namespace Star.UI
 		/// </summary>
 		public void Open()
 		{
-			m_SceneInfoStack = SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.AddSceneInfoStack(GlobalSceneInfoWindow.eBackButtonIconType.Back, (eSceneInfo)System.Enum.Parse(typeof(eSceneInfo), m_SceneDefineName));
+			m_SceneInfoStack = SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.AddSceneInfoStack(m_BackButtonType, (eSceneInfo)System.Enum.Parse(typeof(eSceneInfo), m_SceneDefineName));
 			if(OnClickBackButton != null)
 			{
 				m_SavedCallBack = SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.GetBackButtonCallBack();
@@ -58,7 +58,7 @@ namespace Star.UI
 			}
 			else
 			{
-				OnClickShortCutButton();
+				OnClickShortCutButton?.Invoke();
 			}
 		}
 
