@@ -67,6 +67,8 @@ namespace Star.Tests
 
 			// the second member, then the enemies hit the front member; attack on their turn is ignored
 			UI.OnClickAttack();
+			Player.RunFrames(6);
+			Assert.NotNull(GameObject.Find("ef_btl_projectile"));	// the first shot's effect again, shown while it flies
 			RunUntil(() => !sys.TurnOwner.IsUserControll);
 			int enemyHp = P(sys.Enemies[0]).GetHp() + P(weak).GetHp();
 			UI.OnClickAttack();

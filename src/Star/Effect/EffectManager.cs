@@ -45,6 +45,7 @@ namespace Star
 			}
 			hndl.CacheTransform.SetParent(transform, false);
 			hndl.gameObject.SetActive(false);
+			hndl.DisableOtherThanParticles(-1f);	// 消えきる前に戻されたものは次の再生で消えないように.
 			m_Cache.Add(hndl);
 		}
 	}
