@@ -99,6 +99,16 @@ namespace Star.Tests
 			pinch.Pinch(new Vector2(600f, 375f), new Vector2(700f, 375f));
 			pinch.Pinch(new Vector2(590f, 375f), new Vector2(715f, 375f));
 			Assert.Equal(4.4f, cam.orthographicSize, 3);
+
+			// a drag starts only off the UI: a point is over a UI part in its size on the screen (its canvas scaled 2x).
+			var canvas = new GameObject("Canvas");
+			canvas.transform.localScale = new Vector3(2f, 2f, 1f);
+			var button = new GameObject("Button").AddComponent<UnityEngine.UI.Image>();
+			button.transform.SetParent(canvas.transform, false);
+			button.transform.position = new Vector3(200f, 200f, 0f);
+			((RectTransform)button.transform).sizeDelta = new Vector2(100f, 100f);
+			Assert.True(UIUtility.CheckPointOverUI(new Vector2(290f, 200f)));
+			Assert.False(UIUtility.CheckPointOverUI(new Vector2(310f, 200f)));
 		}
 	}
 }

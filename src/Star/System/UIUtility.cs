@@ -47,7 +47,8 @@ namespace Star
 					continue;
 				}
 				Rect r = rt.rect;
-				if (new Rect(rt.position.x + r.x, rt.position.y + r.y, r.width, r.height).Contains(screenPos))
+				Vector3 s = rt.lossyScale;	// キャンバスや親のスケールを掛けた画面上の大きさ.
+				if (new Rect(rt.position.x + r.x * s.x, rt.position.y + r.y * s.y, r.width * s.x, r.height * s.y).Contains(screenPos))
 				{
 					return true;
 				}
