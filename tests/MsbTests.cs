@@ -12,6 +12,8 @@ namespace Star.Tests
 				m_Name = name,
 				m_Src = new MsbMaterialHandler.MsbMaterialParam {
 					m_Diffuse = Color.white,
+					m_OutlineBlendMode = eBlendMode.eBlendMode_Add,
+					m_AlphaTestRefValue = 0.5f,
 					m_Texture = new[] {
 						new MsbMaterialHandler.MsbTextureParam { m_eType = eTextureType.eTextureType_Albedo, m_Layer = 0, m_CoverageUV = new Vector2(2, 4), m_RotateUV = rotate },
 						new MsbMaterialHandler.MsbTextureParam { m_eType = eTextureType.eTextureType_Albedo, m_Layer = 1, m_CoverageUV = Vector2.one, m_TranslationUV = new Vector2(0.25f, 0.5f) },
@@ -28,6 +30,7 @@ namespace Star.Tests
 			MsbMaterialHandler.MsbMaterialParam work = mat.GetWork();
 			Assert.NotSame(mat.m_Src, work);
 			Assert.NotSame(mat.m_Src.m_Texture[0], work.m_Texture[0]);
+			Assert.Equal((eBlendMode.eBlendMode_Add, 0.5f), (work.m_OutlineBlendMode, work.m_AlphaTestRefValue));	// the edited values, not the defaults
 			Assert.Equal(1, work.SearchTexIndex(eTextureType.eTextureType_Albedo, 1));
 			Assert.Equal(-1, work.SearchTexIndex(eTextureType.eTextureType_Normal, 0));
 

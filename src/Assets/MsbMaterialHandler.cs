@@ -98,6 +98,8 @@ public class MsbMaterialHandler
 		{
 			m_Diffuse	= src.m_Diffuse;
 			m_BlendMode	= src.m_BlendMode;
+			m_OutlineBlendMode	= src.m_OutlineBlendMode;
+			m_AlphaTestRefValue	= src.m_AlphaTestRefValue;
 			
 			m_Texture = new MsbTextureParam[ src.m_Texture.Length ];
 			for ( int i = 0; i < src.m_Texture.Length; ++i ) {
