@@ -76,10 +76,18 @@ namespace Star.Tests
 			Player.RunFrame();
 			Assert.NotEqual(new Vector3(1, 2, 3), target.localPosition);
 			Assert.True((target.localPosition - new Vector3(1, 2, 3)).magnitude <= 0.5f);
-			Player.RunFrames(10);
-			Vector3 stopped = target.localPosition;
+			Player.RunFrames(6);
+			for (int i = 0; i < 2; i++) {
+				Player.RunFrame();	// the 8th and 9th frames: 0.15 and 0.1 left
+				Assert.True((target.localPosition - new Vector3(1, 2, 3)).magnitude <= 0.15f + 1e-4f);
+			}
 			Player.RunFrames(3);
-			Assert.Equal(stopped, target.localPosition);
+			Assert.Equal(new Vector3(1, 2, 3), target.localPosition);	// back at the origin
+
+			shaker.Play(1.5f, 0.5f, target);
+			Player.RunFrame();
+			shaker.Stop();
+			Assert.Equal(new Vector3(1, 2, 3), target.localPosition);
 		}
 
 		[Fact]

@@ -11,6 +11,9 @@ namespace Star {
             m_originPos = m_transform.localPosition;
 		}
 		public void Stop() {
+			if( m_isShaking ) {
+				m_transform.localPosition = m_originPos;
+			}
 			m_isShaking = false;
 		}
 		
@@ -18,11 +21,12 @@ namespace Star {
 			if( m_isShaking ) {
 				//・Intensity 揺れの大きさを指定します。
 				//・Decay 揺れの減衰率を指定します。
-				m_transform.localPosition = m_originPos + Random.insideUnitSphere * m_intensity;
+				m_transform.localPosition = m_originPos + Random.insideUnitSphere * m_workIntensity;
 
 				m_workIntensity -= m_decay * Time.deltaTime;
 				if( m_workIntensity <= 0 ) {
 					m_isShaking = false;
+					m_transform.localPosition = m_originPos;
 				}
 			}
 		}
