@@ -73,6 +73,7 @@ public class AnimationTargetJointInfo : MonoBehaviour
 
         m_SMR.bones = boneArray;
         m_SMR.updateWhenOffscreen = true;
+        m_BBTimer = 5;
 
     }
 
