@@ -228,8 +228,8 @@ public class GameScreen
 			}
 			break;
 		case ScreenOrientation.AutoRotation:
-			wh.x = Screen.height;
-			wh.y = Screen.width;
+			wh.x = Screen.width;
+			wh.y = Screen.height;
 			break;
 		default:
 			wh.x = Screen.width;
