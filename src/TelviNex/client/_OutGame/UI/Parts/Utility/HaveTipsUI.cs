@@ -43,6 +43,7 @@ namespace Star.UI
 		{
 			m_Body.SetActive(false);
 			CloseTips();
+			m_Step = eStep.None;
 		}
 
 		// オープン開始
