@@ -62,6 +62,9 @@ namespace Star {
 		public void DestroyObj() {
 			if( !this.IsDummySprite ) {
 				Resources.UnloadAsset( this.Obj );
+			} else if( this.Obj != null ) {
+				Object.Destroy( this.Obj.texture );
+				Object.Destroy( this.Obj );
 			}
 			this.Obj = null;
 			if( this.Hndl != null ) {
