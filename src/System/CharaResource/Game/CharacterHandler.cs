@@ -629,7 +629,7 @@ namespace Star
 
 			if(m_CharaAnim != null && m_CharaAnim.Shadow != null)
 			{
-				m_CharaAnim.Shadow.SetActive(m_IsEnableRenderShadow);
+				m_CharaAnim.Shadow.SetActive(m_IsEnableRenderShadow && m_IsEnableRender);
 			}
 		}
 
