@@ -242,6 +242,7 @@ namespace Star
 
             // キャラが変わっていればイラスト読み込み
             if (m_CharaID != last_charaID) {
+                GameSystem.Inst.SpriteMng.Unload(m_SpriteHndl);
                 m_SpriteHndl = GameSystem.Inst.SpriteMng.LoadAsyncCharaIllustChara(m_CharaID);
             }
 
