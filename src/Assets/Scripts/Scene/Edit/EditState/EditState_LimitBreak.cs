@@ -82,11 +82,11 @@ namespace Star {
                         {
                             if (SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.IsSelectedShortCut)
                             {
-                                m_NextState = 2147483646;
+                                m_NextState = GameStateMain.STATEID_FINAL;
                             }
                             else if (m_BackButton)
                             {
-                                m_NextState = 11;
+                                m_NextState = EditMain.STATE_CHARALIST_LIMITBREAK;
                             }
                             else{
                                 switch (m_UI.SelectButton)

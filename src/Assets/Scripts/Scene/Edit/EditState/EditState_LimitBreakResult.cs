@@ -44,7 +44,7 @@ namespace Star
 
         public override void OnStateEnter()
         {
-            m_MixEffectScene = m_Owner.MixEffectScenes[1];
+            m_MixEffectScene = m_Owner.MixEffectScenes[(int)MixEffectScene.eMixType.LimitBreak];
 
             m_Step = eStep.StartFadeOut;
         }
@@ -168,7 +168,7 @@ namespace Star
                     {
                         if (m_UI.IsMenuEnd())
                         {
-                            m_NextState = 11;
+                            m_NextState = EditMain.STATE_CHARALIST_LIMITBREAK;
                             m_Step = eStep.EndFadeOut;
                         }
                     }

@@ -81,7 +81,7 @@ namespace Star {
                         {
                             if (SingletonMonoBehaviour<GameSystem>.Inst.GlobalUI.IsSelectedShortCut)
                             {
-                                m_NextState = 2147483646;
+                                m_NextState = GameStateMain.STATEID_FINAL;
                             }
                             else
                             {
