@@ -18,7 +18,7 @@ namespace Star {
         private SceneDefine.eChildSceneID m_ChildSceneID = SceneDefine.eChildSceneID.MasterEquipUI;
 
         // 装備マスターオーブID.
-        private long m_RequestEuipMasterOrbMngID = -1;
+        private long m_RequestEquipMasterOrbMngID = -1;
 
         public EditState_MasterEquip(EditMain owner) : base(owner)
         {
@@ -154,13 +154,13 @@ namespace Star {
         /// <summary>
         /// 装備マスターオーブを設定する
         /// </summary>
-        public void Request_MasterOrbSet(long euipMasterOrbMngID, Galvitia.MeigewwwParam.Callback callback)
+        public void Request_MasterOrbSet(long equipMasterOrbMngID, Galvitia.MeigewwwParam.Callback callback)
         {
             PlayerRequestTypes.Masterorbset param = new PlayerRequestTypes.Masterorbset();
-            param.managedMasterOrbId = euipMasterOrbMngID;
+            param.managedMasterOrbId = equipMasterOrbMngID;
 
             // リクエストした装備マスターオーブ.
-            m_RequestEuipMasterOrbMngID = euipMasterOrbMngID;
+            m_RequestEquipMasterOrbMngID = equipMasterOrbMngID;
 
             Galvitia.MeigewwwParam wwwParam = PlayerRequest.Masterorbset(param, callback);
             Galvitia.NetworkQueueManager.Request(wwwParam);
@@ -187,7 +187,7 @@ namespace Star {
                         // マスターオーブの装備状況を更新する.
                         for (int i = 0; i < udm.UserMasterOrbDatas.Count; i++)
                         {
-                            udm.UserMasterOrbDatas[i].IsEquip = udm.UserMasterOrbDatas[i].MngID == m_RequestEuipMasterOrbMngID;
+                            udm.UserMasterOrbDatas[i].IsEquip = udm.UserMasterOrbDatas[i].MngID == m_RequestEquipMasterOrbMngID;
                         }
 
                         GoToMenuEnd();
