@@ -231,13 +231,13 @@ namespace Star
 			}
 		}
 
-		private void RevertBattlePartyData(System.Collections.Generic.List<int> partyIndeces)
+		private void RevertBattlePartyData(System.Collections.Generic.List<int> partyIndices)
 		{
 			if (SingletonMonoBehaviour<GameSystem>.Inst.GlobalParam.SavedPartyData != null)
 			{
-				for (int i=0; i<partyIndeces.Count; ++i)
+				for (int i=0; i<partyIndices.Count; ++i)
 				{
-					RevertBattlePartyData(partyIndeces[i]);
+					RevertBattlePartyData(partyIndices[i]);
 				}
 			}
 		}

@@ -24,9 +24,9 @@ namespace Star
 						return;
 					}
 
-					List<EquipWeaponUnmanagedSupportPartiesController.UnmanagedSupportPartyInformation>	partyInfomations
+					List<EquipWeaponUnmanagedSupportPartiesController.UnmanagedSupportPartyInformation>	partyInformations
 						= new List<EquipWeaponUnmanagedSupportPartiesController.UnmanagedSupportPartyInformation>();
-					partyInfomations.Add(
+					partyInformations.Add(
 						new EquipWeaponUnmanagedSupportPartiesController.UnmanagedSupportPartyInformation()
 						{
 							supportDatas	= supportDatas,
@@ -34,7 +34,7 @@ namespace Star
 						}
 					);
 					EquipWeaponUnmanagedSupportPartiesController	parties
-						= new EquipWeaponUnmanagedSupportPartiesController().SetupEx(partyInfomations, supportLimit);
+						= new EquipWeaponUnmanagedSupportPartiesController().SetupEx(partyInformations, supportLimit);
 					Setup(mode, 0, parties);
 				}
 
