@@ -10,9 +10,9 @@ namespace Star
 {
 	public class UserSupportDataWrapper : CharacterDataWrapperBaseExGen< UserSupportData >
 	{
-		protected CharacterListDB_Param cldbp;
-		protected SkillLearnData usld;
-		protected List< SkillLearnData > cslds;
+		protected CharacterListDB_Param m_CharaListParam;
+		protected SkillLearnData m_UniqueSkillLearnData;
+		protected List< SkillLearnData > m_ClassSkillLearnDatas;
 
         public UserSupportDataWrapper
 		(
@@ -26,27 +26,27 @@ namespace Star
 		{
 			if( in_data != null )
 			{
-				cldbp = CharacterListDB_Ext.GetParam( SingletonMonoBehaviour< GameSystem >.Inst.DbMng.CharaListDB, in_data.CharaID );
+				m_CharaListParam = CharacterListDB_Ext.GetParam( SingletonMonoBehaviour< GameSystem >.Inst.DbMng.CharaListDB, in_data.CharaID );
 
-				usld = new SkillLearnData( 
-					cldbp.m_CharaSkillID, 
+				m_UniqueSkillLearnData = new SkillLearnData( 
+					m_CharaListParam.m_CharaSkillID, 
 					in_data.UniqueSkillLv, 
-					EditUtility.GetSkillMaxLv( cldbp.m_CharaID, in_data.LimitBreak ),
+					EditUtility.GetSkillMaxLv( m_CharaListParam.m_CharaID, in_data.LimitBreak ),
 					-1, 
-					cldbp.m_CharaSkillExpTableID, 
+					m_CharaListParam.m_CharaSkillExpTableID, 
 					true );
 
 				if( in_data.ClassSkillLvs != null )
 				{
-					cslds = new List< SkillLearnData >();
+					m_ClassSkillLearnDatas = new List< SkillLearnData >();
 					for( int i = 0; i < in_data.ClassSkillLvs.Length; i ++ )
 					{
-						cslds.Add( new SkillLearnData( 
-							cldbp.m_ClassSkillIDs[ i ],
+						m_ClassSkillLearnDatas.Add( new SkillLearnData( 
+							m_CharaListParam.m_ClassSkillIDs[ i ],
 							data.ClassSkillLvs[ i ],
-							EditUtility.GetSkillMaxLv( cldbp.m_CharaID, in_data.LimitBreak ),
+							EditUtility.GetSkillMaxLv( m_CharaListParam.m_CharaID, in_data.LimitBreak ),
 							-1, 
-							cldbp.m_CharaSkillExpTableID,
+							m_CharaListParam.m_CharaSkillExpTableID,
 							true ) );
 					}
 				}
@@ -65,22 +65,22 @@ namespace Star
 
         public override eCharaNamedType GetCharaNamedType()
         {
-            return (eCharaNamedType)cldbp.m_NamedType;
+            return (eCharaNamedType)m_CharaListParam.m_NamedType;
         }
 
         public override eClassType GetClassType()
 		{
-			return (eClassType)cldbp.m_Class;
+			return (eClassType)m_CharaListParam.m_Class;
 		}
 
 		public override eElementType GetElementType()
 		{
-			return (eElementType)cldbp.m_Element;
+			return (eElementType)m_CharaListParam.m_Element;
 		}
 
 		public override eRare GetRarity()
 		{
-			return (eRare)cldbp.m_Rare;
+			return (eRare)m_CharaListParam.m_Rare;
 		}
 
 		public override int GetCost()
@@ -197,7 +197,7 @@ namespace Star
 		// ユニークスキル.
 		public override SkillLearnData GetUniqueSkillLearnData()
 		{
-			return usld;
+			return m_UniqueSkillLearnData;
 		}
 
 		public override int GetUniqueSkillLv()
@@ -208,7 +208,7 @@ namespace Star
 		public override int GetUniqueSkillMaxLv()
 		{
 			Assert();
-			return usld.SkillMaxLv;
+			return m_UniqueSkillLearnData.SkillMaxLv;
 		}
 
 		// クラススキル.
@@ -224,7 +224,7 @@ namespace Star
 
 		public override List< SkillLearnData > GetClassSkillLearnDatas ()
 		{
-			return cslds;
+			return m_ClassSkillLearnDatas;
 		}
 
 		public override int[] GetClassSkillLevels()
