@@ -124,9 +124,7 @@ namespace Star
 
 		public int GetWeaponIdNaked()
 		{
-			int weapon_id = data.WeaponID;
-			
-            return weapon_id;
+			return data.WeaponID;
 		}
 
 		public int GetWeaponLv()
@@ -140,11 +138,7 @@ namespace Star
 
 		public int GetWeaponMaxLv()
 		{
-			int lv = -1;
-
-            lv = WeaponListDB_Ext.GetParam( SingletonMonoBehaviour< GameSystem >.Inst.DbMng.WeaponListDB, GetWeaponId() ).m_LimitLv;
-			
-            return lv;
+			return WeaponListDB_Ext.GetParam( SingletonMonoBehaviour< GameSystem >.Inst.DbMng.WeaponListDB, GetWeaponId() ).m_LimitLv;
 		}
 
 		public long GetWeaponExp()
