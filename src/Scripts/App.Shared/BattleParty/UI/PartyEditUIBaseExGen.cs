@@ -202,7 +202,7 @@ namespace Star
 
 								if(characterDataType != eCharacterDataType.Empty && characterDataType != eCharacterDataType.Lock)
 								{
-									SingletonMonoBehaviour<CharaDetailPlayer>.Inst.Open((EquipWeaponCharacterDataController)selectPartyChara);
+									SingletonMonoBehaviour<CharaDetailPlayer>.Inst.Open(selectPartyChara);
 								}
 								else
 								{

@@ -62,7 +62,7 @@ namespace Star
 
 				public override void OpenCharaDetailPlayer()
 				{
-					SingletonMonoBehaviour<CharaDetailPlayer>.Inst.Open((EquipWeaponCharacterDataController)m_MainGroupEx.SelectPartyChara);
+					SingletonMonoBehaviour<CharaDetailPlayer>.Inst.Open(m_MainGroupEx.SelectPartyChara);
 				}
 
 				public override string GetGlobalParamPartyName(long partyMngId)
