@@ -366,9 +366,9 @@ namespace Star
 					ChangeStep(eStep.NameChangeClose);
 				}
 				
-				public string GetPartyName(int partyID)
+				public string GetPartyName(int partyIndex)
 				{
-					return m_MainGroupEx.GetPartyName(partyID);
+					return m_MainGroupEx.GetPartyName(partyIndex);
 				}
 
 				public virtual string GetGlobalParamPartyName(long partyMngId)
