@@ -88,9 +88,8 @@ namespace UnityEngine
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) {
 				if (text == null) return null;
-				Type t = type;
 				if (type.IsAbstract || type == typeof(ScriptableObject)) return null;
-				ScriptableObject so = ScriptableObject.CreateInstance(t);
+				ScriptableObject so = ScriptableObject.CreateInstance(type);
 				JsonUtility.FromJsonOverwrite(text, so);
 				so.name = Path.GetFileName(path);
 				return so;
