@@ -174,8 +174,6 @@ namespace UnityEngine
 		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
-
-		// Forget what was read, so the next read comes from the file again.
 	}
 
 	public static class SystemInfo
