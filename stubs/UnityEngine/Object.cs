@@ -156,7 +156,7 @@ namespace UnityEngine
 				}
 				return copy;
 			}
-			if (!serialized || depth >= 6) return v;
+			if (!serialized || depth >= SceneManagement.SceneBuilder.MaxDepth) return v;
 			if (v is System.Collections.IList list && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
 				var l = (System.Collections.IList)Activator.CreateInstance(type);
 				foreach (object e in list) l.Add(e == null ? null : Copy(e, map, depth, true));

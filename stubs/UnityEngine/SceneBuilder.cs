@@ -17,7 +17,7 @@ namespace UnityEngine.SceneManagement
 {
 	internal static class SceneBuilder
 	{
-		private const int MaxDepth = 6;
+		internal const int MaxDepth = 6;
 
 		private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
