@@ -355,7 +355,7 @@ namespace Star.GameServer
 			return Ok(new JObject { ["playerRooms"] = rooms.DeepClone() });
 		}
 
-		// type: 1 friends, 2 guests, 3 both (FriendDefine.eGetAllType); the friends' state 0 is Friend.
+		// type: 1 friends, 2 guests, 3 both (FriendDefine.eGetAllType); a state of 3 is Guest (FriendDefine.eType), any other a friend.
 		private static JObject FriendGetAll(JObject req, JObject p)
 		{
 			int type = (int?)req["type"] ?? 1;
