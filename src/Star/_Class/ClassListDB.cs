@@ -1,15 +1,18 @@
-using System;
+using UnityEngine;
 
-//---------------------------------------------------
-// ClassListDataBase
-//---------------------------------------------------
 namespace Star
 {
-	[Serializable]
-	public struct ClassListDB_Param
+	// クラスごとの1行(eClassType の順).
+	public class ClassListDB : ScriptableObject
 	{
-		public string m_ResouceBaseName;	// リソースデータベースベース名.
-		public int m_NormalAttackSkillID;	// 固有通常攻撃スキルID.
-		public int m_DefaultWeaponID;		// 初期装備品ID.
-	};
+		public ClassListDB_Param[] m_Params;
+	}
+
+	public static class ClassListDB_Ext
+	{
+		public static ClassListDB_Param GetParam(this ClassListDB self, eClassType classType)
+		{
+			return self.m_Params[(int)classType];
+		}
+	}
 }

@@ -1,16 +1,10 @@
-using System;
+using UnityEngine;
 
-//---------------------------------------------------
-// GachaCutInListDataBase
-//---------------------------------------------------
 namespace Star
 {
-	[Serializable]
-	public struct GachaCutInListDB_Param
+	// ガチャ演出のカットイン(キャラごとの台詞とボイス).
+	public class GachaCutInListDB : ScriptableObject
 	{
-		public int m_TitleType;
-		public string m_CharaID;
-		public string m_CutInText;
-		public string m_CutInVoiceCueName;
-	};
+		public GachaCutInListDB_Param[] m_Params;
+	}
 }
