@@ -5,6 +5,6 @@ namespace Star
 	// 行動の条件チェック用のクラスが満たさねばならぬインターフェース.
 	public interface IMissionFunction
 	{
-		bool CheckUnlock( IMissionPakage pparam, List<IMissionPakage> plist );
+		bool CheckUnlock( IMissionPackage pparam, List<IMissionPackage> plist );
 	}
 }

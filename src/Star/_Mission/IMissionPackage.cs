@@ -1,7 +1,7 @@
 namespace Star
 {
 	// ミッションの条件判定に渡すデータ.
-	public interface IMissionPakage
+	public interface IMissionPackage
 	{
 	}
 }
