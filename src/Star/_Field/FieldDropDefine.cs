@@ -35,7 +35,7 @@ namespace Star
 			public void CalcTimeToUp(int ftime)
 			{
 				if(m_UpTime > 0){
-					m_CalcNum *= (float)ftime / (float)m_UpTime;
+					m_CalcNum *= (float)ftime / m_UpTime;
 				}
 			}
 		}

@@ -68,7 +68,7 @@ namespace Star
 				//ドロップ抽選
 				for(i=0; i<ms_ScheduleNameDB.m_DB.m_Params.Length; i++){
 					if(ms_ScheduleNameDB.m_DB.m_Params[i].m_ID == fscheduletagid){
-						pdrop -= (int)((float)ms_ScheduleNameDB.m_DB.m_Params[i].m_DropMakeWakeUp * fupval);
+						pdrop -= (int)(ms_ScheduleNameDB.m_DB.m_Params[i].m_DropMakeWakeUp * fupval);
 						if(pdrop <= 0){	ptableno = i;	}
 						break;
 					}
@@ -86,10 +86,10 @@ namespace Star
 							//抽選結果の種類再構成
 							switch((eXlsDropCalcType)ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_Flags){
 							case eXlsDropCalcType.normal:
-								pchara.SetScheduleDropKey((int)ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropResultNo[j], 1.0f);
+								pchara.SetScheduleDropKey(ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropResultNo[j], 1.0f);
 								break;
 							case eXlsDropCalcType.chara:
-								int ptableid = (int)ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropResultNo[j];
+								int ptableid = ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropResultNo[j];
 								ptableid += UserCharaUtil.GetCharaIDToNameParam(fcharaid).m_DropItemKey;
 								UserScheduleData.DropState ppstate = UserTownUtil.GetFieldDropItems(ptableid);
 								if(ppstate != null){
@@ -111,7 +111,7 @@ namespace Star
 								if(UserTownUtil.CalcTownBuildToDropItemState(ref ppstate2, pchara.TownBuildManageID) == true){
 									ppstate2.CalcTimeToUp(fscheduletagtime);
 									//収益時間にて収益をアップ
-									int pbaseid = (int)ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropResultNo[j];		//ベースとなるテーブル番号
+									int pbaseid = ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropResultNo[j];		//ベースとなるテーブル番号
 									pchara.SetScheduleDropKey(pbaseid + ppstate2.m_TableID, 1.0f);
 								}
 								break;
