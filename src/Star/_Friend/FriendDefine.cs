@@ -21,7 +21,7 @@ namespace Star
 		{
 			Friend = 1,// 1
 			Guest = 2,// 2
-			Both = 1 | 2 // フレンドとゲスト＝3
+			Both = Friend | Guest // フレンドとゲスト＝3
 		};
 	};
 }
