@@ -102,7 +102,7 @@ namespace Star
 				// 破棄.
 				case eStep.Destory:
 					{
-						m_Owner.System.SystemDestory();
+						m_Owner.System.SystemDestroy();
 						m_Step = eStep.Destory_Wait;
 					}
 					break;
@@ -110,7 +110,7 @@ namespace Star
 				// 破棄待ち.
 				case eStep.Destory_Wait:
 					{
-						if (m_Owner.System.IsComplteDestory() == true)
+						if (m_Owner.System.IsCompleteDestroy() == true)
 						{
 							m_Step = eStep.End;
 						}

@@ -323,7 +323,7 @@ namespace Star
 			return m_IsAwake && m_QuestResult.m_Status != BattleResult.eStatus.None && m_Projectile == null && !m_DropObjMng.IsPlayingTreasureBox();
 		}
 
-		public void SystemDestory()
+		public void SystemDestroy()
 		{
 			if (m_Projectile != null)
 			{
@@ -338,7 +338,7 @@ namespace Star
 			m_IsDestroyed = true;
 		}
 
-		public bool IsComplteDestory()
+		public bool IsCompleteDestroy()
 		{
 			return m_IsDestroyed && (m_CharaMng == null || m_CharaMng.GetCharaNum() == 0);
 		}
