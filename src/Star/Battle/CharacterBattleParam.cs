@@ -11,9 +11,9 @@ namespace Star {
 		[System.NonSerialized]
 		private CharacterHandler m_Owner;
 		[System.NonSerialized]
-		private BattleLeaderSkill	m_LS;
+		private BattleLeaderSkill	m_LeaderSkill;
 		[System.NonSerialized]
-		private float[]				m_TBuff;
+		private float[]				m_TownBuff;
 		
 		[System.NonSerialized]
 		private int					m_FixedBaseHp;
@@ -90,9 +90,9 @@ namespace Star {
 			DatabaseManager dbMng = SingletonMonoBehaviour<GameSystem>.Inst.DbMng;
 
 			// リーダースキルパラメータ.
-			m_LS = BattleLeaderSkillParser.Parse(m_Owner.CharaBattle.MyParty.GetLeaderSkillID(), m_Owner);
+			m_LeaderSkill = BattleLeaderSkillParser.Parse(m_Owner.CharaBattle.MyParty.GetLeaderSkillID(), m_Owner);
 			// 街のスキルバフパラメータ.
-			m_TBuff = townBuffParams;
+			m_TownBuff = townBuffParams;
 
 			m_FixedBaseHp = m_Owner.CharaParam.Hp;
 			m_FixedBaseAtk = m_Owner.CharaParam.Atk;
@@ -114,14 +114,14 @@ namespace Star {
 				m_FixedBaseLuck = EditUtility.CalcParamCorrect(m_FixedBaseLuck, namedFriendParam.m_CorrectLuck);
 			}
 
-			if (m_TBuff != null) {
-				m_FixedBaseHp = EditUtility.CalcParamCorrect(m_FixedBaseHp, m_TBuff[0]);
-				m_FixedBaseAtk = EditUtility.CalcParamCorrect(m_FixedBaseAtk, m_TBuff[1]);
-				m_FixedBaseDef = EditUtility.CalcParamCorrect(m_FixedBaseDef, m_TBuff[3]);
-				m_FixedBaseMDef = EditUtility.CalcParamCorrect(m_FixedBaseMDef, m_TBuff[4]);
-				m_FixedBaseMgc = EditUtility.CalcParamCorrect(m_FixedBaseMgc, m_TBuff[2]);
-				m_FixedBaseSpd = EditUtility.CalcParamCorrect(m_FixedBaseSpd, m_TBuff[5]);
-				m_FixedBaseLuck = EditUtility.CalcParamCorrect(m_FixedBaseLuck, m_TBuff[6]);
+			if (m_TownBuff != null) {
+				m_FixedBaseHp = EditUtility.CalcParamCorrect(m_FixedBaseHp, m_TownBuff[0]);
+				m_FixedBaseAtk = EditUtility.CalcParamCorrect(m_FixedBaseAtk, m_TownBuff[1]);
+				m_FixedBaseDef = EditUtility.CalcParamCorrect(m_FixedBaseDef, m_TownBuff[3]);
+				m_FixedBaseMDef = EditUtility.CalcParamCorrect(m_FixedBaseMDef, m_TownBuff[4]);
+				m_FixedBaseMgc = EditUtility.CalcParamCorrect(m_FixedBaseMgc, m_TownBuff[2]);
+				m_FixedBaseSpd = EditUtility.CalcParamCorrect(m_FixedBaseSpd, m_TownBuff[5]);
+				m_FixedBaseLuck = EditUtility.CalcParamCorrect(m_FixedBaseLuck, m_TownBuff[6]);
 			}
 
 			// 武器更新.
@@ -339,7 +339,7 @@ namespace Star {
 		/// 街バフパラメータ取得.
 		/// </summary>
 		public float[] GetTownBuffParams() {
-			return m_TBuff;
+			return m_TownBuff;
 		}
 
 		/// <summary>
@@ -466,7 +466,7 @@ namespace Star {
 		/// <summary>
 		/// デフォルト属性補正取得.
 		/// </summary>
-		public float GetDefaultEmentCoef(eElementType elementType)
+		public float GetDefaultElementCoef(eElementType elementType)
 		{
 			return m_DefaultElementCoef[(int)elementType];
 		}
@@ -477,9 +477,9 @@ namespace Star {
 		/// <param name="elementType">Element type.</param>
 		public float GetResistElementTownBuffValue(eElementType elementType)
 		{
-			if (m_TBuff != null)
+			if (m_TownBuff != null)
 			{
-				return m_TBuff[7 + (int)elementType];
+				return m_TownBuff[7 + (int)elementType];
 			}
 			return 0.0f;
 		}
