@@ -33,10 +33,10 @@ namespace Star
 			TreasureBox,
 			Num,
 		}
-		private readonly static int[]						CHACE_NUMS = {
+		private readonly static int[]						CACHE_NUMS = {
 																		3,
 																		};
-		private Dictionary<eDropObjType, BattleDropObjectHandler[]>	m_Chaces = new Dictionary<eDropObjType, BattleDropObjectHandler[]>();
+		private Dictionary<eDropObjType, BattleDropObjectHandler[]>	m_Caches = new Dictionary<eDropObjType, BattleDropObjectHandler[]>();
     
 		//================================================================
 		//セットアップ
@@ -45,14 +45,14 @@ namespace Star
 			m_Root = cacheRoot;
 
 			//データを作る
-			m_Chaces.Clear();
+			m_Caches.Clear();
 			for (int i = 0; i < (int)eDropObjType.Num; ++i)
 			{
 				eDropObjType type = (eDropObjType)i;
-				int chaceNum = CHACE_NUMS[i];
-				BattleDropObjectHandler[] hndls = new BattleDropObjectHandler[chaceNum];
+				int cacheNum = CACHE_NUMS[i];
+				BattleDropObjectHandler[] hndls = new BattleDropObjectHandler[cacheNum];
 
-				for (int j = 0; j < chaceNum; ++j)
+				for (int j = 0; j < cacheNum; ++j)
 				{
 					switch(type)
 					{
@@ -62,7 +62,7 @@ namespace Star
 					}
 				}
 
-				m_Chaces.Add(type, hndls);
+				m_Caches.Add(type, hndls);
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace Star
 		//再生できるハンドルを探す
 		private BattleDropObjectHandler ScoopCache(eDropObjType type)
 		{
-			BattleDropObjectHandler[] pool = m_Chaces[type];
+			BattleDropObjectHandler[] pool = m_Caches[type];
 
 			for (int i = 0; i < pool.Length; ++i)
 			{
