@@ -12,7 +12,7 @@ namespace Star
 		/// <summary>
 		/// アリビジョンに着弾した後、フェードアウトに掛かるセカンド
 		/// </summary>
-		private const float FADE_IN_TIME_ON_ARRIVAL = 0.15f;
+		private const float FADE_OUT_TIME_ON_ARRIVAL = 0.15f;
 
 		private GameObject			m_Obj;
 		private Transform			m_Transform;
@@ -91,7 +91,7 @@ namespace Star
 				if( !m_Movement.Update(out damageTargetListIdx, out projectilePosAtArrival) && m_EffectHndl != null )
 				{
 					//	アリビジョン時にエフェクトを消し始める
-					m_EffectHndl.DisableOtherThanParticles( FADE_IN_TIME_ON_ARRIVAL );
+					m_EffectHndl.DisableOtherThanParticles( FADE_OUT_TIME_ON_ARRIVAL );
 				}
 
 				if( damageTargetListIdx != -1 )
