@@ -7,7 +7,7 @@ using UnityEngine;
 namespace Star
 {
 	/// <summary>
-	/// Batleで汎用的に使いそうな物の共通化.
+	/// Battleで汎用的に使いそうな物の共通化.
 	/// </summary>
 	public static class BattleUtility
 	{
@@ -81,9 +81,9 @@ namespace Star
 
 		public static int[] GetBorderFromSkillLvs()
 		{
-			int[] tbl = new int[]{ (int)BattleUtility.CacheBtlDefDB.m_Params[60].m_Value,
-				(int)BattleUtility.CacheBtlDefDB.m_Params[61].m_Value,
-				(int)BattleUtility.CacheBtlDefDB.m_Params[62].m_Value, };
+			int[] tbl = new int[]{ (int)BattleUtility.CacheBtlDefDB.m_Params[(int)eBattleDefineDB.BorderFromSkillLv_0].m_Value,
+				(int)BattleUtility.CacheBtlDefDB.m_Params[(int)eBattleDefineDB.BorderFromSkillLv_1].m_Value,
+				(int)BattleUtility.CacheBtlDefDB.m_Params[(int)eBattleDefineDB.BorderFromSkillLv_2].m_Value, };
 			return tbl;
 		}
 
