@@ -273,17 +273,17 @@ namespace Star.ADV
                 List<ADVParser.RubyData> tmpRubyData = new List<ADVParser.RubyData>();
 
                 //ルビの始まり位置計算
-                UnityEngine.UI.Text hogeText;
+                UnityEngine.UI.Text calcText;
                 string parsed = m_ParentParser.ParseAll(headText, false, false, null, ref tmpRubyData); //この時点ではルビ開始タグまでなので、解析結果は問題ない
-                Vector2 rubyStartPos = calcTextObj.CalcLastPosition(parsed, out hogeText);
+                Vector2 rubyStartPos = calcTextObj.CalcLastPosition(parsed, out calcText);
 
                 //ルビの終わり位置計算
                 parsed = m_ParentParser.ParseAll(text.Substring(0, idx + rubyEndIdx), false, false, null, ref tmpRubyData);
-                Vector2 rubyEndPos = calcTextObj.CalcLastPosition(parsed, out hogeText);
+                Vector2 rubyEndPos = calcTextObj.CalcLastPosition(parsed, out calcText);
 
                 //ルビデータを登録
                 ADVParser.RubyData data = new ADVParser.RubyData();
-                data.Set(rubyText, rubyStartPos, rubyEndPos, hogeText);
+                data.Set(rubyText, rubyStartPos, rubyEndPos, calcText);
                 rubyList.Add(data);
             }
 
@@ -411,7 +411,7 @@ namespace Star.ADV
     /// <summary>
     /// タレント移動再生タグ
     /// 
-    /// <motion チャラ名, 座標[left][left_out][center][right][right_out], 速度[数値], 加減速[0:Linear][1:ConstantSpeed][2:SlowIn][3:SlowOut][4:SlowInOut]>
+    /// <move チャラ名, 座標[left][left_out][center][right][right_out], 速度[数値], 加減速[0:Linear][1:ConstantSpeed][2:SlowIn][3:SlowOut][4:SlowInOut]>
     /// 
     /// </summary>
     public class ADVTextMoveTag : ADVTextRangeTagBase
@@ -593,10 +593,10 @@ namespace Star.ADV
 
                     paramstart = work.IndexOf(",") + 1;
                     paramEnd = work.IndexOf(">") - paramstart;
-                    string character = work.Substring(paramstart, paramEnd);
+                    string emotionID = work.Substring(paramstart, paramEnd);
                     work.Remove(paramstart, paramEnd);
 
-                    m_Player.PlayEmotion(chara, character, eADVEmotionPosition.CharaDefault);
+                    m_Player.PlayEmotion(chara, emotionID, eADVEmotionPosition.CharaDefault);
 
                     flag = true;
                 }
