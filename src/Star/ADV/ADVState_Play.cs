@@ -254,12 +254,12 @@ namespace Star
 				return;
 			}
 
-			GameGlobalParameter param2 = SingletonMonoBehaviour<GameSystem>.Inst.GlobalParam;
-			param2.IsRequestAPIWhenEnterQuestScene = true;
+			GameGlobalParameter globalParam = SingletonMonoBehaviour<GameSystem>.Inst.GlobalParam;
+			globalParam.IsRequestAPIWhenEnterQuestScene = true;
 
 			// 初回のみのお話し設定を参照できるようにリザルトに戻るまでの間、参照用のステートを反映
-			param2.QuestFirstCleared = SingletonMonoBehaviour<GameSystem>.Inst.QuestMng.GetResult().m_IsFirstClear;
-			param2.QuestStartMode = GameGlobalParameter.eQuestStartMode.List;
+			globalParam.QuestFirstCleared = SingletonMonoBehaviour<GameSystem>.Inst.QuestMng.GetResult().m_IsFirstClear;
+			globalParam.QuestStartMode = GameGlobalParameter.eQuestStartMode.List;
 			m_Step = eStep.Reward;
 		}
 
