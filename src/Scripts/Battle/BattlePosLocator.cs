@@ -6,7 +6,7 @@ namespace Star
 	public class BattlePosLocator : MonoBehaviour 
 	{
 		[SerializeField]
-		private Transform[] m_Locators;					// ローカトール
+		private Transform[] m_Locators;					// ロケーター
 		[SerializeField]
 		private Transform[] m_BackLocators;
 
