@@ -32,7 +32,7 @@ namespace Star
 	{
 		public static ADVResponseTypes.Add Add(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<ADVResponseTypes.Add>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<ADVResponseTypes.Add>(wwwParam, dialogType, onClose);
 		}
 	}
 }

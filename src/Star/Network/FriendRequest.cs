@@ -32,7 +32,7 @@ namespace Star
 	{
 		public static FriendResponseTypes.Getall Getall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<FriendResponseTypes.Getall>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<FriendResponseTypes.Getall>(wwwParam, dialogType, onClose);
 		}
 	}
 }

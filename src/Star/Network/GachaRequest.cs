@@ -92,22 +92,22 @@ namespace Star
 	{
 		public static GachaResponseTypes.Getall Getall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<GachaResponseTypes.Getall>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<GachaResponseTypes.Getall>(wwwParam, dialogType, onClose);
 		}
 
 		public static GachaResponseTypes.Draw Draw(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<GachaResponseTypes.Draw>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<GachaResponseTypes.Draw>(wwwParam, dialogType, onClose);
 		}
 
 		public static GachaResponseTypes.LogGetLatest LogGetLatest(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<GachaResponseTypes.LogGetLatest>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<GachaResponseTypes.LogGetLatest>(wwwParam, dialogType, onClose);
 		}
 
 		public static GachaResponseTypes.Decide Decide(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<GachaResponseTypes.Decide>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<GachaResponseTypes.Decide>(wwwParam, dialogType, onClose);
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace Star
 	{
 		public static InformationResponseTypes.Getall Getall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<InformationResponseTypes.Getall>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<InformationResponseTypes.Getall>(wwwParam, dialogType, onClose);
 		}
 	}
 }

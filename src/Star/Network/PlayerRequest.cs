@@ -244,67 +244,67 @@ namespace Star
 	{
 		public static PlayerResponseTypes.Signup Signup(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Signup>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Signup>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Login Login(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Login>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Login>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Tutorialfinish Tutorialfinish(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Tutorialfinish>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Tutorialfinish>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Tutorialquest Tutorialquest(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Tutorialquest>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Tutorialquest>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Questlogset Questlogset(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Questlogset>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Questlogset>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Getall Getall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Getall>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Getall>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Battlepartysetall Battlepartysetall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Battlepartysetall>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Battlepartysetall>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Supportsetall Supportsetall(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Supportsetall>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Supportsetall>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Characterlimitbreak Characterlimitbreak(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Characterlimitbreak>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Characterlimitbreak>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Characterupgrade Characterupgrade(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Characterupgrade>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Characterupgrade>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Characterevolution Characterevolution(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Characterevolution>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Characterevolution>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Masterorbset Masterorbset(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Masterorbset>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Masterorbset>(wwwParam, dialogType, onClose);
 		}
 
 		public static PlayerResponseTypes.Loginbonus Loginbonus(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<PlayerResponseTypes.Loginbonus>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<PlayerResponseTypes.Loginbonus>(wwwParam, dialogType, onClose);
 		}
 	}
 }

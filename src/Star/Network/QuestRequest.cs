@@ -30,7 +30,7 @@ namespace Star
 	{
 		public static QuestResponseTypes.Deletelog Deletelog(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<QuestResponseTypes.Deletelog>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<QuestResponseTypes.Deletelog>(wwwParam, dialogType, onClose);
 		}
 	}
 }

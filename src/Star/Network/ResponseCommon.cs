@@ -28,7 +28,7 @@ namespace Star
 			Title,		// エラーを表示し、閉じたらタイトルへ戻る. null を返す.
 		}
 
-		public static T Func<T>(MeigewwwParam wwwParam, DialogType dialogType, Action onClose) where T : CommonResponse, new()
+		public static T Parse<T>(MeigewwwParam wwwParam, DialogType dialogType, Action onClose) where T : CommonResponse, new()
 		{
 			if (!wwwParam.IsSystemError())
 			{

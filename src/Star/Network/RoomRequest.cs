@@ -66,17 +66,17 @@ namespace Star
 	{
 		public static RoomResponseTypes.Get Get(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<RoomResponseTypes.Get>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<RoomResponseTypes.Get>(wwwParam, dialogType, onClose);
 		}
 
 		public static RoomResponseTypes.Set Set(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<RoomResponseTypes.Set>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<RoomResponseTypes.Set>(wwwParam, dialogType, onClose);
 		}
 
 		public static RoomResponseTypes.RoomObject RoomObject(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<RoomResponseTypes.RoomObject>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<RoomResponseTypes.RoomObject>(wwwParam, dialogType, onClose);
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace Star
 	{
 		public static StoreResponseTypes.Purchase Purchase(MeigewwwParam wwwParam, ResponseCommon.DialogType dialogType = ResponseCommon.DialogType.Ok, Action onClose = null)
 		{
-			return ResponseCommon.Func<StoreResponseTypes.Purchase>(wwwParam, dialogType, onClose);
+			return ResponseCommon.Parse<StoreResponseTypes.Purchase>(wwwParam, dialogType, onClose);
 		}
 	}
 }
