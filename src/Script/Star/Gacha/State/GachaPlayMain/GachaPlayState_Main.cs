@@ -6,7 +6,6 @@ namespace Star
 	{
 		private enum eStep
 		{
-			// [GFIX_MOD_GACHA_015]
 			None = -1,          // 初期化.
 			First = 0,          // 初回.
 			GachaLogRequest,    // ガチャログ取得.
@@ -32,7 +31,6 @@ namespace Star
 
 		public override void OnStateEnter()
 		{
-			// [GFIX_MOD_GACHA_015]
 			this.m_Step = eStep.First;
 		}
 
@@ -49,7 +47,6 @@ namespace Star
 		{
 			switch( this.m_Step )
 			{
-				// [GFIX_MOD_GACHA_015]
 				case eStep.First:
 				{
 					if( SingletonMonoBehaviour<GameSystem>.Inst == null
