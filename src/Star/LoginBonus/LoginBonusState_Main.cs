@@ -26,7 +26,7 @@ namespace Star
 
 		public override int GetStateID()
 		{
-			return 0;
+			return LoginBonusMain.STATE_MAIN;
 		}
 
 		public override void OnStateEnter()

@@ -82,7 +82,7 @@ namespace Star
                     if (m_UI.IsMenuEnd())
                     {
                         if (GameSystem.Inst.GlobalUI.IsSelectedShortCut)
-                            m_NextState = int.MaxValue - 1;
+                            m_NextState = (int)eState.End;
                         else
                         {
                             switch (m_UI.Transit)
@@ -91,7 +91,7 @@ namespace Star
                                     m_Owner.NextTransitSceneID = SceneDefine.eSceneID.Room;
                                     GameSystem.Inst.GlobalParam.RoomBuyObjCategory = m_UI.ObjListWindow.SelectObjCategory;
                                     GameSystem.Inst.GlobalParam.RoomBuyObjID = m_UI.ObjListWindow.SelectObjID;
-                                    m_NextState = int.MaxValue - 1;
+                                    m_NextState = (int)eState.End;
                                     break;
                                 default:
                                     m_NextState = (int)eStateID.BackToTop;

@@ -26,7 +26,7 @@ namespace Star
 
 		public override int GetStateID()
 		{
-			return 1;
+			return GachaPlayMain.STATE_MAIN;
 		}
 
 		public override void OnStateEnter()
