@@ -95,7 +95,7 @@ namespace Star
                     if (button == RoomObjSelectWindow.eButton.Info)
                     {
                         GameSystem.Inst.CmnMsgWindow.Open(CommonMessageWindow.eType.OK, m_SelectedParam.m_Name,
-                            GameSystem.Inst.DbMng.GetTextCommon((eText_CommonDB)((int)eText_CommonDB.RoomObjCategoryDesk + m_SelectedParam.m_Category)));
+                            GameSystem.Inst.DbMng.GetTextCommon(eText_CommonDB.RoomObjCategoryDesk + m_SelectedParam.m_Category));
                     }
                     else if (button == RoomObjSelectWindow.eButton.Move && !isFriend)
                     {

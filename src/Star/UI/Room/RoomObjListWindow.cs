@@ -78,7 +78,7 @@ namespace Star
 						}
 						else
 						{
-							tabNames[i] = GameSystem.Inst.DbMng.GetTextCommon((eText_CommonDB)(40000 + i - 1));
+							tabNames[i] = GameSystem.Inst.DbMng.GetTextCommon(eText_CommonDB.RoomObjCategoryDesk + i - 1);
 						}
 					}
 					m_TabGroup.Setup(tabNames);
