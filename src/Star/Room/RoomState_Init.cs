@@ -51,7 +51,6 @@ namespace Star
 
         public override int OnStateUpdate()
         {
-            UserDataManager userDataMng = (GameSystem.Inst != null) ? GameSystem.Inst.UserDataMng : null;
             switch(m_Step)
             {
                 case eStep.First:

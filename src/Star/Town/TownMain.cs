@@ -78,7 +78,7 @@ namespace Star
 		public void StartMode(eMode mode)
 		{
 			Transit = eTransit.None;
-			m_ModeUI = (mode == eMode.Home) ? (MenuUIBase)m_HomeUI : m_TownUI;
+			m_ModeUI = (mode == eMode.Home) ? m_HomeUI : m_TownUI;
 			m_ModeUI.Setup();
 			m_ModeUI.PlayIn();
 		}
@@ -112,7 +112,7 @@ namespace Star
 			m_TransitCallBack.Call();
 		}
 
-		// 編成(建物・キャラの配置)の更新. 最初のコミットに編成の機能は無い.
+		// 編成(建物・キャラの配置)の更新. 編成の機能はまだ無い.
 		public void UpdateEditing()
 		{
 		}
