@@ -55,10 +55,10 @@ namespace Star
 					SingletonMonoBehaviour<SceneLoader>.Inst.AdditiveChildSceneAsync( this.m_ChildSceneID, true );
 
 					// BGM再生.
-					eSoundBgmListDB bgmCueSheetName = TownUtility.GetTownBgmID();
-					if(SingletonMonoBehaviour<GameSystem>.Inst.SoundMng.IsPlayingBGM(bgmCueSheetName) == false)
+					eSoundBgmListDB bgmId = TownUtility.GetTownBgmID();
+					if(SingletonMonoBehaviour<GameSystem>.Inst.SoundMng.IsPlayingBGM(bgmId) == false)
 					{
-						SingletonMonoBehaviour<GameSystem>.Inst.SoundMng.PlayBGM(bgmCueSheetName);
+						SingletonMonoBehaviour<GameSystem>.Inst.SoundMng.PlayBGM(bgmId);
 					}
 
 					this.m_Step = eStep.Load_Wait;

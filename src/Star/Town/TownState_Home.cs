@@ -652,13 +652,13 @@ namespace Star
         /// <returns></returns>
         private Star.UI.LoginBonus.PageUIData CreateLoginBonusUIData(LoginBonus data, bool isEvent)
         {
-            List<Star.UI.LoginBonus.RewardUIData> logins = new List<Star.UI.LoginBonus.RewardUIData>();
+            List<Star.UI.LoginBonus.RewardUIData> rewards = new List<Star.UI.LoginBonus.RewardUIData>();
 
             for (int i = 0; i < data.m_Days.Length; i++)
             {
-                Star.UI.LoginBonus.RewardUIData page = new Star.UI.LoginBonus.RewardUIData(isEvent, data.m_Days[i].m_IconID, i);
+                Star.UI.LoginBonus.RewardUIData reward = new Star.UI.LoginBonus.RewardUIData(isEvent, data.m_Days[i].m_IconID, i);
 
-                logins.Add(page);
+                rewards.Add(reward);
             }
 
             Star.UI.LoginBonus.PageUIData.eType type = Star.UI.LoginBonus.PageUIData.eType.Normal;
@@ -668,7 +668,7 @@ namespace Star
                 type = Star.UI.LoginBonus.PageUIData.eType.Event;
             }
 
-            return new Star.UI.LoginBonus.PageUIData(type, data.m_ID, logins, data.m_DayIndex);
+            return new Star.UI.LoginBonus.PageUIData(type, data.m_ID, rewards, data.m_DayIndex);
         }
 
         /// <summary>
