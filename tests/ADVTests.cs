@@ -104,7 +104,7 @@ namespace Star.Tests
 			Start(p => p["tutorialStep"] = (int)step);
 			PlayADV(advID, SceneDefine.eSceneID.Town);
 			RunUntil(() => { if (Reward.IsOpen()) Reward.OnClickClose(); return IsLoaded(scene); });
-			Assert.Equal(step + 1, Game.TutorialMng.GetTutoarialSeq());
+			Assert.Equal(step + 1, Game.TutorialMng.GetTutorialSeq());
 			Assert.Equal((int)step + 1, (int)ServerPlayer()["tutorialStep"]);
 			if (scene == "BattleMain")
 			{	// the tutorial quest's battle, saved on the server and in QuestMng, is the one fought

@@ -146,7 +146,7 @@ namespace Star.Tests
 			ServerPlayer()["tutorialStep"] = (int)eTutorialSeq.ADVPrologueIntro2Played_NextIsQuestLogSet;
 			FightToTheEnd(sys);
 			Assert.Contains(1100001, ServerPlayer()["clearedQuestIds"].Values<int>());
-			Assert.Equal(eTutorialSeq.QuestLogSeted_NextIsADVPrologueEnd, Game.TutorialMng.GetTutoarialSeq());
+			Assert.Equal(eTutorialSeq.QuestLogSeted_NextIsADVPrologueEnd, Game.TutorialMng.GetTutorialSeq());
 			Assert.Equal((int)eTutorialSeq.QuestLogSeted_NextIsADVPrologueEnd, (int)ServerPlayer()["tutorialStep"]);
 			Assert.Equal(1000004, Game.GlobalParam.AdvID);
 		}

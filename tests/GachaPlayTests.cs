@@ -57,14 +57,14 @@ namespace Star.Tests
 			Tap();
 			RunUntil(() => IsLoaded("GachaMain"));
 			Assert.Null(GameObject.Find("GachaPlayScene"));
-			Assert.Equal(eTutorialSeq.Finished, Game.TutorialMng.GetTutoarialSeq());	// outside the tutorial: no step, no decision
+			Assert.Equal(eTutorialSeq.Finished, Game.TutorialMng.GetTutorialSeq());	// outside the tutorial: no step, no decision
 			Assert.Equal((int)eTutorialSeq.Finished, (int)ServerPlayer()["tutorialStep"]);
 		}
 
 		// Taps to the end of the list: the tutorial's decision, then ADV 1000001 (first-commit check at step 4).
 		private void TapsDecideAndPlayTheAdv()
 		{
-			Func<bool> decided = () => Game.TutorialMng.GetTutoarialSeq() == eTutorialSeq.GachaDecided_NextIsADVGachaAfterPlay;
+			Func<bool> decided = () => Game.TutorialMng.GetTutorialSeq() == eTutorialSeq.GachaDecided_NextIsADVGachaAfterPlay;
 			RunUntil(() => { if (!decided()) Tap(); return decided(); });
 			Assert.Equal((int)eTutorialSeq.GachaDecided_NextIsADVGachaAfterPlay, (int)ServerPlayer()["tutorialStep"]);
 			RunUntil(() => Find<ADVMain>()?.Player.transform.Find("m_TalkWindow/m_Text").GetComponent<UnityEngine.UI.Text>().text == "ようこそ、星の世界へ！");
@@ -81,7 +81,7 @@ namespace Star.Tests
 			Player.RunFrame();
 			Game.CmnMsgWindow.OnClickButton(0);
 			RunUntil(() => IsLoaded("GachaPlayMain"));
-			Assert.Equal(eTutorialSeq.GachaPlayed_NextIsGachaDecide, Game.TutorialMng.GetTutoarialSeq());
+			Assert.Equal(eTutorialSeq.GachaPlayed_NextIsGachaDecide, Game.TutorialMng.GetTutorialSeq());
 			Assert.Equal((int)eTutorialSeq.GachaPlayed_NextIsGachaDecide, (int)ServerPlayer()["tutorialStep"]);
 			TapsDecideAndPlayTheAdv();
 		}

@@ -120,7 +120,7 @@ namespace Star.Tests
 		{
 			JObject p = Boot();
 			Action<int> step = n => { p["tutorialStep"] = n; Game.TutorialMng.SetTutorialSeq((eTutorialSeq)n); };
-			Action<int> expect = n => Assert.Equal((n, n), ((int)p["tutorialStep"], (int)Game.TutorialMng.GetTutoarialSeq()));
+			Action<int> expect = n => Assert.Equal((n, n), ((int)p["tutorialStep"], (int)Game.TutorialMng.GetTutorialSeq()));
 			Func<bool> decide = () =>
 			{
 				bool done = false;

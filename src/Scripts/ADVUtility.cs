@@ -23,7 +23,7 @@ namespace Star
 			m_OnResponse_AdvAdd = callback;
 			param.advId = advID.ToString();
 
-			eTutorialSeq tutorialSeq = GameSystem.Inst.TutorialMng.GetTutoarialSeq();
+			eTutorialSeq tutorialSeq = GameSystem.Inst.TutorialMng.GetTutorialSeq();
 			switch( tutorialSeq ) {
 				case eTutorialSeq.PresentGot_NextIsADVGachaPrevPlay:
 				case eTutorialSeq.GachaDecided_NextIsADVGachaAfterPlay:
@@ -59,7 +59,7 @@ namespace Star
 
 			GameSystem.Inst.UserDataMng.UserAdvData.AddOccurredAdvID( m_AdvID );
 			
-			switch( GameSystem.Inst.TutorialMng.GetTutoarialSeq() ) {
+			switch( GameSystem.Inst.TutorialMng.GetTutorialSeq() ) {
 				case eTutorialSeq.PresentGot_NextIsADVGachaPrevPlay:
 				case eTutorialSeq.GachaDecided_NextIsADVGachaAfterPlay:
 				case eTutorialSeq.ADVGachaAfterPlayed_NextIsADVPrologueIntro1Play:

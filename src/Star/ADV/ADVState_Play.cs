@@ -171,7 +171,7 @@ namespace Star
 					}
 
 					// チュートリアルなど
-					var tutorialSeq = SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.GetTutoarialSeq();
+					var tutorialSeq = SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.GetTutorialSeq();
 					if (tutorialSeq == eTutorialSeq.ADVGachaPrevPlayed_NextIsGachaPlay && m_Owner.Player.AdvID == (int)eTutorialADVId.Prev_InGacha)
 					{
 						m_Owner.NextTransitSceneID = SceneDefine.eSceneID.Gacha;

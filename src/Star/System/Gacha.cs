@@ -174,7 +174,7 @@ namespace Star
 				m_StepGachaDatas[m_StepGachaDatas.FindIndex((StepGachaData d) => d.m_ID == data.m_ID)] = data;
 			}
 			m_Results = ToResults(response.gachaResults);
-			if (SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.GetTutoarialSeq() == eTutorialSeq.ADVGachaPrevPlayed_NextIsGachaPlay)
+			if (SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.GetTutorialSeq() == eTutorialSeq.ADVGachaPrevPlayed_NextIsGachaPlay)
 			{
 				SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.ApplyNextTutorialSeq();
 			}

@@ -27,7 +27,7 @@ namespace Star
 		public int SelectedPartyMemberIndex { get; set; }	// 選んだパーティのスロット.
 
 		// ホーム.
-		public bool IsOccuredOpenInfo { get; set; }			// このプレイでお知らせを開いた.
+		public bool IsOccurredOpenInfo { get; set; }			// このプレイでお知らせを開いた.
 		public float RefreshBadgeTimeSec { get; set; }		// バッジ更新までの秒.
 
 		// 次に再生するADVと、その後の遷移先.

@@ -40,7 +40,7 @@ namespace Star
 		private Action m_OnResponseTutorialFinish;
 		private Action m_OnResponseTutorialQuest;
 
-		public eTutorialSeq GetTutoarialSeq()
+		public eTutorialSeq GetTutorialSeq()
 		{
 			return m_TutorialSeq;
 		}

@@ -215,7 +215,7 @@ namespace Star
 
                     // チュートリアル終了時にチュートリアル終了した時の挙動に戻すためチュートリアル情報を見てここを通過するかどうかを判定
                     {
-                        eTutorialSeq tutoSeq = GameSystem.Inst.TutorialMng.GetTutoarialSeq();
+                        eTutorialSeq tutoSeq = GameSystem.Inst.TutorialMng.GetTutorialSeq();
                         if (tutoSeq == eTutorialSeq.ADVPrologueEndPlayed)
                         {
                             // チュートリアル終了ウィンドウを開く
@@ -482,9 +482,9 @@ namespace Star
         /// </summary>
         private void OpenInfo()
         {
-            if(GameSystem.Inst.GlobalParam.IsOccuredOpenInfo == false)
+            if(GameSystem.Inst.GlobalParam.IsOccurredOpenInfo == false)
             {
-                GameSystem.Inst.GlobalParam.IsOccuredOpenInfo = true;
+                GameSystem.Inst.GlobalParam.IsOccurredOpenInfo = true;
                 GameSystem.Inst.OverlayUIMng.Open(OverlayUIPlayerManager.eOverlaySceneID.Info, new InfoUIArg());
                 m_Step = eStep.InfoWait;
             }

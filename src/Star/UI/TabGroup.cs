@@ -33,7 +33,7 @@ namespace Star.UI
 			return m_Buttons.Length;
 		}
 
-		public void SetIntaractable(bool flg, int idx)
+		public void SetInteractable(bool flg, int idx)
 		{
 			m_Buttons[idx].Interactable = flg;
 		}

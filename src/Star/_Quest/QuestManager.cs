@@ -131,7 +131,7 @@ namespace Star
 						m_ClearedQuestIDs.Add(response.questId);
 					}
 					TutorialManager tutorial = SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng;
-					if (tutorial.GetTutoarialSeq() == eTutorialSeq.ADVPrologueIntro2Played_NextIsQuestLogSet)
+					if (tutorial.GetTutorialSeq() == eTutorialSeq.ADVPrologueIntro2Played_NextIsQuestLogSet)
 					{
 						tutorial.ApplyNextTutorialSeq();
 					}

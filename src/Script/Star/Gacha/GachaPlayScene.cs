@@ -75,7 +75,7 @@ namespace Star
 			{
 				m_Step = eStep.End;
 				GameSystem gameSystem = SingletonMonoBehaviour<GameSystem>.Inst;
-				if (gameSystem.TutorialMng.GetTutoarialSeq() == eTutorialSeq.GachaPlayed_NextIsGachaDecide)
+				if (gameSystem.TutorialMng.GetTutorialSeq() == eTutorialSeq.GachaPlayed_NextIsGachaDecide)
 				{
 					m_Step = eStep.Decide;
 					gameSystem.Gacha.Request_GachaDecide(() => m_Step = eStep.End);
@@ -91,7 +91,7 @@ namespace Star
 			}
 		}
 
-		public void Destory()
+		public void Destroy()
 		{
 			SingletonMonoBehaviour<GameSystem>.Inst.SoundMng.RemoveHndl(m_VoiceHndl, true);
 			if (m_Obj != null)
@@ -101,7 +101,7 @@ namespace Star
 			}
 		}
 
-		public bool IsCompleteDestory()
+		public bool IsCompleteDestroy()
 		{
 			return m_Obj == null;
 		}

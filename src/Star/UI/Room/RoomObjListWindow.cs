@@ -248,7 +248,7 @@ namespace Star
 						// ベッド以外のタブは選択不可
 						for (int i = 0; i < m_TabGroup.GetButtonNum(); i++)
 						{
-							m_TabGroup.SetIntaractable((i == CategoryToTabIdx(eRoomObjectCategory.Bedding)), i);
+							m_TabGroup.SetInteractable((i == CategoryToTabIdx(eRoomObjectCategory.Bedding)), i);
 						}
 
 						// ベッド専用リストなので、ベッドのリストを出す。
@@ -260,7 +260,7 @@ namespace Star
 					{
 						for (int i = 0; i < m_TabGroup.GetButtonNum(); i++)
 						{
-							m_TabGroup.SetIntaractable(true, i);
+							m_TabGroup.SetInteractable(true, i);
 						}
 
 						ChangeCategory(m_TabGroup.SelectIdx);

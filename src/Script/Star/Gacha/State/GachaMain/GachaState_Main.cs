@@ -171,7 +171,7 @@ namespace Star
 
 			//----------
 			GameSystem gameSystem = SingletonMonoBehaviour<GameSystem>.Inst;
-			eTutorialSeq tutorialSeq = gameSystem.TutorialMng.GetTutoarialSeq();
+			eTutorialSeq tutorialSeq = gameSystem.TutorialMng.GetTutorialSeq();
 			if (tutorialSeq == eTutorialSeq.ADVGachaPrevPlayed_NextIsGachaPlay) {
 				//ガチャチュートリアル中はグローバルUIを隠す
 			} else {

@@ -76,13 +76,13 @@ namespace Star
 		public override void Destroy()
 		{
 			if(m_GachaPlayScene != null){
-				m_GachaPlayScene.Destory();
+				m_GachaPlayScene.Destroy();
 			}
 		}
 
 		public override bool IsCompleteDestroy()
 		{
-			if(m_GachaPlayScene != null && !m_GachaPlayScene.IsCompleteDestory()){
+			if(m_GachaPlayScene != null && !m_GachaPlayScene.IsCompleteDestroy()){
 				return false;
 			}
 

@@ -57,7 +57,7 @@ namespace Star
 
 					this.m_Step = eStep.Prepare;
 
-					eTutorialSeq seq = SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.GetTutoarialSeq();
+					eTutorialSeq seq = SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.GetTutorialSeq();
 
 					if( seq == eTutorialSeq.GachaPlayed_NextIsGachaDecide )
 					{
@@ -139,7 +139,7 @@ namespace Star
 						break;
 					}
 
-					eTutorialSeq seq = SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.GetTutoarialSeq();
+					eTutorialSeq seq = SingletonMonoBehaviour<GameSystem>.Inst.TutorialMng.GetTutorialSeq();
 
 					if( seq == eTutorialSeq.GachaDecided_NextIsADVGachaAfterPlay )
 					{
