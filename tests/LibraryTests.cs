@@ -47,7 +47,7 @@ namespace Star.Tests
 		{
 			var form = new SheetList();
 			var reader = new BinaryReader(SheetFile(("Chara", 3, 101), ("ステージ", 12, 202)));
-			form.RealBinFile(reader);
+			form.ReadBinFile(reader);
 			Assert.Equal(new[] { "Chara:3:101", "ステージ:12:202" }, form.Sheets);
 			Assert.Equal(12 + 4 * 3, reader.m_FilePoint);	// back after the header and the table
 		}

@@ -11,7 +11,7 @@ namespace Star
 		//----------------------------------------------------
 		// <T>ファイル操作</T>
 		//----------------------------------------------------
-		public void RealBinFile( BinaryReader pfiles )
+		public void ReadBinFile( BinaryReader pfiles )
 		{
 			int i,j;
 			//----------------------------------------------------
@@ -42,12 +42,12 @@ namespace Star
 		//----------------------------------------------------
 		public virtual void SheetHeaderData( BinaryReader pfiles )
 		{
-			int start_poin,i,j;
+			int start_point,i,j;
 			
 			//----------------------------------------------------
 			// 01.共通ヘッダーの取得
 			//----------------------------------------------------
-			start_poin = pfiles.m_FilePoint;
+			start_point = pfiles.m_FilePoint;
 			
 			pfiles.GetInt();
 			i = pfiles.GetInt();
@@ -57,17 +57,17 @@ namespace Star
 			//----------------------------------------------------
 			// 02.シート名を取り出す
 			//----------------------------------------------------
-			pfiles.PushPoint(start_poin + c);
+			pfiles.PushPoint(start_point + c);
 			
 			int lp = pfiles.GetInt();
 			
-			pfiles.PushPoint(start_poin + c + lp);
+			pfiles.PushPoint(start_point + c + lp);
 			string pname;
 			pname = pfiles.GetCPString();
 			pfiles.PopPoint();
 			
 			pfiles.PopPoint();
-			pfiles.PushPoint(j + start_poin );
+			pfiles.PushPoint(j + start_point );
 			//----------------------------------------------------
 			// Sheet名毎に処理を分ける
 			//----------------------------------------------------
