@@ -34,7 +34,7 @@ namespace Star.Tests
 		{
 			RunUntil(() =>
 			{
-				if (sys.TurnOwner != null && sys.TurnOwner.IsUserControll) UI.OnClickAttack();
+				if (sys.TurnOwner != null && sys.TurnOwner.IsUserControl) UI.OnClickAttack();
 				eachFrame?.Invoke(sys);
 				return sys.IsBattleFinished();
 			}, 5000);
@@ -69,10 +69,10 @@ namespace Star.Tests
 			UI.OnClickAttack();
 			Player.RunFrames(6);
 			Assert.NotNull(GameObject.Find("ef_btl_projectile"));	// the first shot's effect again, shown while it flies
-			RunUntil(() => !sys.TurnOwner.IsUserControll);
+			RunUntil(() => !sys.TurnOwner.IsUserControl);
 			int enemyHp = P(sys.Enemies[0]).GetHp() + P(weak).GetHp();
 			UI.OnClickAttack();
-			RunUntil(() => sys.TurnOwner.IsUserControll);
+			RunUntil(() => sys.TurnOwner.IsUserControl);
 			Player.RunFrames(30);
 			Assert.Equal(enemyHp, P(sys.Enemies[0]).GetHp() + P(weak).GetHp());
 			Assert.True(P(sys.Party[0]).GetHp() < P(sys.Party[0]).FixedMaxHp());
@@ -120,7 +120,7 @@ namespace Star.Tests
 		{
 			BattleSystem sys = Start(1101002);
 			ServerPlayer()["questSaveResponse"] = null;
-			RunUntil(() => { if (sys.TurnOwner != null && sys.TurnOwner.IsUserControll) UI.OnClickAttack(); return sys.IsBattleFinished(); }, 5000);
+			RunUntil(() => { if (sys.TurnOwner != null && sys.TurnOwner.IsUserControl) UI.OnClickAttack(); return sys.IsBattleFinished(); }, 5000);
 			RunUntil(() => Game.CmnMsgWindow.IsActive());
 			Player.RunFrames(30);
 			Assert.True(IsLoaded("BattleMain"));

@@ -187,7 +187,7 @@ namespace Star
 				return;
 			}
 
-			if (m_TurnOwner.IsUserControll)
+			if (m_TurnOwner.IsUserControl)
 			{
 				CharacterHandler target = GetTarget();
 				m_UI.SetTargetMarker(target.CacheTransform, target.CharaBattle.Param.FixedElementCoef(m_TurnOwner.CharaParam.ElementType), true);
@@ -227,7 +227,7 @@ namespace Star
 
 		private void Attack(CharacterHandler attacker, CharacterHandler target)
 		{
-			m_Projectile = new SkillActionProjectile(attacker.IsUserControll ? "Player" : "Enemy", PROJECTILE_EFFECT_ID, 0, transform, new List<CharacterHandler> { target });
+			m_Projectile = new SkillActionProjectile(attacker.IsUserControl ? "Player" : "Enemy", PROJECTILE_EFFECT_ID, 0, transform, new List<CharacterHandler> { target });
 			m_Projectile.OnArrival = OnArrival;
 			m_Projectile.MoveStraight(false, attacker.CacheTransform.position, target.CacheTransform.position, PROJECTILE_SPEED);
 		}

@@ -56,7 +56,7 @@ namespace Star
 				}
 
 				// ユーザー操作キャラか？そうでなければ敵キャラ.
-				if ( ch.IsUserControll )
+				if ( ch.IsUserControl )
 				{
 					CharacterListDB_Param prm = dbmng.CharaListDB.GetParam( ch.CharaID );
 					ch.CharaBattle.Name = prm.m_Name;

@@ -233,7 +233,7 @@ namespace Star
 		// PSETUPLIST - レコードリスト 
 		// FDATACLEAR - 初期化指定
 		//----------------------------------------------------
-		public static void SetRoomObjectList( WWWTypes.PlayerRoomObject[] psetuplist,bool fdataclear,bool fsetupmarge = false  )
+		public static void SetRoomObjectList( WWWTypes.PlayerRoomObject[] psetuplist,bool fdataclear,bool fsetupmerge = false  )
 		{
 			//============================================================
 			// <T>プレイヤーが保持している部屋アイテム情報</T>
@@ -247,7 +247,7 @@ namespace Star
 			UserRoomObjectData dpp;
 			RoomObjectListDB_Param data;
 			dpp = null;
-			if(fsetupmarge == false){
+			if(fsetupmerge == false){
 				len = psetuplist.Length;
 				for( i = (0);i < len;i++ ){
 					dpp = UserRoomUtil.GetAccessIDToUserRoomObjData(

@@ -36,7 +36,7 @@ namespace Star
 			m_Owner = owner;
 			if(!isBeforeResource)
 			{	//味方は左向き、敵は右向き.
-				m_Owner.CharaAnim.ChangeDir(m_Owner.IsUserControll ? CharacterDefine.eDir.L : CharacterDefine.eDir.R, false);
+				m_Owner.CharaAnim.ChangeDir(m_Owner.IsUserControl ? CharacterDefine.eDir.L : CharacterDefine.eDir.R, false);
 			}
 		}
 

@@ -37,7 +37,7 @@ namespace Star
 		public CharacterDefine.eFriendType	m_FriendType		= CharacterDefine.eFriendType.None;
 
 		//! ユーザーの操作キャラか.
-		private bool					m_IsUserControll;
+		private bool					m_IsUserControl;
 
 		private bool					m_IsPreparing;
 
@@ -103,7 +103,7 @@ namespace Star
 
 		public CharacterDefine.eMode	Mode		{ get { return m_Mode; } }
 
-		public bool			IsUserControll		{ get { return m_IsUserControll; } }
+		public bool			IsUserControl		{ get { return m_IsUserControl; } }
 
 		public CharacterDefine.eFriendType FriendType { get { return m_FriendType; } }
 		public bool IsFriendChara { get { return m_FriendType != CharacterDefine.eFriendType.None; } }
@@ -222,23 +222,23 @@ namespace Star
 		/// <param name="srcNamedParam"></param>
 		/// <param name="srcWeaponParam"></param>
 		/// <param name="resourceType"></param>
-		/// <param name="resurceID"></param>
+		/// <param name="resourceID"></param>
 		/// <param name="uniqueID"></param>
 		/// <param name="mode"></param>
-		/// <param name="isUserControll"></param>
+		/// <param name="isUserControl"></param>
 		/// <param name="friendType"></param>
 		public void SetupInInstantiate(CharacterParam srcCharaParam, NamedParam srcNamedParam, WeaponParam srcWeaponParam, 
-			eCharaResourceType resourceType, int resurceID, uint uniqueID, 
-			CharacterDefine.eMode mode, bool isUserControll, CharacterDefine.eFriendType friendType)
+			eCharaResourceType resourceType, int resourceID, uint uniqueID, 
+			CharacterDefine.eMode mode, bool isUserControl, CharacterDefine.eFriendType friendType)
 		{
 			m_Mode = mode;
-			m_IsUserControll = isUserControll;
+			m_IsUserControl = isUserControl;
 
 			m_FriendType = friendType;
 
 			if(srcCharaParam != null)
 			{
-				m_CharaParam = (CharacterParam)Copy.DeepCopy(srcCharaParam);
+				m_CharaParam = Copy.DeepCopy(srcCharaParam);
 				m_CharaParam.UniqueID = uniqueID;
 			}
 			else
@@ -248,7 +248,7 @@ namespace Star
 
 			if(srcNamedParam != null)
 			{
-				m_NamedParam = (NamedParam)Copy.DeepCopy(srcNamedParam);
+				m_NamedParam = Copy.DeepCopy(srcNamedParam);
 			}
 			else
 			{
@@ -257,7 +257,7 @@ namespace Star
 
 			if(srcWeaponParam != null)
 			{
-				m_WeaponParam = (WeaponParam)Copy.DeepCopy(srcWeaponParam);
+				m_WeaponParam = Copy.DeepCopy(srcWeaponParam);
 			}
 			else
 			{
@@ -265,7 +265,7 @@ namespace Star
 			}
 
 			m_CharaResource = new CharacterResource();
-			m_CharaResource.Setup(this, resourceType, resurceID);
+			m_CharaResource.Setup(this, resourceType, resourceID);
 		}
 
 		/// <summary>

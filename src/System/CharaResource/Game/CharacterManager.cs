@@ -163,7 +163,7 @@ namespace Star
 		(
 			CharacterParam srcCharaParam,
 			NamedParam srcNamedParam, WeaponParam srcWeaponParam,
-			eCharaResourceType resourceType, int resourceID, CharacterDefine.eMode mode, bool isUserControll, CharacterDefine.eFriendType friendType,
+			eCharaResourceType resourceType, int resourceID, CharacterDefine.eMode mode, bool isUserControl, CharacterDefine.eFriendType friendType,
 			string name = "", Transform parent = null)
 		{
 			//制御用ハンドラの生成.
@@ -172,7 +172,7 @@ namespace Star
 			if(charaHndl != null)
 			{
 				//セットアップ.
-				charaHndl.SetupInInstantiate(srcCharaParam, srcNamedParam, srcWeaponParam, resourceType, resourceID, GetNewUniqueID(), mode, isUserControll, friendType);
+				charaHndl.SetupInInstantiate(srcCharaParam, srcNamedParam, srcWeaponParam, resourceType, resourceID, GetNewUniqueID(), mode, isUserControl, friendType);
 
 				//リストに入れる.
 				m_CharaList.Add(charaHndl);
