@@ -17,14 +17,10 @@ namespace Star {
 			this.RefCount = 1;
 		}
 		public int AddRef() {
-			int num;
-			this.RefCount = ( num = this.RefCount + 1 );
-			return num;
+			return ++this.RefCount;
 		}
 		public int RemoveRef() {
-			int num;
-			this.RefCount = ( num = this.RefCount - 1 );
-			return num;
+			return --this.RefCount;
 		}
 		public void ResetRef() {
 			this.RefCount = 0;

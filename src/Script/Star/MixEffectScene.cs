@@ -164,8 +164,7 @@ namespace Star
                             }
 
                             // Setup
-                            string bodyName;
-                            bodyName = CharacterUtility.ConvertGalvitiaFbx2PrefabObjPath(modelObj.name, false);
+                            string bodyName = CharacterUtility.ConvertGalvitiaFbx2PrefabObjPath(modelObj.name, false);
                             m_BaseTransform = m_BodyObj.transform.Find(bodyName);
                             Animation anim = m_BaseTransform.gameObject.GetComponent<Animation>();
                             anim.cullingType = AnimationCullingType.AlwaysAnimate;

@@ -52,7 +52,7 @@ namespace Star {
                     GameObject pfbModel = m_LoadingHndl.FindObj( OBJ_MODEL_PATH, true)as GameObject;
                     GameObject pfbAnim = m_LoadingHndl.FindObj( OBJ_ANIM_PATH, true)as GameObject;
                     if ( pfbModel!=null && pfbAnim!=null ) {
-                        m_BodyObj = GameObject.Instantiate( pfbModel, Vector3.zero, Quaternion.Euler( 0, 180, 0 ), transform ) as GameObject;
+                        m_BodyObj = GameObject.Instantiate( pfbModel, Vector3.zero, Quaternion.Euler( 0, 180, 0 ), transform );
 
                         string path_model = CharacterUtility.ConvertGalvitiaFbx2PrefabObjPath( pfbModel.name ); // UI用はベイクされたアニメーションの再生停止ができないのでシーンとして読み込んでしまう
 

@@ -20,8 +20,7 @@ namespace Star.UI
         {
             if (0 < m_Frames)
             {
-                RectTransform target = null;
-                target = this.transform as RectTransform;
+                RectTransform target = this.transform as RectTransform;
                 for (int i = 0; i < 4; i++)
                 {
                     target = target.parent as RectTransform;

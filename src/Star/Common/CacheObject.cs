@@ -39,7 +39,7 @@ namespace Star {
 		public void Initialize ( Transform parent ) {
 			m_Objects = new GameObject[ m_CacheSize ];
 			for( int i = 0; i < m_CacheSize; i++ ) {
-				m_Objects[ i ] = (GameObject)UnityEngine.Object.Instantiate( m_Prefab, parent, false );	//生成はされているが、sleep状態に使用準備
+				m_Objects[ i ] = UnityEngine.Object.Instantiate( m_Prefab, parent, false );	//生成はされているが、sleep状態に使用準備
 				m_Objects[ i ].SetActive( false );
 				m_Objects[ i ].name = m_Objects[ i ].name + i;
 				if( OnInstantiateObject != null ) {

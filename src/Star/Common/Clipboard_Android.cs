@@ -25,8 +25,7 @@ namespace Star
         {
             // 文字列の取得はスレッド外からのAPIアクセスが禁止された
             // ClipboardはUIスレッドからのアクセスしか許可されていないので、処理を省く
-            string ret = string.Empty;
-            return ret;
+            return string.Empty;
         }
     }
 }

@@ -190,15 +190,11 @@ namespace Star {
 		}
 
 		public int AddRef() {
-			int ret;
-			RefCount = ret = RefCount + 1;
-			return ret;
+			return ++RefCount;
 		}
 
 		public int RemoveRef() {
-			int ret;
-			RefCount = ret = RefCount - 1;
-			return ret;
+			return --RefCount;
 		}
 
 		public bool IsDone()
