@@ -62,9 +62,9 @@ namespace Star {
 
                         m_MsbHndl = m_BaseTransform.gameObject.GetComponent< MsbHandler >();
 
-                        GalvitiaAnimClipHolder animList = pfbAnim.GetComponentInChildren<GalvitiaAnimClipHolder>();
+                        GalvitiaAnimClipHolder clipHolder = pfbAnim.GetComponentInChildren<GalvitiaAnimClipHolder>();
                         m_GalvitiaAnimCtrl.Open();
-                        m_GalvitiaAnimCtrl.AddClip( m_MsbHndl, animList );
+                        m_GalvitiaAnimCtrl.AddClip( m_MsbHndl, clipHolder );
                         m_GalvitiaAnimCtrl.Close();
 
                         // レイヤー設定(裏で描画しない対策)
