@@ -52,7 +52,7 @@ namespace Star {
                     GameObject pfbModel = m_LoadingHndl.FindObj( OBJ_MODEL_PATH, true)as GameObject;
                     GameObject pfbAnim = m_LoadingHndl.FindObj( OBJ_ANIM_PATH, true)as GameObject;
                     if ( pfbModel!=null && pfbAnim!=null ) {
-                        m_BodyObj = GameObject.Instantiate( pfbModel, Vector3.zero, Quaternion.Euler( 0, 180, 0 ), transform ) as GameObject;
+                        m_BodyObj = GameObject.Instantiate( pfbModel, Vector3.zero, Quaternion.Euler( 0, 180, 0 ), transform );
 
                         string path_model = CharacterUtility.ConvertGalvitiaFbx2PrefabObjPath( pfbModel.name ); // UI用はベイクされたアニメーションの再生停止ができないのでシーンとして読み込んでしまう
 
@@ -62,9 +62,9 @@ namespace Star {
 
                         m_MsbHndl = m_BaseTransform.gameObject.GetComponent< MsbHandler >();
 
-                        GalvitiaAnimClipHolder animList = pfbAnim.GetComponentInChildren<GalvitiaAnimClipHolder>();
+                        GalvitiaAnimClipHolder clipHolder = pfbAnim.GetComponentInChildren<GalvitiaAnimClipHolder>();
                         m_GalvitiaAnimCtrl.Open();
-                        m_GalvitiaAnimCtrl.AddClip( m_MsbHndl, animList );
+                        m_GalvitiaAnimCtrl.AddClip( m_MsbHndl, clipHolder );
                         m_GalvitiaAnimCtrl.Close();
 
                         // レイヤー設定(裏で描画しない対策)
