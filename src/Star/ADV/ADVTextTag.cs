@@ -55,14 +55,14 @@ namespace Star.ADV
         /// <returns>true:イベントが発生した</returns>
         virtual public bool Analyze(ref string text, ref int idx, ref List<ADVParser.EventType> evList, string tag, bool execTag, UI.ADV.ADVCalcText calcTextObj, ref List<ADVParser.RubyData> rubyList)
         {
-            bool flag = false;
+            bool eventOccurred = false;
             if(IsExecuteAnalyzeGeneral(ref text, ref idx, ref evList, tag, execTag, calcTextObj, ref rubyList)){
-                flag = AnalyzeProcess(ref text, ref idx, ref evList, tag, execTag, calcTextObj, ref rubyList);
+                eventOccurred = AnalyzeProcess(ref text, ref idx, ref evList, tag, execTag, calcTextObj, ref rubyList);
             }
 
             AnalyzeEndProcess(ref text, ref idx, ref evList, tag, execTag, calcTextObj, ref rubyList);
 
-            return flag;
+            return eventOccurred;
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace Star.ADV
 
         override public bool Analyze(ref string text, ref int idx, ref List<ADVParser.EventType> evList, string tag, bool execTag, UI.ADV.ADVCalcText calcTextObj, ref List<ADVParser.RubyData> rubyList)
         {
-            bool flag = false;
+            bool eventOccurred = false;
             if (execTag)
             {
                 if (!m_IsEndTag)
@@ -398,13 +398,13 @@ namespace Star.ADV
 
                     m_ParentParser.GetTalkWindow().SetWait(waitTime);
 
-                    flag = true;
+                    eventOccurred = true;
                 }
             }
 
             DeleteTag(ref text, ref idx, tag.Length);
 
-            return flag;
+            return eventOccurred;
         }
     }
 
@@ -421,7 +421,7 @@ namespace Star.ADV
 
         override public bool Analyze(ref string text, ref int idx, ref List<ADVParser.EventType>evList, string tag, bool execTag, UI.ADV.ADVCalcText calcTextObj, ref List<ADVParser.RubyData> rubyList)
         {
-            bool flag = false;
+            bool eventOccurred = false;
 
             List<string> parameters = this.ParseTag(tag);
 
@@ -436,7 +436,7 @@ namespace Star.ADV
 
                         sp.SetPosition(ADVUtility.GetStandPosition((eADVStandPosition)m_Player.GetADVTextTagParam(parameters[1]).m_EnumID));
 
-						flag = false;
+						eventOccurred = false;
                 }else
                 if (execTag)
                 {
@@ -444,18 +444,18 @@ namespace Star.ADV
                     {
                         sp.MoveTo(ADVUtility.GetStandPosition((eADVStandPosition)m_Player.GetADVTextTagParam(parameters[1]).m_EnumID), float.Parse(parameters[2], System.Globalization.CultureInfo.InvariantCulture), (eADVCurveType)m_Player.GetADVTextTagParam(parameters[3]).m_EnumID, false);
 
-                        flag = true;
+                        eventOccurred = true;
                     }
                 }else
                 {
                     if (!m_IsEndTag)
                     {
-                        flag = false;
+                        eventOccurred = false;
                     }
                 }
             }
             DeleteTag(ref text, ref idx, tag.Length);
-            return flag;
+            return eventOccurred;
         }
     }
 
@@ -469,7 +469,7 @@ namespace Star.ADV
 
         override public bool Analyze(ref string text, ref int idx, ref List<ADVParser.EventType> evList, string tag, bool execTag, UI.ADV.ADVCalcText calcTextObj, ref List<ADVParser.RubyData> rubyList)
         {
-            bool flag = false;
+            bool eventOccurred = false;
 
             if (execTag)
             {
@@ -479,13 +479,13 @@ namespace Star.ADV
 
                     m_Player.WaitCharaMove(parameters[0]);     //キャラの引数しか必要ない
 
-                    flag = true;
+                    eventOccurred = true;
                 }
             }
 
             DeleteTag(ref text, ref idx, tag.Length);
 
-            return flag;
+            return eventOccurred;
         }
     }
 
@@ -502,7 +502,7 @@ namespace Star.ADV
 
         override public bool Analyze(ref string text, ref int idx, ref List<ADVParser.EventType> evList, string tag, bool execTag, UI.ADV.ADVCalcText calcTextObj, ref List<ADVParser.RubyData> rubyList)
         {
-            bool flag = false;
+            bool eventOccurred = false;
 
             if (execTag)
             {
@@ -530,13 +530,13 @@ namespace Star.ADV
                         stndPic.PlayMotion(motion);
                     }
 
-                    flag = true;
+                    eventOccurred = true;
                 }
             }
 
             DeleteTag(ref text, ref idx, tag.Length);
 
-            return flag;
+            return eventOccurred;
         }
     }
 
@@ -550,7 +550,7 @@ namespace Star.ADV
 
         override public bool Analyze(ref string text, ref int idx, ref List<ADVParser.EventType> evList, string tag, bool execTag, UI.ADV.ADVCalcText calcTextObj, ref List<ADVParser.RubyData> rubyList)
         {
-            bool flag = false;
+            bool eventOccurred = false;
 
             if (execTag)
             {
@@ -558,13 +558,13 @@ namespace Star.ADV
                 {
                     m_Player.WaitMotion();
 
-                    flag = true;
+                    eventOccurred = true;
                 }
             }
 
             DeleteTag(ref text, ref idx, tag.Length);
 
-            return flag;
+            return eventOccurred;
         }
     }
 
@@ -578,7 +578,7 @@ namespace Star.ADV
 
         override public bool Analyze(ref string text, ref int idx, ref List<ADVParser.EventType> evList, string tag, bool execTag, UI.ADV.ADVCalcText calcTextObj, ref List<ADVParser.RubyData> rubyList)
         {
-            bool flag = false;
+            bool eventOccurred = false;
 
             if (execTag)
             {
@@ -598,13 +598,13 @@ namespace Star.ADV
 
                     m_Player.PlayEmotion(chara, emotionID, eADVEmotionPosition.CharaDefault);
 
-                    flag = true;
+                    eventOccurred = true;
                 }
             }
 
             DeleteTag(ref text, ref idx, tag.Length);
 
-            return flag;
+            return eventOccurred;
         }
     }
 
@@ -618,7 +618,7 @@ namespace Star.ADV
 
         override public bool Analyze(ref string text, ref int idx, ref List<ADVParser.EventType> evList, string tag, bool execTag, UI.ADV.ADVCalcText calcTextObj, ref List<ADVParser.RubyData> rubyList)
         {
-            bool flag = false;
+            bool eventOccurred = false;
 
             if (execTag)
             {
@@ -646,13 +646,13 @@ namespace Star.ADV
                         stndPic.ApplyPose(m_Player.GetADVCharacterListDBData(chara,posePrefix).m_PoseID);
                     }
 
-                    flag = true;
+                    eventOccurred = true;
                 }
             }
 
             DeleteTag(ref text, ref idx, tag.Length);
 
-            return flag;
+            return eventOccurred;
         }
     }
 
@@ -666,7 +666,7 @@ namespace Star.ADV
 
         override public bool Analyze(ref string text, ref int idx, ref List<ADVParser.EventType> evList, string tag, bool execTag, UI.ADV.ADVCalcText calcTextObj, ref List<ADVParser.RubyData> rubyList)
         {
-            bool flag = false;
+            bool eventOccurred = false;
 
             if (execTag)
             {
@@ -694,13 +694,13 @@ namespace Star.ADV
                         stndPic.ApplyFace((eADVFace)m_Player.GetADVTextTagParam(face).m_EnumID);
                     }
 
-                    flag = true;
+                    eventOccurred = true;
                 }
             }
 
             DeleteTag(ref text, ref idx, tag.Length);
 
-            return flag;
+            return eventOccurred;
         }
     }
 
@@ -714,7 +714,7 @@ namespace Star.ADV
 
         override public bool Analyze(ref string text, ref int idx, ref List<ADVParser.EventType> evList, string tag, bool execTag, UI.ADV.ADVCalcText calcTextObj, ref List<ADVParser.RubyData> rubyList)
         {
-            bool flag = false;
+            bool eventOccurred = false;
 
             if (m_EventType== ADVParser.EventType.event_shake)
             {
@@ -735,14 +735,14 @@ namespace Star.ADV
 
                         m_Player.ShakeAll((eADVShakeType)m_Player.GetADVTextTagParam(shakeDir).m_EnumID, System.Convert.ToSingle(power, System.Globalization.CultureInfo.InvariantCulture));
 
-                        flag = true;
+                        eventOccurred = true;
                     }
                 }
 
                 DeleteTag(ref text, ref idx, tag.Length);
             }
 
-            return flag;
+            return eventOccurred;
         }
     }
 }
