@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Star.Tests
 {
-	public class CommonExtTests : EngineTest
+	public class CommonTests : EngineTest
 	{
 		[Fact]
 		public void Base64Compress_RoundTripsThroughZlibAndBase64()
