@@ -107,12 +107,12 @@ namespace Star
 								}
 								break;
 							case eXlsDropCalcType.build:
-								FieldObjDropItem.DropItemInfo ppstate2 = new FieldObjDropItem.DropItemInfo();
-								if(UserTownUtil.CalcTownBuildToDropItemState(ref ppstate2, pchara.TownBuildManageID) == true){
-									ppstate2.CalcTimeToUp(fscheduletagtime);
+								FieldObjDropItem.DropItemInfo ppbuildstate = new FieldObjDropItem.DropItemInfo();
+								if(UserTownUtil.CalcTownBuildToDropItemState(ref ppbuildstate, pchara.TownBuildManageID) == true){
+									ppbuildstate.CalcTimeToUp(fscheduletagtime);
 									//収益時間にて収益をアップ
 									int pbaseid = ms_ScheduleNameDB.m_DB.m_Params[ptableno].m_DropResultNo[j];		//ベースとなるテーブル番号
-									pchara.SetScheduleDropKey(pbaseid + ppstate2.m_TableID, 1.0f);
+									pchara.SetScheduleDropKey(pbaseid + ppbuildstate.m_TableID, 1.0f);
 								}
 								break;
 							}
