@@ -76,7 +76,7 @@ namespace Galvitia
         /*
          * ジョブが処理中ならtrueを返す
          */
-        public bool IsProsessing()
+        public bool IsProcessing()
         {
             return (m_state == JobState.Prosessing);
         }

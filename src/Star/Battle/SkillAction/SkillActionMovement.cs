@@ -79,18 +79,18 @@ namespace Star
 		}
 	}
 
-	// arrivalSec で着く放物線(gravityAccell の下向き加速).
+	// arrivalSec で着く放物線(gravityAccel の下向き加速).
 	public class SkillActionMovementParabola : SkillActionMovementBase
 	{
 		private Vector3 m_TargetPos;
 		private float m_ArrivalSec;
 		private float m_Gravity;
 
-		public SkillActionMovementParabola(Transform transform, bool isLocalPosition, Vector3 startPos, Vector3 targetPos, float arrivalSec, float gravityAccell) : base(transform, isLocalPosition, startPos)
+		public SkillActionMovementParabola(Transform transform, bool isLocalPosition, Vector3 startPos, Vector3 targetPos, float arrivalSec, float gravityAccel) : base(transform, isLocalPosition, startPos)
 		{
 			m_TargetPos = targetPos;
 			m_ArrivalSec = arrivalSec;
-			m_Gravity = gravityAccell;
+			m_Gravity = gravityAccel;
 		}
 
 		protected override bool UpdateMove(ref int idx, ref Vector3 arrivalPos)

@@ -123,9 +123,9 @@ namespace Star
 		/// <summary>
 		/// 放物線状に移動
 		/// </summary>
-		public void MoveParabola(bool isLocalPosition, Vector3 startPos, Vector3 targetPos, float arrivalSec, float gravityAccell)
+		public void MoveParabola(bool isLocalPosition, Vector3 startPos, Vector3 targetPos, float arrivalSec, float gravityAccel)
 		{
-			m_Movement = new SkillActionMovementParabola(m_Transform, isLocalPosition, startPos, targetPos, arrivalSec, gravityAccell);
+			m_Movement = new SkillActionMovementParabola(m_Transform, isLocalPosition, startPos, targetPos, arrivalSec, gravityAccel);
 			m_Movement.Play();
 		}
 
