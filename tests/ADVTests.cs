@@ -24,7 +24,7 @@ namespace Star.Tests
 			RunUntil(() => done);
 		}
 
-		// Plays the ADV as the test of the issue does: tapping until the player ends.
+		// Plays the ADV as a player does: tapping until the player ends.
 		private static void PlayADV(int advID, SceneDefine.eSceneID next, bool isAdvOnlyQuest = false)
 		{
 			Game.GlobalParam.SetAdvParam(advID, next, isAdvOnlyQuest);
